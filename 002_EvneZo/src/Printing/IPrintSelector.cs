@@ -1,0 +1,7 @@
+namespace EvneZo.Printing
+{
+    public interface IPrintSelector
+    {
+        Printer? Select(Printer? @default);
+    }
+}

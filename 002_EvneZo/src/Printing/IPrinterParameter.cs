@@ -1,0 +1,10 @@
+namespace EvneZo.Printing
+{
+    internal interface IPrinterParameter
+    {
+        /// <summary>
+        /// Null means no printer is set.
+        /// </summary>
+        Printer? Printer { get; set; }
+    }
+}

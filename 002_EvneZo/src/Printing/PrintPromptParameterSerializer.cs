@@ -1,0 +1,36 @@
+using EvneZo.Serialization;
+
+namespace EvneZo.Printing
+{
+    public class PrintPromptParameterSerializer : ISerializer<PrintPromptParameter>
+    {
+        public PrintPromptParameter Deserialize(string str)
+        {
+            PrintPromptParameter param = new PrintPromptParameter();
+            // Any value other than "1" or "0", including null, leaves Prompt null, which callers
+            // read as either default.
+            if (str == "1")
+            {
+                param.Prompt = true;
+            }
+            else if (str == "0")
+            {
+                param.Prompt = false;
+            }
+            return param;
+        }
+
+        public string Serialize(PrintPromptParameter t)
+        {
+            // A null Prompt serializes as "0", so a round trip turns "unset" into false.
+            if (t.Prompt.GetValueOrDefault() == false)
+            {
+                return "0";
+            }
+            else
+            {
+                return "1";
+            }
+        }
+    }
+}

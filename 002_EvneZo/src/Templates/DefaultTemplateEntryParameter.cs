@@ -1,0 +1,10 @@
+namespace EvneZo.Templates
+{
+    public class DefaultTemplateEntryParameter
+    {
+        /// <summary>
+        /// Name of the template to use as the default.
+        /// </summary>
+        public string TemplateName { get; set; }
+    }
+}
