@@ -1,9 +1,9 @@
-using FENLEVEL.VC.Common;
+using MSC.VC.Common;
 using System;
 using System.Collections;
 using System.Data;
 using System.Windows.Forms;
-using FENLEVEL.VC.ActiveForms;
+using MSC.VC.ActiveForms;
 
 namespace BEHPCP
 {

@@ -1,0 +1,42 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Tests
+{
+    /// <summary>
+    /// Answers the modal windows a test runs into: while it is in use, each form that opens over
+    /// the ones there before is handed to the answer (which clicks, types or closes), and its
+    /// caption and text are recorded.
+    /// </summary>
+    public sealed class Dialogs : IDisposable
+    {
+        private readonly Timer timer = new Timer { Interval = 100 };
+        private readonly HashSet<Form> known;
+        public readonly List<string> Seen = new List<string>();
+
+        public Dialogs(Action<Form> answer = null)
+        {
+            known = new HashSet<Form>(Application.OpenForms.Cast<Form>());
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Visible && !known.Contains(f)).ToList())
+                {
+                    known.Add(form);
+                    Seen.Add(form.Text + ": " + string.Join(" ", Texts(form)));
+                    if (answer != null) answer(form); else form.Close();
+                }
+            };
+            timer.Start();
+        }
+
+        public static IEnumerable<string> Texts(Control control) =>
+            control.Controls.Cast<Control>().SelectMany(c => new[] { c.Text }.Concat(Texts(c))).Where(t => !string.IsNullOrEmpty(t));
+
+        public void Dispose() => timer.Dispose();
+    }
+}
