@@ -61,6 +61,9 @@ namespace Tests
                 Assert.False(form.btnSave.Enabled);
                 Type(Find<TextBox>(form, "txtProvider"), "NURSE", Keys.Return);
                 Assert.True(form.btnSave.Enabled);
+                typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                    .Invoke(Find<TextBox>(form, "txtProvider"), new object[] { System.EventArgs.Empty });
+                Assert.False(form.btnSave.Enabled);
             }
         }
 

@@ -132,12 +132,16 @@ namespace BEHPCP
     private void txtCategory_Click(object sender, EventArgs e)
     {
         this.txtCategory.Clear();
+        this.CategorySelected = false;
+        this.UpdateControls();
     }
 
     private void txtProvider_Click(object sender, EventArgs e)
     {
         this.txtProvider.Tag = "";
         this.txtProvider.Clear();
+        this.ProviderSelected = false;
+        this.UpdateControls();
     }
 
     private void txtProvider_KeyUp(object sender, KeyEventArgs e)
