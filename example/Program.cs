@@ -25,6 +25,9 @@ namespace Example
                     Console.Error.WriteLine("usage: example PART [--patient N] [--user N] [--location N] [--site N] [arguments]");
                     return 2;
             }
+            // What the host saw: the calls made to the server and the events fired.
+            foreach (string call in Stubs.MServer.Log) Console.WriteLine("rpc: " + call);
+            foreach (string evt in Host.Session.EventLog) Console.WriteLine("event: " + evt);
             return 0;
         }
 
