@@ -35,7 +35,6 @@ namespace EvviMex
         TSite[] Sites;
         private void LoadSites()
         {
-            string[] Delimiter = { "," };
             string[] a;
             string DefaultSURL, S;
 
@@ -44,7 +43,9 @@ namespace EvviMex
 
             S = MSC.VC.Common.VCInit.VCSession().CallRPCList("BEHWEB GETSITES", "").ToString();
 
-            a = S.Split(Delimiter, StringSplitOptions.None);
+            var Lines = new System.Collections.ArrayList();
+            MSC.VC.Common.Utility.CommaTextToList(S, Lines);
+            a = (string[])Lines.ToArray(typeof(string));
 
             Array.Resize<TSite>(ref Sites, a.Length);
             int i = 0;

@@ -1,0 +1,23 @@
+using System;
+using System.Collections.Generic;
+
+namespace Example
+{
+    public static partial class Program
+    {
+        /// <summary>
+        /// 006: creates the info-button service as the host does (it subscribes to INFOBUTTON) and
+        /// fires INFOBUTTON with the stub given (none: "", which opens the site search); prints the
+        /// events that followed. The browser is `iexplore` on PATH (stubs/Browser).
+        /// </summary>
+        private static void Start006(List<string> args)
+        {
+            var service = new EvviMex.InfoBtnSvc();
+            int first = Host.Session.EventLog.Count;
+            Host.Session.EventFireLocal("INFOBUTTON", args.Count > 0 ? args[0] : "");
+            foreach (string e in Host.Session.EventLog.GetRange(first, Host.Session.EventLog.Count - first))
+                Console.WriteLine("event: " + e);
+            service.Dispose();
+        }
+    }
+}
