@@ -79,6 +79,7 @@ namespace Tests
             using (new Dialogs(form =>
             {
                 var ws = (WebSearch)form;
+                // The window manager activates a shown dialog (none runs under Xvfb): the list loads then.
                 typeof(Form).GetMethod("OnActivated", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(ws, new object[] { EventArgs.Empty });
                 shown.AddRange(ws.cboSite.Items.Cast<string>().Append("default " + ws.cboSite.SelectedItem));
                 ws.cboSite.SelectedItem = "Lab Tests Online";
