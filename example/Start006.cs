@@ -8,8 +8,7 @@ namespace Example
     {
         /// <summary>
         /// 006: creates the info-button service as the host does (it subscribes to INFOBUTTON) and
-        /// fires INFOBUTTON with the stub given (none: "", which opens the site search); prints the
-        /// events that followed. The browser is `iexplore` on PATH: the host's stand-in in stubs/Browser
+        /// fires INFOBUTTON with the stub given (none: "", which opens the site search). The browser is `iexplore` on PATH: the host's stand-in in stubs/Browser
         /// goes first on it.
         /// </summary>
         private static void Start006(List<string> args)
@@ -17,10 +16,7 @@ namespace Example
             string browser = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/Browser"));
             Environment.SetEnvironmentVariable("PATH", browser + Path.PathSeparator + Environment.GetEnvironmentVariable("PATH"));
             var service = new EvviMex.InfoBtnSvc();
-            int first = Host.Session.EventLog.Count;
             Host.Session.EventFireLocal("INFOBUTTON", args.Count > 0 ? args[0] : "");
-            foreach (string e in Host.Session.EventLog.GetRange(first, Host.Session.EventLog.Count - first))
-                Console.WriteLine("event: " + e);
             service.Dispose();
         }
     }
