@@ -272,7 +272,7 @@ namespace BEHChartReview
 				// the save succeeds; on failure both stay as they are.
 				if (StoreEntry(i, j, k))
 				{
-					ESig.Remove(i, VCInit.VCUser().Handle.ToString());
+					ESig.Remove(ESIGTYPE, i.ToString());
 					GetPAM(stype.ToString());
 				}
 			}
@@ -309,11 +309,11 @@ namespace BEHChartReview
 			if (VCInit.VCEncounter().Prepared == false)
 				return "";
 
-			if (gTAInfo[PL, UP].State == TState.rsUpdated)
+			if (gTAInfo[PL, UP].State == TState.rsUpdated && !gTAInfo[PL, UP].StatusSaved)
 				StoreEntry(gTAInfo[PL, UP].ESigID, PL, UP);
-			if (gTAInfo[AR, UP].State == TState.rsUpdated)
+			if (gTAInfo[AR, UP].State == TState.rsUpdated && !gTAInfo[AR, UP].StatusSaved)
 				StoreEntry(gTAInfo[AR, UP].ESigID, AR, UP);
-			if (gTAInfo[ME, UP].State == TState.rsUpdated)
+			if (gTAInfo[ME, UP].State == TState.rsUpdated && !gTAInfo[ME, UP].StatusSaved)
 				StoreEntry(gTAInfo[ME, UP].ESigID, ME, UP);
 			RefreshButtons();
 			return "";
