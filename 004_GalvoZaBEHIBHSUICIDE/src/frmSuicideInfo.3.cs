@@ -527,12 +527,12 @@ namespace GalvoZa.BEH.IBH.SUICIDE
 					}
 				}
 				#endregion
-				// The community, disposition and provider values are read again into FormIENs,
-				// alongside the same values already stored in the record.
+				// The community, disposition and provider pointers are read again into FormIENs as
+				// their internal IENs ("-P"), which UpdateRecord files back.
 				FormIENs = new frmSuicideInfo.FormIENs_Definition();
-				FormIENs.CommunityIEN = file.get_Value("ActCommunity", null);
-				FormIENs.DispositionIEN = file.get_Value("Disposition", null);
-				FormIENs.ProviderIEN = file.get_Value("Provider", null);
+				FormIENs.CommunityIEN = file.get_Value("ActCommunity-P", null);
+				FormIENs.DispositionIEN = file.get_Value("Disposition-P", null);
+				FormIENs.ProviderIEN = file.get_Value("Provider-P", null);
 
 				return true;
 			}
@@ -547,12 +547,12 @@ namespace GalvoZa.BEH.IBH.SUICIDE
 				// and file object are freed whichever path the method took.
 				if(file != null)
 				{
-					Marshal.ReleaseComObject(file);
+					if (Marshal.IsComObject(file)) Marshal.ReleaseComObject(file);
 					file = null;
 				}
 				if(server != null)
 				{
-					Marshal.ReleaseComObject(server);
+					if (Marshal.IsComObject(server)) Marshal.ReleaseComObject(server);
 					server = null;
 				}
 			}

@@ -18,7 +18,7 @@ using System.Runtime.InteropServices;
 using System.Drawing;
 using MDAO = GalvoZa.BEH.MDAO;
 using vcPrint;
-using FENLEVEL.VC.Common;
+using MSC.VC.Common;
 using GalvoZa.BEH.MDAO.FORMS;
 using GalvoZa.BEH.MDAO.FUNCTIONS;
 using GalvoZa.BEH.SPELL;
@@ -124,12 +124,12 @@ namespace GalvoZa.BEH.IBH.SUICIDE
                 // before Suicide was created.
                 if (mglobal != null)
                 {
-                    Marshal.ReleaseComObject(mglobal);
+                    if (Marshal.IsComObject(mglobal)) Marshal.ReleaseComObject(mglobal);
                     mglobal = null;
                 }
                 if (Suicide != null)
                 {
-                    Marshal.ReleaseComObject(Suicide);
+                    if (Marshal.IsComObject(Suicide)) Marshal.ReleaseComObject(Suicide);
                     Suicide = null;
                 }
             }

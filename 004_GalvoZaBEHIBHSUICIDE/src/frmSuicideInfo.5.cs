@@ -17,7 +17,6 @@ using System.Runtime.InteropServices ;
 using IHSCMDAOLib;
 using MSC.VC.Common;
 using vcPrint;
-using GalvoZa.BEH.IBH.MDAO;
 using CSS_Site;
 using CSS_User;
 using CSS_Patient;
@@ -211,12 +210,12 @@ namespace GalvoZa.BEH.IBH.SUICIDE
             {
                 if (file != null)
                 {
-                    Marshal.ReleaseComObject(file);
+                    if (Marshal.IsComObject(file)) Marshal.ReleaseComObject(file);
                     file = null;
                 }
                 if (server != null)
                 {
-                    Marshal.ReleaseComObject(server);
+                    if (Marshal.IsComObject(server)) Marshal.ReleaseComObject(server);
                     server = null;
                 }
             }
@@ -286,7 +285,7 @@ namespace GalvoZa.BEH.IBH.SUICIDE
 			{
 				if (printer != null)
 				{
-					Marshal.ReleaseComObject(printer);
+					if (Marshal.IsComObject(printer)) Marshal.ReleaseComObject(printer);
 					printer = null;
 				}
 			}

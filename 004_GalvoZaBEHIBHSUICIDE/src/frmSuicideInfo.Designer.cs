@@ -101,7 +101,6 @@ namespace GalvoZa.BEH.IBH.SUICIDE
         private GalvoZa.BEH.MDAO.FORMS.ctlIBHPatientFooter pf;
         private bool UserHasDeleteKey;
         private SuicideLibrary SuiLib;
-        private BEHSpellCheck.SpellCheckClass SpellChecker;
 
         /// <summary>
         /// Clean up any resources being used.
@@ -113,28 +112,28 @@ namespace GalvoZa.BEH.IBH.SUICIDE
 
             if (SpellChecker != null)
             {
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(SpellChecker);
+                if (System.Runtime.InteropServices.Marshal.IsComObject(SpellChecker)) System.Runtime.InteropServices.Marshal.ReleaseComObject(SpellChecker);
                 SpellChecker = null;
             }
 
             if (eSession != null)
             {
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(eSession);
+                if (System.Runtime.InteropServices.Marshal.IsComObject(eSession)) System.Runtime.InteropServices.Marshal.ReleaseComObject(eSession);
                 eSession = null;
             }
             if (eUser != null)
             {
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(eUser);
+                if (System.Runtime.InteropServices.Marshal.IsComObject(eUser)) System.Runtime.InteropServices.Marshal.ReleaseComObject(eUser);
                 eUser = null;
             }
             if (ePatient != null)
             {
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(ePatient);
+                if (System.Runtime.InteropServices.Marshal.IsComObject(ePatient)) System.Runtime.InteropServices.Marshal.ReleaseComObject(ePatient);
                 ePatient = null;
             }
             if (eSite != null)
             {
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(eSite);
+                if (System.Runtime.InteropServices.Marshal.IsComObject(eSite)) System.Runtime.InteropServices.Marshal.ReleaseComObject(eSite);
                 eSite = null;
             }
             if (disposing && (components != null))

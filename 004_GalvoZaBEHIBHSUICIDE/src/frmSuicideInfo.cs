@@ -6,9 +6,10 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using Microsoft.Win32;
-using FENLEVEL.VC.Common;
+using MSC.VC.Common;
 using vc603.Common;
 using vc603.ActiveForms;
+using GalvoZa.BEH.MDAO.FORMS;
 
 
 namespace GalvoZa.BEH.IBH.SUICIDE
@@ -222,7 +223,7 @@ namespace GalvoZa.BEH.IBH.SUICIDE
             mdpDateOfAct.ShowClearButton = true;
             mdpDateOfAct.Size = new System.Drawing.Size(176, 24);
             mdpDateOfAct.TabIndex = 2;
-            mdpDateOfAct.DateValueChanged += new FENLEVEL.VC.Common.CtlMaskedDatePicker.DateValueChangedEventHandler(this.mdpDateOfAct_DateValueChanged);
+            mdpDateOfAct.DateValueChanged += new MSC.VC.Common.CtlMaskedDatePicker.DateValueChangedEventHandler(this.mdpDateOfAct_DateValueChanged);
             // 
             // label2
             // 

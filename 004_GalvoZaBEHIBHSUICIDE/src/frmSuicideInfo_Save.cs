@@ -858,13 +858,13 @@ namespace GalvoZa.BEH.IBH.SUICIDE
 				{
 					// COM objects are released explicitly on every path rather than left to
 					// garbage collection.
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(objIFile);
+					if (System.Runtime.InteropServices.Marshal.IsComObject(objIFile)) System.Runtime.InteropServices.Marshal.ReleaseComObject(objIFile);
 					objIFile = null;
 				} // if... server object not null
 
 				if (objGARRALINServer != null)
 				{
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(objGARRALINServer);
+					if (System.Runtime.InteropServices.Marshal.IsComObject(objGARRALINServer)) System.Runtime.InteropServices.Marshal.ReleaseComObject(objGARRALINServer);
 					objGARRALINServer = null;
 				} // if... server object not null
 			} // try... catch... finally
@@ -971,13 +971,13 @@ namespace GalvoZa.BEH.IBH.SUICIDE
 				// Be sure to reset the server
 				if (objGARRALINServer != null)
 				{
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(objGARRALINServer);
+					if (System.Runtime.InteropServices.Marshal.IsComObject(objGARRALINServer)) System.Runtime.InteropServices.Marshal.ReleaseComObject(objGARRALINServer);
 					objGARRALINServer = null;
 				} // if... not null
 
 				if (objIFile != null)
 				{
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(objIFile);
+					if (System.Runtime.InteropServices.Marshal.IsComObject(objIFile)) System.Runtime.InteropServices.Marshal.ReleaseComObject(objIFile);
 					objIFile = null;
 				} // if... not null
 			} // try... catch... finally
@@ -1080,13 +1080,13 @@ namespace GalvoZa.BEH.IBH.SUICIDE
 				// Be sure to reset the server
 				if (objGARRALINServer != null)
 				{
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(objGARRALINServer);
+					if (System.Runtime.InteropServices.Marshal.IsComObject(objGARRALINServer)) System.Runtime.InteropServices.Marshal.ReleaseComObject(objGARRALINServer);
 					objGARRALINServer = null;
 				} // if... not null
 
 				if (objIFile != null)
 				{
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(objIFile);
+					if (System.Runtime.InteropServices.Marshal.IsComObject(objIFile)) System.Runtime.InteropServices.Marshal.ReleaseComObject(objIFile);
 					objIFile = null;
 				} // if... not null
 			} // try... catch... finally

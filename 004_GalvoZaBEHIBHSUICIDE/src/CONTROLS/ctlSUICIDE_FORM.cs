@@ -155,17 +155,17 @@ namespace GalvoZa.BEH.IBH.SUICIDE.CONTROLS
 
 				if (gSession != null)
 				{
-					Marshal.ReleaseComObject(gSession);							
+					if (Marshal.IsComObject(gSession)) Marshal.ReleaseComObject(gSession);							
 					gSession				= null;
 				}
 				if (gPatient != null)
 				{
-					Marshal.ReleaseComObject(gPatient);						
+					if (Marshal.IsComObject(gPatient)) Marshal.ReleaseComObject(gPatient);						
 					gPatient				= null;
 				}
 				if (gUser != null)
 				{
-					Marshal.ReleaseComObject(gUser);						
+					if (Marshal.IsComObject(gUser)) Marshal.ReleaseComObject(gUser);						
 					gUser					= null;
 				}
 				if( disposing )
@@ -850,12 +850,12 @@ namespace GalvoZa.BEH.IBH.SUICIDE.CONTROLS
 			{
 				if (mysuicide != null)
 				{
-					Marshal.ReleaseComObject(mysuicide);						
+					if (Marshal.IsComObject(mysuicide)) Marshal.ReleaseComObject(mysuicide);						
 					mysuicide				= null;
 				}
 				if (gDAO4 != null)
 				{
-					Marshal.ReleaseComObject(gDAO4);						
+					if (Marshal.IsComObject(gDAO4)) Marshal.ReleaseComObject(gDAO4);						
 					gDAO4					= null;
 				}
 			}
@@ -948,12 +948,12 @@ namespace GalvoZa.BEH.IBH.SUICIDE.CONTROLS
 			{
 				if (mysuicide != null)
 				{
-					Marshal.ReleaseComObject(mysuicide);						
+					if (Marshal.IsComObject(mysuicide)) Marshal.ReleaseComObject(mysuicide);						
 					mysuicide				= null;
 				}
 				if (gDAO != null)
 				{
-					Marshal.ReleaseComObject(gDAO);						
+					if (Marshal.IsComObject(gDAO)) Marshal.ReleaseComObject(gDAO);						
 					gDAO					= null;
 				}
 			}
