@@ -29,6 +29,8 @@ namespace Tests
         /// <summary>The button a message box is answered with.</summary>
         protected string answer = "Yes";
         protected Dialogs dialogs;
+        /// <summary>The suggestion the spell check is answered with (Change), or null (Cancel).</summary>
+        protected string spell;
         /// <summary>Each message box shown: caption: text.</summary>
         protected readonly List<string> messages = new List<string>();
 
@@ -67,6 +69,15 @@ namespace Tests
                 case frmInputFreeText t:
                     Find<TextBox>(t, "txtInput").Text = typed.Dequeue();
                     Click(t, "btnOK");
+                    break;
+                case Form p when p.Text.StartsWith("Print Preview"):
+                    Click(p, "btnPrint");
+                    p.Close();
+                    break;
+                case Form c when c.Text == "Spell Check":
+                    var suggestions = Find<ListBox>(c, "lstSuggestions");
+                    suggestions.SelectedItem = spell;
+                    Click(c, spell == null ? "btnCancel" : "btnChange");
                     break;
                 default:
                     messages.Add(form.Text + ": " + form.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic)?.GetValue(form));
@@ -274,6 +285,65 @@ namespace Tests
             Edit("09/10/2026");
             Assert.Equal(2, messages.Count(s => s.StartsWith("Confirm 'UNKNOWN'")));
             Assert.Contains("|chkCFUnknown,chkMethodHanging,chkSANone|", after);
+        }
+
+        /// <summary>The text of each PDF the PDF printer writes from now on (other programs may print to it too).</summary>
+        private static Func<List<string>> PdfsFromNow()
+        {
+            string folder = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF");
+            var before = System.IO.Directory.Exists(folder) ? System.IO.Directory.GetFiles(folder) : new string[0];
+            return () => (System.IO.Directory.Exists(folder) ? System.IO.Directory.GetFiles(folder) : new string[0]).Except(before).Select(pdf =>
+            {
+                var info = new System.Diagnostics.ProcessStartInfo("pdftotext", "\"" + pdf + "\" -") { RedirectStandardOutput = true, UseShellExecute = false };
+                using (var run = System.Diagnostics.Process.Start(info)) { string text = run.StandardOutput.ReadToEnd(); run.WaitForExit(); return text; }
+            }).ToList();
+        }
+
+        [Fact]
+        public void S5PrintShowsAndPrintsTheStoredForm()
+        {
+            var pdfs = PdfsFromNow();
+            Open();
+            onForm = f => Click(f, "btnPrint");
+            Edit("09/10/2026");
+            Assert.Contains(dialogs.Seen, s => s.StartsWith("Print Preview - IHS STANDARD SUICIDE FORM"));
+            string text = null;
+            for (int i = 0; i < 60 && text == null; i++, System.Threading.Thread.Sleep(500))
+                text = pdfs().FirstOrDefault(t => t.Contains("4711091020260000000001"));
+            Assert.NotNull(text);
+            foreach (string value in new[] { "*** CONFIDENTIAL PATIENT INFORMATION ***", "IHS STANDARD SUICIDE FORM", "Patient: DEMO,PATIENT ONE", "Provider: DOCTOR,CAROL",
+                "Date of Act: 09/10/2026", "Self Destructive Act: SUICIDE ATTEMPT", "HANGING", "HISTORY OF MENTAL ILLNESS", "Safety plan made with the patient." })
+                Assert.Contains(value, text);
+        }
+
+        [Fact]
+        public void S5PrintWarnsAboutUnsavedEdits()
+        {
+            Open();
+            answer = "No";
+            onForm = f => { Find<TextBox>(f, "txtNarrative").Text = "Changed."; Click(f, "btnPrint"); answer = "Yes"; };
+            Edit("09/10/2026");
+            Assert.Contains(messages, s => s.StartsWith("Print Warning: You have not saved your changes."));
+            Assert.DoesNotContain(dialogs.Seen, s => s.StartsWith("Print Preview"));
+        }
+
+        [Theory]
+        [InlineData("unconscious", "The patient was fond unconscious at home.")]
+        [InlineData(null, "The patient was fond unconscous at home.")]
+        public void S6SpellCheckReplacesAMisspeltWordUnlessCancelled(string choice, string expected)
+        {
+            Open();
+            spell = choice;
+            string narrative = null;
+            onForm = f =>
+            {
+                Find<TextBox>(f, "txtNarrative").Text = "The patient was fond unconscous at home.";
+                Click(f, "btnSpellCheckNarrative");
+                narrative = Find<TextBox>(f, "txtNarrative").Text;
+            };
+            Edit("09/10/2026");
+            Assert.Contains(dialogs.Seen, s => s.StartsWith("Spell Check: Not in dictionary: unconscous"));
+            Assert.Equal(expected, narrative);
         }
     }
 }

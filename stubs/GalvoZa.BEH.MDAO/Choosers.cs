@@ -134,7 +134,7 @@ namespace GalvoZa.BEH.MDAO.FORMS
 
         private readonly Label lblCaption = new Label { Name = "lblCaption", TextAlign = ContentAlignment.MiddleLeft };
         private readonly TextBox txtValue = new TextBox { Name = "txtValue", ReadOnly = true };
-        private readonly Button btnChoose = new Button { Name = "btnChoose", Text = "...", Width = 22 };
+        private readonly Button btnChoose = new Button { Name = "btnChoose", Text = "...", Width = 26 };
         private readonly Button btnClear = new Button { Name = "btnClear", Text = "X", Width = 20 };
         private frmMChooser.frmMChooserGenericChooserProperties_Structure? generic;
 
@@ -151,7 +151,7 @@ namespace GalvoZa.BEH.MDAO.FORMS
         public int fmtLabelWidth { get => lblCaption.Width; set { lblCaption.Width = value; Arrange(); } }
         public Font fmtTextBoxFont { get => txtValue.Font; set => txtValue.Font = value; }
         public Color fmtTextBoxForeColor { get => txtValue.ForeColor; set => txtValue.ForeColor = value; }
-        public int fmtTextBoxWidth { get => txtValue.Width; set { txtValue.Width = value - 20; Arrange(); } }
+        public int fmtTextBoxWidth { get => txtValue.Width; set { txtValue.Width = value - 24; Arrange(); } }
         public MRUFunctions.MRULookupType MRULookupType { get; set; }
         public string MRUPersonOrUserIEN { get; set; }
         public bool optAllowMultiSelect { get; set; }
