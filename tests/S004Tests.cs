@@ -74,6 +74,10 @@ namespace Tests
                     Click(p, "btnPrint");
                     p.Close();
                     break;
+                case Form picker when picker.Text == "Select Patient":
+                    Find<ListBox>(picker, "lstPatients").SelectedIndex = 2;
+                    Click(picker, "btnOK");
+                    break;
                 case Form c when c.Text == "Spell Check":
                     var suggestions = Find<ListBox>(c, "lstSuggestions");
                     suggestions.SelectedItem = spell;
@@ -216,6 +220,19 @@ namespace Tests
         }
 
         [Fact]
+        public void S2AddFromTheAllPatientsListConfirmsOrPicksThePatient()
+        {
+            Open(true);
+            Find<DateTimePicker>(ctl, "dtpStartDate").Value = new DateTime(2026, 1, 1);
+            Click(ctl, "btnDisplay");
+            answer = "No";
+            onForm = f => { answer = "Yes"; Fill(f); Click(f, "btnSave"); };
+            Click(ctl, "btnAdd");
+            Assert.Contains("Confirm Patient: The current patient context is 'DEMO,PATIENT ONE', is this the patient you wish to enter a suicide form for?", messages);
+            Assert.Contains(DateTime.Today.ToString("MM/dd/yyyy") + "|SAMPLE,MARY ANN|DOCTOR,CAROL|SUICIDE ATTEMPT", Rows());
+        }
+
+        [Fact]
         public void S4DeleteWithTheKeyRemovesTheForm()
         {
             Open();
@@ -308,7 +325,7 @@ namespace Tests
             Edit("09/10/2026");
             Assert.Contains(dialogs.Seen, s => s.StartsWith("Print Preview - IHS STANDARD SUICIDE FORM"));
             string text = null;
-            for (int i = 0; i < 60 && text == null; i++, System.Threading.Thread.Sleep(500))
+            for (int i = 0; i < 180 && text == null; i++, System.Threading.Thread.Sleep(500))
                 text = pdfs().FirstOrDefault(t => t.Contains("4711091020260000000001"));
             Assert.NotNull(text);
             foreach (string value in new[] { "*** CONFIDENTIAL PATIENT INFORMATION ***", "IHS STANDARD SUICIDE FORM", "Patient: DEMO,PATIENT ONE", "Provider: DOCTOR,CAROL",

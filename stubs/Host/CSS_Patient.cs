@@ -1,4 +1,6 @@
 // Stand-in for the host's CSS_Patient type library: the patient context object of the session.
+using System.Linq;
+using System.Windows.Forms;
 using Stubs;
 
 namespace CSS_Patient
@@ -25,8 +27,20 @@ namespace CSS_Patient
         public string Name => MServer.Field("patients", Handle.ToString(), 2);
         public string HRN => MServer.Field("patients", Handle.ToString(), 3);
 
-        /// <summary>The host's patient picker is not here: the context patient stays as it is.</summary>
-        public void Select() { }
+        /// <summary>The host's patient picker (a plain stand-in): the patient chosen from the server's list becomes the context patient; Cancel leaves it as it is.</summary>
+        public void Select()
+        {
+            var ids = MServer.Rows("patients").Select(r => MServer.Piece(r, 1)).ToList();
+            var list = new ListBox { Name = "lstPatients", Dock = DockStyle.Fill };
+            list.Items.AddRange(ids.Select(id => MServer.Field("patients", id, 2)).ToArray());
+            var ok = new Button { Name = "btnOK", Text = "OK", DialogResult = DialogResult.OK, Dock = DockStyle.Bottom };
+            using (var form = new Form { Text = "Select Patient", ClientSize = new System.Drawing.Size(300, 200), AcceptButton = ok, StartPosition = FormStartPosition.CenterScreen })
+            {
+                form.Controls.Add(list);
+                form.Controls.Add(ok);
+                if (form.ShowDialog() == DialogResult.OK && list.SelectedIndex >= 0) Handle = int.Parse(ids[list.SelectedIndex]);
+            }
+        }
     }
 }
 
