@@ -259,6 +259,7 @@ namespace Tests
         [InlineData("grade", "highest grade completed is required")]
         [InlineData("grade 12", "between 1 and 11")]
         [InlineData("location", "you must enter a text description of the location")]
+        [InlineData("disposition", "you must enter a text description of the disposition")]
         [InlineData("overdose", "you must list the Substance Used to overdose")]
         [InlineData("method", "you must enter a description of the method")]
         [InlineData("factor", "you must enter a description of the contributing factor")]
@@ -274,6 +275,7 @@ namespace Tests
                 if (missing == "date") Find<CtlMaskedDatePicker>(f, "mdpDateOfAct").ClearDate();
                 if (missing.StartsWith("grade")) { Select(f, "cboEducation", "LESS THAN 12 YEARS"); Find<TextBox>(f, "txtEduOther").Text = missing.Substring(5).Trim(); }
                 if (missing == "location") Select(f, "cboLocationOfAct", "OTHER");
+                if (missing == "disposition") { picks.Enqueue("OTHER"); Choose(f, "cdsDisposition"); }
                 if (missing == "overdose") Find<ListView>(f, "lvODUsing").Items.Clear();
                 if (missing == "method") Find<CheckBox>(f, "chkMethodOther").Checked = true;
                 if (missing == "factor") Find<CheckBox>(f, "chkCFOther").Checked = true;

@@ -98,8 +98,8 @@ namespace IHSCMDAOLib
                 matches = records.Where(r => r == ien).ToList();
             else if (!string.IsNullOrEmpty(XRef))
             {
-                string def = FileMan.Definition(File, XRef), field = XRef == "B" ? ".01" : MServer(def, 2);
-                if (XRef != "B" && MServer(def, 1) != "X") return Fail("Cross-reference " + XRef + " does not exist.");
+                string def = FileMan.Definition(File, XRef), field = XRef == "B" ? ".01" : Piece(def, 2);
+                if (XRef != "B" && Piece(def, 1) != "X") return Fail("Cross-reference " + XRef + " does not exist.");
                 matches = records.Select(r => new { r, v = FileMan.Get(File, r, field) })
                     .Where(x => x.v != "" && string.CompareOrdinal(x.v, Start ?? "") >= 0 && (string.IsNullOrEmpty(Finish) || string.CompareOrdinal(x.v, Finish) <= 0))
                     .OrderBy(x => x.v, StringComparer.Ordinal).ThenBy(x => FileMan.Num(x.r)).Select(x => x.r).ToList();
@@ -111,7 +111,7 @@ namespace IHSCMDAOLib
             return true;
         }
 
-        private static string MServer(string s, int n) => Stubs.MServer.Piece(s, n);
+        private static string Piece(string s, int n) => Stubs.MServer.Piece(s, n);
 
         private bool Fail(string error)
         {
@@ -182,7 +182,7 @@ namespace IHSCMDAOLib
         public string get_FieldDef(string name)
         {
             string def = FileMan.Definition(File, Field(name, out _));
-            return MServer(def, 1) == "S" ? MServer(def, 2) : "";
+            return Piece(def, 1) == "S" ? Piece(def, 2) : "";
         }
 
         public void AddNew()
@@ -207,7 +207,7 @@ namespace IHSCMDAOLib
             string def = FileMan.Definition(File, field.Split('!')[0]);
             pending.Add(plus =>
             {
-                if (MServer(def, 1) == "W" && field.Contains("!"))
+                if (Piece(def, 1) == "W" && field.Contains("!"))
                 {
                     // a word-processing field is set whole for its record: one entry a line
                     string record = Resolve(entry, "", plus);
@@ -229,9 +229,9 @@ namespace IHSCMDAOLib
         {
             string def = FileMan.Definition(File, field);
             if (value == "" || value == "@") return null;
-            if (MServer(def, 1) == "P" && !FileMan.Records(MServer(def, 2)).Contains(value))
+            if (Piece(def, 1) == "P" && !FileMan.Records(Piece(def, 2)).Contains(value))
                 return "The value '" + value + "' for field " + field + " in file " + File + " is not valid.";
-            if (MServer(def, 1) == "S" && !MServer(def, 2).Split(';').Any(p => p.Split(':')[0] == value))
+            if (Piece(def, 1) == "S" && !Piece(def, 2).Split(';').Any(p => p.Split(':')[0] == value))
                 return "The value '" + value + "' for field " + field + " in file " + File + " is not a valid code.";
             return null;
         }
