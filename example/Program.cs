@@ -23,6 +23,7 @@ namespace Example
                 case "001": Start001(); break;
                 case "006": Start006(rest); break;
                 case "005": Start005(rest); break;
+                case "004": Start004(rest); break;
                 default:
                     Console.Error.WriteLine("usage: example PART [--patient N] [--user N] [--location N] [--site N] [arguments]");
                     return 2;
