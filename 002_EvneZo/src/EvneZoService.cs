@@ -472,7 +472,7 @@ namespace EvneZo
       doc.LoadXml(xml);
       // The controlled check comes first, so an item reporting both flags gets the controlled
       // target.
-      return doc.SelectNodes("/Batch/*").Cast<XmlNode>().Select(n => new { Node = n, Parser = _auto_printable_parsers.GetOrDefault(n.Name) })
+      return doc.SelectNodes("/Batch/*").Cast<XmlNode>().Select(n => new { Node = n, Parser = _auto_printable_parsers.GetOrDefault(n.Name, null) })
         .Where(n => n.Parser != null)
         .SelectMany(i => i.Parser.Func(i.Node).Select(p => Tuple.Create(p, p.IsControlled() ? i.Parser.ControlledTarget : 
           p.IsControlled35() ? i.Parser.Controlled35Target : i.Parser.NormalTarget))).ToArray();

@@ -1,4 +1,3 @@
-using EvneZo.Streaming;
 using CIA_CSS;
 
 namespace EvneZo.VC
