@@ -21,6 +21,7 @@ namespace Example
             switch (part)
             {
                 case "001": Start001(); break;
+                case "002": return Start002(rest);
                 default:
                     Console.Error.WriteLine("usage: example PART [--patient N] [--user N] [--location N] [--site N] [arguments]");
                     return 2;

@@ -36,7 +36,7 @@ namespace EvneZo.Templates
 
 		public FieldConfiguration Copy()
 		{
-			return new FieldConfiguration(TemplateItemID) { Line = Line, Column = Column };
+			return new FieldConfiguration(TemplateItemID) { Line = Line, Column = Column, Label = Label };
 		}
 
 		#region Equality
