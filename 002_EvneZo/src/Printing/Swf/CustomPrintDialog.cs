@@ -65,7 +65,7 @@ namespace EvneZo.Printing.Swf
         {
             using (var preview = new PrintPreviewDialog { Document = _mapper.Map(command), Text = "Print Preview" })
             {
-                ((Form)preview).WindowState = FormWindowState.Maximized;
+                preview.ClientSize = new Size(850, 950);
                 preview.ShowDialog(this);
             }
         }
