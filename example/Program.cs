@@ -24,6 +24,7 @@ namespace Example
                 case "006": Start006(rest); break;
                 case "005": Start005(rest); break;
                 case "004": Start004(rest); break;
+                case "002": return Start002(rest);
                 default:
                     Console.Error.WriteLine("usage: example PART [--patient N] [--user N] [--location N] [--site N] [arguments]");
                     return 2;
