@@ -20,6 +20,7 @@ namespace Example
             if (rest.Count > 0) rest.RemoveAt(0);
             switch (part)
             {
+                case "002e": return Start002Editors(rest);
                 case "001": Start001(); break;
                 default:
                     Console.Error.WriteLine("usage: example PART [--patient N] [--user N] [--location N] [--site N] [arguments]");

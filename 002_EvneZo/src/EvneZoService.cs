@@ -131,7 +131,7 @@ namespace EvneZo
       // uses it.
       CSS_Server server = new CSS_ServerClass();
       _session = server.Session;
-      Marshal.ReleaseComObject(server);
+      if (Marshal.IsComObject(server)) Marshal.ReleaseComObject(server);
       // Returns null if the session offers no user service, and the authorization service is then
       // built with null.
       _user = _session.FindServiceByCLSID(typeof(UserClass).GUID) as ICSS_User;
@@ -486,12 +486,12 @@ namespace EvneZo
 		{
 			if (_session != null)
 			{
-				Marshal.ReleaseComObject(_session);
+				if (Marshal.IsComObject(_session)) Marshal.ReleaseComObject(_session);
 				_session = null;
 			}
 			if (_user != null)
 			{
-				Marshal.ReleaseComObject(_user);
+				if (Marshal.IsComObject(_user)) Marshal.ReleaseComObject(_user);
 				_user = null;
 			}
 		}

@@ -12,7 +12,7 @@ namespace EvneZo {
         public static class XmlFields {
             public static string MessageId = "<Id>MessageId</Id>";
             public static string MessageIdLabel = "<Label>Message Id: </Label>";
-            public static string RxRefId = "Rx Ref#";
+            public static string RxRefId = "<Id>RxRefNum</Id>";
             public static string RxRefIdLabel = "<Label>Rx Ref#: </Label>";
         }
     }

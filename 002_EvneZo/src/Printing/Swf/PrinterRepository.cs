@@ -31,11 +31,10 @@ namespace EvneZo.Printing.Swf
             // string.
             var printer_name = (printer.Name ?? string.Empty).Replace("\\", "\\\\").Replace("'", "\\'");
 
-            var searcher = new ManagementObjectSearcher(path, string.Format(QUERY_STRING, printer_name));
-
             var details = new PrinterDetails();
             try
             {
+                var searcher = new ManagementObjectSearcher(path, string.Format(QUERY_STRING, printer_name));
                 // If several printers match, the last one's values win.
                 foreach (ManagementBaseObject mgmt_obj in searcher.Get())
                 {
