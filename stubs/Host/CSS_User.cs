@@ -21,6 +21,8 @@ namespace CSS_User
     }
 
     /// <summary>The signed-in user; name, provider flag and keys come from the server's users.</summary>
+    /// <remarks>Its own class id, so FindServiceByCLSID finds it (Mono gives an empty GUID to classes without one).</remarks>
+    [System.Runtime.InteropServices.Guid("402F6CF0-FE1B-4232-89CD-B41B18E1B58A")]
     public class UserClass : ICSS_User
     {
         public int Handle { get; set; }
