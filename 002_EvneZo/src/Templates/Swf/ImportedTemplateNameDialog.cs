@@ -56,7 +56,7 @@ namespace EvneZo.Templates.Swf
             MaximizeBox = false;
             MinimizeBox = false;
             ShowInTaskbar = false;
-            StartPosition = FormStartPosition.CenterParent;
+            StartPosition = FormStartPosition.CenterScreen;
             AcceptButton = okButton;
             CancelButton = cancelButton;
             Controls.AddRange(new Control[] { nameLabel, nameTextBox, messageLabel, okButton, cancelButton });

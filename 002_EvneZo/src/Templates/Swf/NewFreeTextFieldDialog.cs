@@ -37,7 +37,7 @@ namespace EvneZo.Templates.Swf
             MaximizeBox = false;
             MinimizeBox = false;
             ShowInTaskbar = false;
-            StartPosition = FormStartPosition.CenterParent;
+            StartPosition = FormStartPosition.CenterScreen;
             AcceptButton = okButton;
             CancelButton = cancelButton;
             Controls.AddRange(new Control[] { textLabel, labelTextBox, okButton, cancelButton });
