@@ -22,7 +22,11 @@ namespace EvneZo.Printing
 
         public string Serialize(PrintPromptParameter t)
         {
-            // A null Prompt serializes as "0", so a round trip turns "unset" into false.
+            // An unset Prompt gives null, which the repository sends as "@" (no setting).
+            if (!t.Prompt.HasValue)
+            {
+                return null;
+            }
             if (t.Prompt.GetValueOrDefault() == false)
             {
                 return "0";

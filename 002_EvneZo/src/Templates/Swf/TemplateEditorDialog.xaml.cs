@@ -30,6 +30,8 @@ namespace EvneZo.Templates.Swf
             dataGridView.AutoGenerateColumns = false;
             dataGridView.DataSource = _fields;
             dataGridView.CellValueChanged += OnCellValueChanged;
+            dataGridView.CurrentCellDirtyStateChanged += OnCurrentCellDirtyStateChanged;
+            dataGridView.DataError += OnGridDataError;
             activeOnDateTimeTextBox.DateTimeParser = parser;
         }
 
@@ -75,14 +77,12 @@ namespace EvneZo.Templates.Swf
         }
 
         /// <summary>
-        /// The name is read whatever button closed the dialog. If the user did not edit it, this is
-        /// the suggested name.
+        /// Cancel returns null. If the user did not edit the name, OK returns the suggested name.
         /// </summary>
         public string PromptForImportedTemplateName(string suggestedName, Func<string, ValidationResult> validationCb)
         {
             var dlg = new ImportedTemplateNameDialog { TemplateName = suggestedName, Validator = validationCb };
-            dlg.ShowDialog();
-            var result = dlg.TemplateName;
+            var result = dlg.ShowDialog() == System.Windows.Forms.DialogResult.OK ? dlg.TemplateName : null;
             dlg.Dispose();
             return result;
         }
