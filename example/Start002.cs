@@ -9,18 +9,22 @@ namespace Example
         /// <summary>
         /// 002: as the pharmacy screens do, creates the EvneZoService COM object and calls its
         /// method (PrintPrescription, PrintOrderForSignature, PrintReceipt or PrintOrders) with the
-        /// XML of the file named after it.
+        /// XML of the file named after it, or opens its template editor (EditTemplates) or its
+        /// printer preferences (EditPrinterPreferences).
         /// </summary>
         private static int Start002(List<string> args)
         {
-            if (args.Count < 2)
-            {
-                Console.Error.WriteLine("usage: example 002 PrintPrescription|PrintOrderForSignature|PrintReceipt|PrintOrders FILE.xml");
-                return 2;
-            }
-            string xml = File.ReadAllText(args[1]);
             using (var service = new EvneZo.EvneZoService())
             {
+                string method = args.Count > 0 ? args[0] : "";
+                if (method == "EditTemplates") { service.EditTemplates(); return 0; }
+                if (method == "EditPrinterPreferences") { service.EditPrinterPreferences(); return 0; }
+                if (args.Count < 2)
+                {
+                    Console.Error.WriteLine("usage: example 002 PrintPrescription|PrintOrderForSignature|PrintReceipt|PrintOrders FILE.xml | EditTemplates | EditPrinterPreferences");
+                    return 2;
+                }
+                string xml = File.ReadAllText(args[1]);
                 bool printed;
                 switch (args[0])
                 {
@@ -31,7 +35,6 @@ namespace Example
                     default: Console.Error.WriteLine("unknown method: " + args[0]); return 2;
                 }
                 Console.WriteLine(args[0] + ": " + printed);
-                foreach (string e in Host.Session.EventLog) Console.WriteLine("event " + e);
             }
             return 0;
         }
