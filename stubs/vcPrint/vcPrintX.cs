@@ -50,7 +50,8 @@ namespace vcPrint
                 var bar = new Panel { Dock = DockStyle.Top, Height = 32 };
                 var btnPrint = new Button { Name = "btnPrint", Text = "&Print", Location = new Point(4, 4), Enabled = allowPrint };
                 var btnClose = new Button { Name = "btnClose", Text = "&Close", Location = new Point(84, 4) };
-                btnPrint.Click += (s, e) => document.Print();
+                // Mono's preview leaves its own controller on the document: print through the standard one.
+                btnPrint.Click += (s, e) => { document.PrintController = new StandardPrintController(); document.Print(); };
                 btnClose.Click += (s, e) => form.Close();
                 bar.Controls.AddRange(new Control[] { btnPrint, btnClose });
                 form.Controls.Add(preview);
