@@ -21,6 +21,7 @@ namespace Example
             switch (part)
             {
                 case "001": Start001(); break;
+                case "008": Start008(rest); break;
                 default:
                     Console.Error.WriteLine("usage: example PART [--patient N] [--user N] [--location N] [--site N] [arguments]");
                     return 2;

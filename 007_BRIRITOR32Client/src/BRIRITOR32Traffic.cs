@@ -258,7 +258,7 @@ namespace BRIRITOR32Client
                     {
                         // "Chop & write" out just the clinical document information - transform from SOAP def like this
                         String transformSheet = docTypeRequested == DocumentType.CCR ? "<?xml-stylesheet type=\"text/xsl\" href=\"CCR-MSC.xsl\"?>" : "<?xml-stylesheet type=\"text/xsl\" href=\"CCD.xsl\"?>";
-                        Type transformSheetType = docTypeRequested == DocumentType.CCR ? typeof(CyreRen.CV_CCRStyleSheet) : typeof(CyreRen.CV_CCDStyleSheet);
+                        string transformSheetFile = Path.Combine(Path.GetDirectoryName(typeof(BRIRITOR32Traffic).Assembly.Location), docTypeRequested == DocumentType.CCR ? "CCR-MSC.xsl" : "CCD.xsl");
                         StringBuilder workSb = new StringBuilder(c32results.@return);
                         foreach (EntityRef er in entityList)
                             workSb.Replace(er.entity, er.equivalent);
@@ -339,7 +339,7 @@ namespace BRIRITOR32Client
                                     transFormStream = new MemoryStream(docBytes);
                                     chopDoc = new XPathDocument(XmlReader.Create(transFormStream, new XmlReaderSettings { DtdProcessing = DtdProcessing.Ignore, XmlResolver = null }));
                                     xslt = new XslCompiledTransform(true);
-                                    xslt.Load(transformSheetType);
+                                    xslt.Load(transformSheetFile);
 
                                     // Output the transform result to a new memory stream
                                     chopStream = new MemoryStream();
@@ -357,11 +357,6 @@ namespace BRIRITOR32Client
                                         transFormStream.Close();
                                         transFormStream.Dispose();
                                     }
-                                    if (des != null)
-                                    {
-                                        des.Clear();
-                                        des.Dispose();
-                                    }
                                 }
 
                                 //Write out the final "page 1" to html
@@ -371,7 +366,7 @@ namespace BRIRITOR32Client
                                     docBytes = new byte[chopStream.Length];
                                     chopStream.Read(docBytes, 0, (int)chopStream.Length);
                                     outputFile = new FileStream(@"C:\c32\S" + BRIRITOR32Traffic.gSession.SessionID.ToString() + "_" + docId + ".html", FileMode.Create, FileAccess.Write);
-                                    crypto = new CryptoStream(outputFile, encryptor, CryptoStreamMode.Write);
+                                    crypto = new CryptoStream(outputFile, encryptor = des.CreateEncryptor(), CryptoStreamMode.Write);
                                     crypto.Write(docBytes, 0, docBytes.Length);
                                 }
                                 catch (Exception)
@@ -406,7 +401,7 @@ namespace BRIRITOR32Client
                                 try
                                 {
                                     xslt = new XslCompiledTransform(true);
-                                    xslt.Load(typeof(CyreRen.XMLStyleSheet));
+                                    xslt.Load(Path.Combine(Path.GetDirectoryName(typeof(BRIRITOR32Traffic).Assembly.Location), "XMLStyleSheet.xsl"));
                                     chopStream = new MemoryStream();
                                     xslt.Transform(chopDoc, null, chopStream);
                                 }
@@ -432,8 +427,8 @@ namespace BRIRITOR32Client
                                     chopStream.Position = 0;        // always remember this after the transform 
                                     docBytes = new byte[chopStream.Length];
                                     chopStream.Read(docBytes, 0, (int) chopStream.Length);
-                                    outputFile = new FileStream(@"C:\c32\S" + BRIRITOR32Traffic.gSession.SessionID.ToString() + "_Xml-" + docId + ".html", FileMode.Create, FileAccess.Write);
-                                    crypto = new CryptoStream(outputFile, encryptor, CryptoStreamMode.Write);
+                                    outputFile = new FileStream(@"C:\c32\S" + BRIRITOR32Traffic.gSession.SessionID.ToString() + "_xml-" + docId + ".html", FileMode.Create, FileAccess.Write);
+                                    crypto = new CryptoStream(outputFile, encryptor = des.CreateEncryptor(), CryptoStreamMode.Write);
                                     crypto.Write(docBytes, 0, docBytes.Length);
                                 }
                                 catch (Exception)

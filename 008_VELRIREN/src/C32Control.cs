@@ -463,7 +463,7 @@ namespace VELRIREN
                     if (File.Exists(fName + ".xml")) File.Delete(fName + ".xml");
 
                     fName = (top.IsCareView ? ("C:\\c32\\S" + top.gSession.SessionID + "_xml-") : "C:\\c32\\xml-") + msgIdUniquePart;
-                    if (File.Exists(fName)) File.Delete(fName);
+                    if (File.Exists(fName + ".html")) File.Delete(fName + ".html");
 
                     if (disposing && (this.components != null))
                     {
@@ -589,7 +589,7 @@ namespace VELRIREN
            
             this.InitializeComponent();
 
-            this.traffic = new BRIRITOR32Client.BRIRITOR32Traffic(top.gSession, (top.IsCareView ? BRIRITOR32Client.serverType.CareView : BRIRITOR32Client.serverType.CCDC), top.c32LocalIpPort);
+            this.traffic = new BRIRITOR32Client.BRIRITOR32Traffic(top.gSession, (top.IsCareView ? BRIRITOR32Client.serverType.OV_Server : BRIRITOR32Client.serverType.EHR_Server), top.c32LocalIpPort);
             this.traffic.URL = top.configSiteUrl;
         }
 

@@ -531,7 +531,7 @@ namespace VELRIREN {
                                         break;
                                     case 3:
                                         this.saveFileDialog1.FileName = this.saveFileDialog1.FileName + ".xml";
-                                        format = BRIRITOR32Client.DocumentOutputFormat.Xml;
+                                        format = BRIRITOR32Client.DocumentOutputFormat.XML;
                                         break;
                                     default:
                                         break;
@@ -539,7 +539,7 @@ namespace VELRIREN {
                             }
                             // The access is reported before anything is written, so it is sent
                             // even when the PDF options dialog is later cancelled.
-                            this.c32.traffic.ShowDocumentAccess(this.c32.msgIdUniquePart, this.gPatient.Handle.ToString(), BRIRITOR32Client.DocumentOutputDestination.File, format);
+                            this.c32.traffic.ShowDocumentAccess(this.c32.msgIdUniquePart, this.gPatient.Handle.ToString(), BRIRITOR32Client.DocumentOutputDestination.FILE, format);
                             // OpenFile creates the file at the chosen name, and each branch below
                             // closes the stream itself.
                             Stream dataStream = this.saveFileDialog1.OpenFile();
@@ -649,7 +649,7 @@ namespace VELRIREN {
         internal void btnPrint_Click(object sender, EventArgs e) {
             if (this.workingMode == OpModeType.C32) {
                 if (this.HasSecurityKey("CCDPRINT") == true) {
-                    this.c32.traffic.ShowDocumentAccess(this.c32.msgIdUniquePart, this.gPatient.Handle.ToString(), BRIRITOR32Client.DocumentOutputDestination.Screen, BRIRITOR32Client.DocumentOutputFormat.Text);
+                    this.c32.traffic.ShowDocumentAccess(this.c32.msgIdUniquePart, this.gPatient.Handle.ToString(), BRIRITOR32Client.DocumentOutputDestination.PRINT, BRIRITOR32Client.DocumentOutputFormat.HTML);
                     this.c32.C32Browser.ShowPrintDialog();
                 } else {
                     MessageBox.Show("VELRIRENComp: You do not have the required security key for this operation.", "Security Key Error.", MessageBoxButtons.OK, MessageBoxIcon.Stop);
@@ -762,7 +762,7 @@ namespace VELRIREN {
                             try {
                                 // Service references are released and nulled one at a time in this
                                 // order: site, encounter, patient, user.
-                                Marshal.ReleaseComObject(this.gSite);
+                                if (Marshal.IsComObject(this.gSite)) Marshal.ReleaseComObject(this.gSite);
                             } catch (Exception ex5) {
                                 string error = "VELRIRENComp:Marshal.ReleaseComObject:Site: " + ex5.Message;
                                 MessageBox.Show(error, "VELRIRENComp Dispose Exception", MessageBoxButtons.OK, MessageBoxIcon.Stop);
@@ -773,7 +773,7 @@ namespace VELRIREN {
 
                         if (null != this.gEncounter) {
                             try {
-                                Marshal.ReleaseComObject(this.gEncounter);
+                                if (Marshal.IsComObject(this.gEncounter)) Marshal.ReleaseComObject(this.gEncounter);
                             } catch (Exception ex6) {
                                 string error = "VELRIRENComp:Marshal.ReleaseComObject:Encounter: " + ex6.Message;
                                 MessageBox.Show(error, "VELRIRENComp Dispose Exception", MessageBoxButtons.OK, MessageBoxIcon.Stop);
@@ -784,7 +784,7 @@ namespace VELRIREN {
 
                         if (null != this.gPatient) {
                             try {
-                                Marshal.ReleaseComObject(this.gPatient);
+                                if (Marshal.IsComObject(this.gPatient)) Marshal.ReleaseComObject(this.gPatient);
                             } catch (Exception ex7) {
                                 string error = "VELRIRENComp:Marshal.ReleaseComObject:Patient: " + ex7.Message;
                                 MessageBox.Show(error, "VELRIRENComp Dispose Exception", MessageBoxButtons.OK, MessageBoxIcon.Stop);
@@ -795,7 +795,7 @@ namespace VELRIREN {
 
                         if (null != this.gUser) {
                             try {
-                                Marshal.ReleaseComObject(this.gUser);
+                                if (Marshal.IsComObject(this.gUser)) Marshal.ReleaseComObject(this.gUser);
                             } catch (Exception ex8) {
                                 string error = "VELRIRENComp:Marshal.ReleaseComObject:User: " + ex8.Message;
                                 MessageBox.Show(error, "VELRIRENComp Dispose Exception", MessageBoxButtons.OK, MessageBoxIcon.Stop);

@@ -21,6 +21,7 @@ namespace CSS_Encounter
     }
 
     /// <summary>The current encounter: location;FM date;service category, and its provider.</summary>
+    [System.Runtime.InteropServices.Guid("7EB7A0A7-A462-5085-B379-5CAC97296609")] // distinct class ids for FindServiceByCLSID
     public class EncounterClass : ICSS_Encounter
     {
         public int Location { get; set; }

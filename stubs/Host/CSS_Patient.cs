@@ -19,6 +19,7 @@ namespace CSS_Patient
     }
 
     /// <summary>The current patient; setting Handle takes that patient's name and HRN from the server.</summary>
+    [System.Runtime.InteropServices.Guid("3C5B7282-AC62-53EA-8EC4-67B8A5BFE348")] // distinct class ids for FindServiceByCLSID
     public class PatientClass : ICSS_Patient
     {
         public int Handle { get; set; }

@@ -11,6 +11,7 @@ namespace CSS_Site
     }
 
     /// <summary>The signed-in site; facility id and agency code come from the server's sites.</summary>
+    [System.Runtime.InteropServices.Guid("6D6EF2B0-7E87-5807-A800-1EDE9EE16968")] // distinct class ids for FindServiceByCLSID
     public class SiteClass : ICSS_Site
     {
         public int Handle { get; set; }

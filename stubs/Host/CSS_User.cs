@@ -21,6 +21,7 @@ namespace CSS_User
     }
 
     /// <summary>The signed-in user; name, provider flag and keys come from the server's users.</summary>
+    [System.Runtime.InteropServices.Guid("6C993FE1-E5F6-5375-994E-C645A1BD39B6")] // distinct class ids for FindServiceByCLSID
     public class UserClass : ICSS_User
     {
         public int Handle { get; set; }

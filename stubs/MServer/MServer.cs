@@ -42,7 +42,7 @@ namespace Stubs
                 string line = raw.TrimEnd();
                 if (line == "" || line.StartsWith("#")) continue;
                 if (line.StartsWith("[") && line.EndsWith("]"))
-                    Data[line.Substring(1, line.Length - 2)] = section = new List<string>();
+                    section = Rows(line.Substring(1, line.Length - 2)); // a section named again adds to it
                 else
                     section.Add(line);
             }

@@ -1,0 +1,216 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using BRIRITOR32Client;
+using Example;
+using Stubs;
+using VELRIREN;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// Jobs C1-C7: the C32 viewer (VELRIRENComp as the example creates it) with its C32Control and
+    /// BRIRITOR32Traffic against the stand-in repository on 127.0.0.1. Begin is left out: its
+    /// C32_Stop waits on WebBrowser.IsBusy, which never ends under Mono; so the tests drop the
+    /// browser before each reload and read the page C32_PostBrowser decrypted for it.
+    /// </summary>
+    public class C378Tests : IDisposable
+    {
+        public C378Tests()
+        {
+            MServer.Load();
+            Host.SetContext(new Dictionary<string, string>());
+        }
+
+        private VELRIRENComp form;
+
+        /// <summary>Without the browser, whose stop would wait on IsBusy for ever.</summary>
+        public void Dispose()
+        {
+            if (form != null) { form.c32.C32Browser = null; form.Dispose(); }
+            Program.Repository?.Dispose();
+        }
+
+        private VELRIRENComp Open(string option = null, string value = null)
+        {
+            if (option != null) Host.SetContext(new Dictionary<string, string> { [option] = value });
+            form = Program.Create008("C32", DocumentRepositoryServer.FreePort().ToString());
+            form.Handle.ToString(); // a handle for the session's calls to be marshalled to
+            // Under Mono the form's own Resize handler (which sets its size, AutoSize GrowAndShrink) never settles.
+            form.Resize -= form.VELRIRENComp_Resize;
+            form.c32.C32Browser = null;
+            // as VELRIRENComp_Begin readies the C32 viewer (its C32_Stop is the wait left out)
+            form.btnSave.Enabled = form.btnPrint.Enabled = form.c32.rdbShowHtml.Enabled = form.c32.rdbShowXml.Enabled = false;
+            return form;
+        }
+
+        private static void WaitFor(Func<bool> done, Dialogs dialogs = null)
+        {
+            var clock = Stopwatch.StartNew();
+            while (!done() && clock.ElapsedMilliseconds < 20000) { Application.DoEvents(); Thread.Sleep(20); }
+            Assert.True(done(), "timed out: " + string.Join(" / ", Host.Session.EventLog.Concat(dialogs?.Seen ?? new List<string>())));
+        }
+
+        private static List<string> RepositoryLog { get { lock (Program.Repository.Log) return Program.Repository.Log.ToList(); } }
+
+        /// <summary>Answers C32Selection by clicking the row of that document.</summary>
+        private static Action<Form> Pick(string docId) => dialog =>
+        {
+            if (!(dialog is C32Selection)) { dialog.Close(); return; }
+            var grid = dialog.Controls.OfType<DataGridView>().Single();
+            DataGridViewRow row = grid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells["colId"].Value == docId);
+            row.Selected = true;
+            typeof(DataGridView).GetMethod("OnCellClick", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(grid, new object[] { new DataGridViewCellEventArgs(0, row.Index) });
+        };
+
+        /// <summary>Retrieves the document picked in the list; returns the HTML put into the browser.</summary>
+        private static string Retrieve(VELRIRENComp form, string docId)
+        {
+            using (var dialogs = new Dialogs(Pick(docId)))
+            {
+                form.c32.C32_RetrieveDoc(form.c32LocalIpPort);
+                WaitFor(() => form.c32.rdbShowHtml.Enabled, dialogs);
+            }
+            return Shown(form);
+        }
+
+        /// <summary>The decrypted page C32_PostBrowser handed to the browser.</summary>
+        private static string Shown(VELRIRENComp form)
+        {
+            var stream = (Stream)typeof(C32Control).GetField("decryptStream", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form.c32);
+            return new StreamReader(stream).ReadToEnd();
+        }
+
+        private static string Status(VELRIRENComp form) => form.c32.Controls.Find("lblReqStatus", true).Single().Text;
+
+        [Fact]
+        public void C1_ThePickedDocumentIsRetrievedRenderedAndShown()
+        {
+            VELRIRENComp form = Open();
+            {
+                string html = Retrieve(form, "CCD-1001");
+                Assert.Equal(new[] { "GetDocumentsForPatient^1", "GetDocumentById^CCD-1001" }, RepositoryLog.Where(l => l.StartsWith("Get")));
+                Assert.Contains("C32Data^CCD-1001^CCD-1001", Host.Session.EventLog);
+                Assert.Equal("Complete", Status(form));
+                Assert.Contains("<title>Continuity of Care Document: DEMO,PATIENT ONE</title>", html);
+                Assert.Contains("ALICE PROVIDER, Demo Health Center &amp; Clinics", html);
+                Assert.Contains("Table of Contents", html);
+                foreach (string text in new[] { "Problems", "Essential hypertension", "Lisinopril 10 mg tablet, once daily", "Penicillin: hives" })
+                    Assert.Contains(text, html);
+                Assert.True(form.btnSave.Enabled && form.btnPrint.Enabled);
+            }
+        }
+
+        [Fact]
+        public void C2_TheXmlViewShowsTheSourceAsText()
+        {
+            VELRIRENComp form = Open();
+            {
+                Retrieve(form, "CCD-1001");
+                form.c32.C32Browser = null;
+                form.c32.rdbShowXml.PerformClick();
+                string html = Shown(form);
+                Assert.Contains("&lt;ClinicalDocument", html);
+                Assert.Contains("Essential hypertension", html);
+                Assert.Contains("&lt;/section&gt;", html);
+            }
+        }
+
+        [Fact]
+        public void C3_SaveAsXmlWritesTheDocumentAndLogsTheAccess()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "c378-" + Guid.NewGuid().ToString("N") + ".xml");
+            VELRIRENComp form = Open();
+            {
+                Retrieve(form, "CCD-1001");
+                using (new Dialogs(dialog =>
+                {
+                    var boxes = AllControls(dialog).OfType<ComboBox>().ToList();
+                    ComboBox types = boxes.Single(b => b.Items.Cast<object>().Any(i => i.ToString().Contains("Xml File")));
+                    types.SelectedIndex = 2;
+                    boxes.First(b => b != types && b.DropDownStyle != ComboBoxStyle.DropDownList).Text = file;
+                    AllControls(dialog).OfType<Button>().First(b => b.Text.Replace("&", "") == "Save").PerformClick();
+                }))
+                    form.btnSave.PerformClick();
+                WaitFor(() => RepositoryLog.Any(l => l.StartsWith("LogDocumentAccess")));
+            }
+            Assert.Contains("LogDocumentAccess^CCD-1001^1^XML^FILE", RepositoryLog);
+            string xml = File.ReadAllText(file);
+            File.Delete(file);
+            Assert.StartsWith("<?xml version=\"1.0\" encoding=\"UTF-8\"?><?xml-stylesheet type=\"text/xsl\" href=\"CCD.xsl\"?>", xml);
+            Assert.Contains("<title>Continuity of Care Document: DEMO,PATIENT ONE</title>", xml);
+            Assert.Contains("Demo Health Center &amp; Clinics", xml);
+        }
+
+        private static IEnumerable<Control> AllControls(Control c) => c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(AllControls(x)));
+
+        [Fact]
+        public void C6_AtAnISiteTheEhrRequestGoesOutWithPatientReplyAddressAndMessageId()
+        {
+            VELRIRENComp form = Open("site", "2");
+            {
+                form.c32.C32_RetrieveDoc(form.c32LocalIpPort);
+                WaitFor(() => RepositoryLog.Any());
+                string messageId = Status(form).Replace("In Progress - ", "");
+                Assert.StartsWith("urn:uuid:", messageId);
+                Assert.Equal("RetrieveDocument^1^http://127.0.0.1:" + (Program.Repository.Port + 1) + "/C32ReplyServiceSpace^" + messageId, RepositoryLog.Single());
+            }
+        }
+
+        [Fact]
+        public void C7_OptParamsReadsBackWhatItSetAndTheServerKeepsIt()
+        {
+            string key = "Viewer-" + Guid.NewGuid().ToString("N");
+            OptParams.set_Param(key, "XML");
+            Assert.Equal("XML", OptParams.get_Param(key));
+            Assert.Contains("101^BGO_Param" + key.Replace('-', '_') + "^XML", MServer.Rows("optparams"));
+            Assert.Equal("HTML", OptParams.get_Param("C32-Format", "PDF"));
+        }
+
+        [Fact]
+        public void ACcrDocumentIsRenderedWithTheCcrStylesheet()
+        {
+            VELRIRENComp form = Open();
+            {
+                string html = Retrieve(form, "CCR-2001");
+                foreach (string text in new[] { "<title>Continuity of Care Record</title>", "Referral summary: DEMO,PATIENT ONE", "CAROL  DOCTOR",
+                                                "Type 2 diabetes mellitus", "Metformin", "500 (mg)", "HbA1c: 7.2 (%)", "2026-11-20 14:15" })
+                    Assert.Contains(text, html);
+                Assert.Contains("href=\"CCR-MSC.xsl\"", form.c32.GetXmlFile());
+            }
+        }
+
+        [Fact]
+        public void AFailedLoginListsNothing()
+        {
+            VELRIRENComp form = Open("user", "0");
+            using (var dialogs = new Dialogs())
+            {
+                form.c32.C32_RetrieveDoc(form.c32LocalIpPort);
+                Assert.Equal(new[] { "LoginWithToken^^0" }, RepositoryLog);
+                Assert.Contains(dialogs.Seen, s => s.StartsWith("C32Control: C32 Web Service Open failed"));
+            }
+        }
+
+        [Fact]
+        public void AnUnknownDocumentIdFiresC32Error()
+        {
+            VELRIRENComp form = Open();
+            using (var dialogs = new Dialogs())
+            {
+                form.c32.traffic.RetrieveDocuments("1");
+                form.c32.traffic.RetrieveDocumentForPatient("NO-SUCH", "1", DocumentType.CCD);
+                WaitFor(() => Status(form).StartsWith("Error"));
+                Assert.Equal("Error: -1 - No document NO-SUCH", Status(form));
+                Assert.Contains("C32Error^NO-SUCH^-1^No document NO-SUCH", Host.Session.EventLog);
+            }
+        }
+    }
+}
