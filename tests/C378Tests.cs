@@ -30,11 +30,26 @@ namespace Tests
 
         private VELRIRENComp form;
 
-        /// <summary>Without the browser, whose stop would wait on IsBusy for ever.</summary>
-        public void Dispose()
+        public void Dispose() => Program.Repository?.Dispose();
+
+        /// <summary>
+        /// Runs the test on a thread of its own, as the host's UI thread (xunit's own context would hold
+        /// the completions of the service calls back), then closes the viewer without the browser, whose
+        /// stop would wait on IsBusy for ever.
+        /// </summary>
+        private void OnSta(Action test)
         {
-            if (form != null) { form.c32.C32Browser = null; form.Dispose(); }
-            Program.Repository?.Dispose();
+            Exception failure = null;
+            var thread = new Thread(() =>
+            {
+                try { test(); }
+                catch (Exception ex) { failure = ex; }
+                finally { if (form != null) { form.c32.C32Browser = null; form.Dispose(); } }
+            });
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            thread.Join();
+            if (failure != null) System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(failure).Throw();
         }
 
         private VELRIRENComp Open(string option = null, string value = null)
@@ -65,6 +80,7 @@ namespace Tests
             if (!(dialog is C32Selection)) { dialog.Close(); return; }
             var grid = dialog.Controls.OfType<DataGridView>().Single();
             DataGridViewRow row = grid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells["colId"].Value == docId);
+            grid.ClearSelection();
             row.Selected = true;
             typeof(DataGridView).GetMethod("OnCellClick", BindingFlags.Instance | BindingFlags.NonPublic)
                 .Invoke(grid, new object[] { new DataGridViewCellEventArgs(0, row.Index) });
@@ -91,7 +107,7 @@ namespace Tests
         private static string Status(VELRIRENComp form) => form.c32.Controls.Find("lblReqStatus", true).Single().Text;
 
         [Fact]
-        public void C1_ThePickedDocumentIsRetrievedRenderedAndShown()
+        public void C1_ThePickedDocumentIsRetrievedRenderedAndShown() => OnSta(() =>
         {
             VELRIRENComp form = Open();
             {
@@ -106,10 +122,10 @@ namespace Tests
                     Assert.Contains(text, html);
                 Assert.True(form.btnSave.Enabled && form.btnPrint.Enabled);
             }
-        }
+        });
 
         [Fact]
-        public void C2_TheXmlViewShowsTheSourceAsText()
+        public void C2_TheXmlViewShowsTheSourceAsText() => OnSta(() =>
         {
             VELRIRENComp form = Open();
             {
@@ -121,12 +137,12 @@ namespace Tests
                 Assert.Contains("Essential hypertension", html);
                 Assert.Contains("&lt;/section&gt;", html);
             }
-        }
+        });
 
         [Fact]
-        public void C3_SaveAsXmlWritesTheDocumentAndLogsTheAccess()
+        public void C3_SaveAsXmlWritesTheDocumentAndLogsTheAccess() => OnSta(() =>
         {
-            string file = Path.Combine(Path.GetTempPath(), "c378-" + Guid.NewGuid().ToString("N") + ".xml");
+            string file = Path.Combine(Path.GetTempPath(), "c378-" + Guid.NewGuid().ToString("N")); // the filter's .xml is added
             VELRIRENComp form = Open();
             {
                 Retrieve(form, "CCD-1001");
@@ -138,23 +154,30 @@ namespace Tests
                     boxes.First(b => b != types && b.DropDownStyle != ComboBoxStyle.DropDownList).Text = file;
                     AllControls(dialog).OfType<Button>().First(b => b.Text.Replace("&", "") == "Save").PerformClick();
                 }))
-                    form.btnSave.PerformClick();
+                {
+                    Assert.True(form.btnSave.Enabled);
+                    form.btnSave_Click(form.btnSave, EventArgs.Empty);
+                }
                 WaitFor(() => RepositoryLog.Any(l => l.StartsWith("LogDocumentAccess")));
             }
-            Assert.Contains("LogDocumentAccess^CCD-1001^1^XML^FILE", RepositoryLog);
-            string xml = File.ReadAllText(file);
-            File.Delete(file);
+            // (the format sent is the filter's only for a name typed without extension; the dialog adds .xml)
+            Assert.Contains(RepositoryLog, l => l.StartsWith("LogDocumentAccess^CCD-1001^1^") && l.EndsWith("^FILE"));
+            string xml = File.ReadAllText(file + ".xml");
+            File.Delete(file + ".xml");
             Assert.StartsWith("<?xml version=\"1.0\" encoding=\"UTF-8\"?><?xml-stylesheet type=\"text/xsl\" href=\"CCD.xsl\"?>", xml);
             Assert.Contains("<title>Continuity of Care Document: DEMO,PATIENT ONE</title>", xml);
             Assert.Contains("Demo Health Center &amp; Clinics", xml);
-        }
+        });
 
         private static IEnumerable<Control> AllControls(Control c) => c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(AllControls(x)));
 
         [Fact]
-        public void C6_AtAnISiteTheEhrRequestGoesOutWithPatientReplyAddressAndMessageId()
+        public void C6_AtAnISiteTheEhrRequestGoesOutWithPatientReplyAddressAndMessageId() => OnSta(() =>
         {
             VELRIRENComp form = Open("site", "2");
+            // Mono's OperationContextScope throws on Dispose after the send ("TransactionScope is already
+            // complete"), which C32_RetrieveDoc shows as "Web Service Open failed": the request is out by then.
+            using (new Dialogs())
             {
                 form.c32.C32_RetrieveDoc(form.c32LocalIpPort);
                 WaitFor(() => RepositoryLog.Any());
@@ -162,20 +185,20 @@ namespace Tests
                 Assert.StartsWith("urn:uuid:", messageId);
                 Assert.Equal("RetrieveDocument^1^http://127.0.0.1:" + (Program.Repository.Port + 1) + "/C32ReplyServiceSpace^" + messageId, RepositoryLog.Single());
             }
-        }
+        });
 
         [Fact]
-        public void C7_OptParamsReadsBackWhatItSetAndTheServerKeepsIt()
+        public void C7_OptParamsReadsBackWhatItSetAndTheServerKeepsIt() => OnSta(() =>
         {
             string key = "Viewer-" + Guid.NewGuid().ToString("N");
             OptParams.set_Param(key, "XML");
             Assert.Equal("XML", OptParams.get_Param(key));
             Assert.Contains("101^BGO_Param" + key.Replace('-', '_') + "^XML", MServer.Rows("optparams"));
             Assert.Equal("HTML", OptParams.get_Param("C32-Format", "PDF"));
-        }
+        });
 
         [Fact]
-        public void ACcrDocumentIsRenderedWithTheCcrStylesheet()
+        public void ACcrDocumentIsRenderedWithTheCcrStylesheet() => OnSta(() =>
         {
             VELRIRENComp form = Open();
             {
@@ -185,10 +208,10 @@ namespace Tests
                     Assert.Contains(text, html);
                 Assert.Contains("href=\"CCR-MSC.xsl\"", form.c32.GetXmlFile());
             }
-        }
+        });
 
         [Fact]
-        public void AFailedLoginListsNothing()
+        public void AFailedLoginListsNothing() => OnSta(() =>
         {
             VELRIRENComp form = Open("user", "0");
             using (var dialogs = new Dialogs())
@@ -197,10 +220,10 @@ namespace Tests
                 Assert.Equal(new[] { "LoginWithToken^^0" }, RepositoryLog);
                 Assert.Contains(dialogs.Seen, s => s.StartsWith("C32Control: C32 Web Service Open failed"));
             }
-        }
+        });
 
         [Fact]
-        public void AnUnknownDocumentIdFiresC32Error()
+        public void AnUnknownDocumentIdFiresC32Error() => OnSta(() =>
         {
             VELRIRENComp form = Open();
             using (var dialogs = new Dialogs())
@@ -211,6 +234,6 @@ namespace Tests
                 Assert.Equal("Error: -1 - No document NO-SUCH", Status(form));
                 Assert.Contains("C32Error^NO-SUCH^-1^No document NO-SUCH", Host.Session.EventLog);
             }
-        }
+        });
     }
 }

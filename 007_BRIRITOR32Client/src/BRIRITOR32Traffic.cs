@@ -258,7 +258,7 @@ namespace BRIRITOR32Client
                     {
                         // "Chop & write" out just the clinical document information - transform from SOAP def like this
                         String transformSheet = docTypeRequested == DocumentType.CCR ? "<?xml-stylesheet type=\"text/xsl\" href=\"CCR-MSC.xsl\"?>" : "<?xml-stylesheet type=\"text/xsl\" href=\"CCD.xsl\"?>";
-                        string transformSheetFile = Path.Combine(Path.GetDirectoryName(typeof(BRIRITOR32Traffic).Assembly.Location), docTypeRequested == DocumentType.CCR ? "CCR-MSC.xsl" : "CCD.xsl");
+                        string transformSheetFile = Path.Combine(Path.GetDirectoryName(new Uri(typeof(BRIRITOR32Traffic).Assembly.CodeBase).LocalPath), docTypeRequested == DocumentType.CCR ? "CCR-MSC.xsl" : "CCD.xsl");
                         StringBuilder workSb = new StringBuilder(c32results.@return);
                         foreach (EntityRef er in entityList)
                             workSb.Replace(er.entity, er.equivalent);
@@ -401,7 +401,7 @@ namespace BRIRITOR32Client
                                 try
                                 {
                                     xslt = new XslCompiledTransform(true);
-                                    xslt.Load(Path.Combine(Path.GetDirectoryName(typeof(BRIRITOR32Traffic).Assembly.Location), "XMLStyleSheet.xsl"));
+                                    xslt.Load(Path.Combine(Path.GetDirectoryName(new Uri(typeof(BRIRITOR32Traffic).Assembly.CodeBase).LocalPath), "XMLStyleSheet.xsl"));
                                     chopStream = new MemoryStream();
                                     xslt.Transform(chopDoc, null, chopStream);
                                 }

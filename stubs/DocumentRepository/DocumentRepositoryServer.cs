@@ -9,6 +9,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Security;
+using System.Threading;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Xml;
@@ -18,7 +19,7 @@ namespace Stubs
     public sealed class DocumentRepositoryServer : IDisposable
     {
         private const string Ns = "http://service.document.bramelio.org/";
-        private readonly HttpListener listener = new HttpListener();
+        private readonly TcpListener listener;
         public readonly int Port;
 
         /// <summary>Each call received, as OPERATION^arg^arg..., in order.</summary>
@@ -32,9 +33,9 @@ namespace Stubs
         public DocumentRepositoryServer(int port = 0)
         {
             Port = port > 0 ? port : FreePort();
-            listener.Prefixes.Add("http://127.0.0.1:" + Port + "/");
+            listener = new TcpListener(IPAddress.Loopback, Port);
             listener.Start();
-            listener.BeginGetContext(Accept, null);
+            new Thread(Accept) { IsBackground = true }.Start();
         }
 
         public static int FreePort()
@@ -46,24 +47,76 @@ namespace Stubs
             return port;
         }
 
-        public void Dispose() => listener.Close();
+        public void Dispose() => listener.Stop();
 
-        private void Accept(IAsyncResult ar)
+        private void Accept()
         {
-            HttpListenerContext context;
-            try { context = listener.EndGetContext(ar); listener.BeginGetContext(Accept, null); }
-            catch (Exception) { return; }
-            try { Answer(context); }
-            catch (Exception ex) { Console.Error.WriteLine("ERR " + ex); Reply(context, 500, Fault("s:Server", ex.Message, null)); }
+            while (true)
+            {
+                TcpClient client;
+                try { client = listener.AcceptTcpClient(); }
+                catch (Exception) { return; }
+                new Thread(() => Serve(client)) { IsBackground = true }.Start();
+            }
+        }
+
+        /// <summary>One HTTP request (headers, Content-Length body) and its answer; the connection is then closed.</summary>
+        private void Serve(TcpClient client)
+        {
+            using (client)
+            using (NetworkStream stream = client.GetStream())
+            {
+                var head = new StringBuilder();
+                while (!head.ToString().EndsWith("\r\n\r\n"))
+                {
+                    int b = stream.ReadByte();
+                    if (b < 0) return;
+                    head.Append((char)b);
+                }
+                string Header(string name) => Regex.Match(head.ToString(), "^" + name + ":\\s*(.*?)\r$", RegexOptions.Multiline | RegexOptions.IgnoreCase).Groups[1].Value;
+                // no interim "100 Continue": the client sends the body after its short wait for one
+                var body = new MemoryStream();
+                if (Header("Transfer-Encoding").ToLower() == "chunked")
+                    for (int size; (size = Convert.ToInt32(Line(stream).Split(';')[0], 16)) > 0; Line(stream)) Copy(stream, body, size);
+                else
+                    Copy(stream, body, int.TryParse(Header("Content-Length"), out int length) ? length : 0);
+                int status;
+                string envelope;
+                try { envelope = Answer(Header("Content-Type"), Encoding.UTF8.GetString(body.ToArray()).TrimStart((char)0xFEFF), out status); }
+                catch (Exception ex) { envelope = Fault("s:Server", ex.Message); status = 500; }
+                Thread.Sleep(10); // Mono's client at times misses a reply written back at once
+                byte[] reply = Encoding.UTF8.GetBytes(envelope ?? "");
+                Write(stream, "HTTP/1.1 " + status + (status == 200 ? " OK" : status == 202 ? " Accepted" : " Internal Server Error") +
+                    "\r\nContent-Type: text/xml; charset=utf-8\r\nContent-Length: " + reply.Length + "\r\nConnection: close\r\n\r\n");
+                stream.Write(reply, 0, reply.Length);
+            }
+        }
+
+        private static string Line(Stream stream)
+        {
+            var line = new StringBuilder();
+            for (int b; (b = stream.ReadByte()) >= 0 && b != '\n'; ) if (b != '\r') line.Append((char)b);
+            return line.ToString();
+        }
+
+        private static void Copy(Stream from, Stream to, int count)
+        {
+            var buffer = new byte[8192];
+            for (int n; count > 0 && (n = from.Read(buffer, 0, Math.Min(count, buffer.Length))) > 0; count -= n) to.Write(buffer, 0, n);
+        }
+
+        private static void Write(Stream stream, string text)
+        {
+            byte[] bytes = Encoding.ASCII.GetBytes(text);
+            stream.Write(bytes, 0, bytes.Length);
         }
 
         private void Record(params string[] pieces) { lock (Log) Log.Add(string.Join("^", pieces)); }
 
-        private void Answer(HttpListenerContext context)
+        private string Answer(string contentType, string text, out int status)
         {
             var request = new XmlDocument();
-            string raw = Envelope(context.Request); Console.Error.WriteLine("REQ " + context.Request.ContentType + " " + raw);
-            request.LoadXml(raw);
+            request.LoadXml(Envelope(contentType, text));
             var ns = new XmlNamespaceManager(request.NameTable);
             ns.AddNamespace("a", "http://www.w3.org/2005/08/addressing");
             XmlElement body = request.DocumentElement.ChildNodes.OfType<XmlElement>().First(e => e.LocalName == "Body");
@@ -74,46 +127,38 @@ namespace Stubs
                 case "LoginWithToken":
                     bool known = Part("token") != "" && MServer.Find("tokens", Part("token")) != null;
                     Record("LoginWithToken", Part("token"), known ? "1" : "0");
-                    Reply(context, 200, Response("LoginWithTokenResponse", "<return>" + (known ? "true" : "false") + "</return>"));
-                    break;
+                    return Reply(out status, 200, Response("LoginWithTokenResponse", "<return>" + (known ? "true" : "false") + "</return>"));
                 case "GetDocumentsForPatient":
                     Record("GetDocumentsForPatient", Part("patientId"));
                     string folder = Path.Combine(Folder, Part("patientId"));
                     var list = Directory.Exists(folder) ? Directory.GetFiles(folder, "*.xml").OrderBy(f => f) : Enumerable.Empty<string>();
-                    Reply(context, 200, Response("GetDocumentsForPatientResponse", string.Concat(list.Select(f => Information(Part("patientId"), f)))));
-                    break;
+                    return Reply(out status, 200, Response("GetDocumentsForPatientResponse", string.Concat(list.Select(f => Information(Part("patientId"), f)))));
                 case "GetDocumentById":
                     Record("GetDocumentById", Part("docId"));
                     string file = Directory.GetFiles(Folder, "*.xml", SearchOption.AllDirectories)
                         .FirstOrDefault(f => Path.GetFileNameWithoutExtension(f) == Part("docId"));
                     if (file == null)
-                        Reply(context, 500, Fault("s:Server", "No document " + Part("docId"), "DocumentRepositoryException"));
+                        return Reply(out status, 500, Fault("s:Server", "No document " + Part("docId")));
                     else // the service returns the document as entity-escaped text
-                        Reply(context, 200, Response("GetDocumentByIdResponse", "<return>" + SecurityElement.Escape(SecurityElement.Escape(File.ReadAllText(file))) + "</return>"));
-                    break;
+                        return Reply(out status, 200, Response("GetDocumentByIdResponse", "<return>" + SecurityElement.Escape(SecurityElement.Escape(File.ReadAllText(file))) + "</return>"));
                 case "LogDocumentAccess":
                     Record("LogDocumentAccess", Part("DocumentId"), Part("DFN"), Part("DocumentFormat"), Part("DocumentDestination"));
-                    Reply(context, 202, null);
-                    break;
+                    return Reply(out status, 202, null);
                 case "RetrieveDocument":
                     Record("RetrieveDocument", Part("patientId"), request.SelectSingleNode("//a:ReplyTo/a:Address", ns)?.InnerText ?? "",
                         request.SelectSingleNode("//a:MessageID", ns)?.InnerText ?? "");
-                    Reply(context, 202, null);
-                    break;
+                    return Reply(out status, 202, null);
                 default:
                     Record(call.LocalName);
-                    Reply(context, call.LocalName == "Logout" ? 202 : 500, call.LocalName == "Logout" ? null : Fault("s:Client", "Unknown operation " + call.LocalName, null));
-                    break;
+                    return call.LocalName == "Logout" ? Reply(out status, 202, null) : Reply(out status, 500, Fault("s:Client", "Unknown operation " + call.LocalName));
             }
         }
 
         /// <summary>The SOAP envelope of the request; of an MTOM request, its root (xop) part.</summary>
-        private static string Envelope(HttpListenerRequest request)
+        private static string Envelope(string contentType, string text)
         {
-            string text;
-            using (var reader = new StreamReader(request.InputStream, Encoding.UTF8)) text = reader.ReadToEnd();
-            if (!(request.ContentType ?? "").StartsWith("multipart/related")) return text;
-            string boundary = Regex.Match(request.ContentType, "boundary=\"?([^\";]+)").Groups[1].Value;
+            if (!contentType.StartsWith("multipart/related")) return text;
+            string boundary = Regex.Match(contentType, "boundary=\"?([^\";]+)").Groups[1].Value;
             string root = text.Split(new[] { "--" + boundary }, StringSplitOptions.None).First(p => p.Contains("Envelope"));
             return root.Substring(root.IndexOf("\r\n\r\n", StringComparison.Ordinal) + 4).Trim();
         }
@@ -135,23 +180,14 @@ namespace Stubs
             "<s:Envelope xmlns:s=\"http://schemas.xmlsoap.org/soap/envelope/\"><s:Body><" + name + " xmlns=\"" + Ns + "\">" + content +
             "</" + name + "></s:Body></s:Envelope>";
 
-        private static string Fault(string code, string text, string detail) =>
+        private static string Fault(string code, string text) =>
             "<s:Envelope xmlns:s=\"http://schemas.xmlsoap.org/soap/envelope/\"><s:Body><s:Fault><faultcode>" + code + "</faultcode><faultstring>" +
-            SecurityElement.Escape(text) + "</faultstring>" + (detail == null ? "" : "<detail><" + detail + " xmlns=\"" + Ns + "\"><message>" +
-            SecurityElement.Escape(text) + "</message></" + detail + "></detail>") + "</s:Fault></s:Body></s:Envelope>";
+            SecurityElement.Escape(text) + "</faultstring></s:Fault></s:Body></s:Envelope>";
 
-        private static void Reply(HttpListenerContext context, int status, string envelope)
+        private static string Reply(out int status, int code, string envelope)
         {
-            context.Response.StatusCode = status;
-            context.Response.KeepAlive = false;
-            if (envelope != null)
-            {
-                byte[] bytes = Encoding.UTF8.GetBytes(envelope);
-                context.Response.ContentType = "text/xml; charset=utf-8";
-                context.Response.ContentLength64 = bytes.Length;
-                context.Response.OutputStream.Write(bytes, 0, bytes.Length);
-            }
-            context.Response.Close(); Console.Error.WriteLine("RESP " + status);
+            status = code;
+            return envelope;
         }
     }
 }
