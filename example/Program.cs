@@ -25,6 +25,7 @@ namespace Example
                 case "005": Start005(rest); break;
                 case "004": Start004(rest); break;
                 case "002": if (Start002(rest) != 0) return 2; break;
+                case "008": Start008(rest); break;
                 default:
                     Console.Error.WriteLine("usage: example PART [--patient N] [--user N] [--location N] [--site N] [arguments]");
                     return 2;
