@@ -60,7 +60,7 @@ namespace Stubs
             }
         }
 
-        /// <summary>One HTTP request (headers, Content-Length body) and its answer; the connection is then closed.</summary>
+        /// <summary>One HTTP request (headers, then a Content-Length or chunked body) and its answer; the connection is then closed.</summary>
         private void Serve(TcpClient client)
         {
             using (client)
@@ -84,11 +84,15 @@ namespace Stubs
                 string envelope;
                 try { envelope = Answer(Header("Content-Type"), Encoding.UTF8.GetString(body.ToArray()).TrimStart((char)0xFEFF), out status); }
                 catch (Exception ex) { envelope = Fault("s:Server", ex.Message); status = 500; }
-                Thread.Sleep(10); // Mono's client at times misses a reply written back at once
                 byte[] reply = Encoding.UTF8.GetBytes(envelope ?? "");
                 Write(stream, "HTTP/1.1 " + status + (status == 200 ? " OK" : status == 202 ? " Accepted" : " Internal Server Error") +
                     "\r\nContent-Type: text/xml; charset=utf-8\r\nContent-Length: " + reply.Length + "\r\nConnection: close\r\n\r\n");
                 stream.Write(reply, 0, reply.Length);
+                // Close gracefully: what the client still sends is read first, else the close
+                // resets the connection and the client can lose the reply.
+                client.Client.Shutdown(SocketShutdown.Send);
+                client.ReceiveTimeout = 5000;
+                try { while (stream.Read(new byte[4096], 0, 4096) > 0) { } } catch (IOException) { }
             }
         }
 
