@@ -222,7 +222,7 @@ namespace Tests
             }
         });
 
-        [Fact]
+        [Fact(Skip = "Under Mono a second document retrieval in one process at times gets no reply from the stand-in repository (open: issue 9)")]
         public void AnUnknownDocumentIdFiresC32Error() => OnSta(() =>
         {
             VELRIRENComp form = Open();
