@@ -42,6 +42,9 @@ namespace Tests
             Exception failure = null;
             var thread = new Thread(() =>
             {
+                // no WinForms context on this thread: under Mono a blocking service call made from a thread
+                // with one never gets its reply read
+                WindowsFormsSynchronizationContext.AutoInstall = false;
                 try { test(); }
                 catch (Exception ex) { failure = ex; }
                 finally { if (form != null) { form.c32.C32Browser = null; form.Dispose(); } }
@@ -106,7 +109,7 @@ namespace Tests
 
         private static string Status(VELRIRENComp form) => form.c32.Controls.Find("lblReqStatus", true).Single().Text;
 
-        [Fact(Skip = "Under Mono a second document retrieval in one process at times gets no reply from the stand-in repository (open: issue 9)")]
+        [Fact]
         public void C1_ThePickedDocumentIsRetrievedRenderedAndShown() => OnSta(() =>
         {
             VELRIRENComp form = Open();
@@ -124,7 +127,7 @@ namespace Tests
             }
         });
 
-        [Fact(Skip = "Under Mono a second document retrieval in one process at times gets no reply from the stand-in repository (open: issue 9)")]
+        [Fact]
         public void C2_TheXmlViewShowsTheSourceAsText() => OnSta(() =>
         {
             VELRIRENComp form = Open();
@@ -139,7 +142,7 @@ namespace Tests
             }
         });
 
-        [Fact(Skip = "Under Mono a second document retrieval in one process at times gets no reply from the stand-in repository (open: issue 9)")]
+        [Fact]
         public void C3_SaveAsXmlWritesTheDocumentAndLogsTheAccess() => OnSta(() =>
         {
             string file = Path.Combine(Path.GetTempPath(), "c378-" + Guid.NewGuid().ToString("N")); // the filter's .xml is added
@@ -197,7 +200,7 @@ namespace Tests
             Assert.Equal("HTML", OptParams.get_Param("C32-Format", "PDF"));
         });
 
-        [Fact(Skip = "Under Mono a second document retrieval in one process at times gets no reply from the stand-in repository (open: issue 9)")]
+        [Fact]
         public void ACcrDocumentIsRenderedWithTheCcrStylesheet() => OnSta(() =>
         {
             VELRIRENComp form = Open();
@@ -222,7 +225,7 @@ namespace Tests
             }
         });
 
-        [Fact(Skip = "Under Mono a second document retrieval in one process at times gets no reply from the stand-in repository (open: issue 9)")]
+        [Fact]
         public void AnUnknownDocumentIdFiresC32Error() => OnSta(() =>
         {
             VELRIRENComp form = Open();

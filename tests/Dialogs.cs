@@ -22,13 +22,17 @@ namespace Tests
         public Dialogs(Action<Form> answer = null)
         {
             known = new HashSet<Form>(Application.OpenForms.Cast<Form>());
+            // Mono's file dialogs open on the desktop folder and warn, modally, where there is none
+            System.IO.Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory));
             timer.Tick += (s, e) =>
             {
                 foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Visible && !known.Contains(f)).ToList())
                 {
                     known.Add(form);
                     Seen.Add(form.Text + ": " + string.Join(" ", Texts(form)));
-                    if (answer != null) answer(form); else form.Close();
+                    Action<Form> reply = answer ?? (f => f.Close());
+                    // a window that another thread opened (a service call's callback) is answered on that thread
+                    if (form.InvokeRequired) form.BeginInvoke(reply, form); else reply(form);
                 }
             };
             timer.Start();
