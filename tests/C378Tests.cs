@@ -151,11 +151,11 @@ namespace Tests
                 Retrieve(form, "CCD-1001");
                 using (new Dialogs(dialog =>
                 {
-                    var boxes = AllControls(dialog).OfType<ComboBox>().ToList();
+                    var boxes = Dialogs.All(dialog).OfType<ComboBox>().ToList();
                     ComboBox types = boxes.Single(b => b.Items.Cast<object>().Any(i => i.ToString().Contains("Xml File")));
                     types.SelectedIndex = 2;
                     boxes.First(b => b != types && b.DropDownStyle != ComboBoxStyle.DropDownList).Text = file;
-                    AllControls(dialog).OfType<Button>().First(b => b.Text.Replace("&", "") == "Save").PerformClick();
+                    Dialogs.All(dialog).OfType<Button>().First(b => b.Text.Replace("&", "") == "Save").PerformClick();
                 }))
                 {
                     Assert.True(form.btnSave.Enabled);
@@ -171,8 +171,6 @@ namespace Tests
             Assert.Contains("<title>Continuity of Care Document: DEMO,PATIENT ONE</title>", xml);
             Assert.Contains("Demo Health Center &amp; Clinics", xml);
         });
-
-        private static IEnumerable<Control> AllControls(Control c) => c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(AllControls(x)));
 
         [Fact]
         public void C6_AtAnISiteTheEhrRequestGoesOutWithPatientReplyAddressAndMessageId() => OnSta(() =>

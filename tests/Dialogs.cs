@@ -39,7 +39,13 @@ namespace Tests
         }
 
         public static IEnumerable<string> Texts(Control control) =>
-            control.Controls.Cast<Control>().SelectMany(c => new[] { c.Text }.Concat(Texts(c))).Where(t => !string.IsNullOrEmpty(t));
+            All(control).Select(c => c.Text).Where(t => !string.IsNullOrEmpty(t));
+
+        /// <summary>A control's controls, all levels down.</summary>
+        public static IEnumerable<Control> All(Control c) => c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(All(x)));
+
+        public static T Find<T>(Control parent, string name) where T : Control =>
+            (T)parent.Controls.Find(name, true).Single();
 
         public void Dispose() => timer.Dispose();
     }

@@ -8,6 +8,7 @@ using EvneZo;
 using Example;
 using Stubs;
 using Xunit;
+using static Tests.Dialogs;
 
 namespace Tests
 {
@@ -23,13 +24,8 @@ namespace Tests
             Host.SetContext(new Dictionary<string, string>());
         }
 
-        private static T Find<T>(Control parent, string name) where T : Control =>
-            (T)parent.Controls.Find(name, true).Single();
-
         private static Button Button(Control parent, string text) =>
             parent.Controls.Find(text, true).OfType<Button>().Concat(All(parent).OfType<Button>().Where(b => b.Text.Replace("&", "") == text)).First();
-
-        private static IEnumerable<Control> All(Control c) => c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(All(x)));
 
         private static void Raise(Control control, string method) =>
             control.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(EventArgs) }, null)

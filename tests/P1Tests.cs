@@ -5,6 +5,7 @@ using BEHPCP;
 using Example;
 using Stubs;
 using Xunit;
+using static Tests.Dialogs;
 
 namespace Tests
 {
@@ -16,9 +17,6 @@ namespace Tests
             MServer.Load();
             Host.SetContext(new Dictionary<string, string>());
         }
-
-        private static T Find<T>(Control parent, string name) where T : Control =>
-            (T)parent.Controls.Find(name, true).Single();
 
         private static void Type(TextBox box, string text, Keys key = Keys.None)
         {

@@ -11,6 +11,7 @@ using GalvoZa.BEH.MDAO.FORMS;
 using MSC.VC.Common;
 using Stubs;
 using Xunit;
+using static Tests.Dialogs;
 
 namespace Tests
 {
@@ -90,8 +91,6 @@ namespace Tests
                     break;
             }
         }
-
-        protected static IEnumerable<Control> All(Control c) => c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(All(x)));
 
         protected static T Find<T>(Control parent, string name) where T : Control =>
             (T)parent.Controls.Find(name, true).First();

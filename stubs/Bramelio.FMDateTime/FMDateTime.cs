@@ -159,12 +159,7 @@ namespace Bramelio.FMDateTime.VC
     public class FMDateTimeFormatter : IFMDateTimeFormatter
     {
         /// <summary>YYYMMDD, with .HHMMSS (trailing zeros dropped) when the time is not midnight.</summary>
-        public string Format(DateTime dt)
-        {
-            string date = ((dt.Year - 1700) * 10000 + dt.Month * 100 + dt.Day).ToString();
-            string time = dt.ToString("HHmmss").TrimEnd('0');
-            return time == "" ? date : date + "." + time;
-        }
+        public string Format(DateTime dt) => MSC.VC.Common.DateFunctions.DateToFMDateStr(dt);
     }
 
     /// <summary>

@@ -302,16 +302,7 @@ namespace EvneZo.Templates
 
         private Template BuildTemplate()
         {
-            var template = new Template
-            {
-                PageWidth = _template.PageWidth,
-                PageHeight = _template.PageHeight,
-                TopMargin = _template.TopMargin,
-                BottomMargin = _template.BottomMargin,
-                LeftMargin = _template.LeftMargin,
-                RightMargin = _template.RightMargin
-            };
-            template.UpdateFont(_template.FontFamily, _template.FontEmSize);
+            var template = _template.DeepCopy();
             template.ReplaceItemConfigurations(_fields.Where((f, i) => _enabled[i]).Select(
                 f => new FieldConfiguration(f.Id) { Label = f.Label, Line = f.Line, Column = f.Column }));
             return template;
