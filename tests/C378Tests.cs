@@ -47,7 +47,7 @@ namespace Tests
                 WindowsFormsSynchronizationContext.AutoInstall = false;
                 try { test(); }
                 catch (Exception ex) { failure = ex; }
-                finally { if (form != null) { form.c32.C32Browser = null; form.Dispose(); } }
+                finally { if (form != null) { DropBrowser(form); form.Dispose(); } }
             });
             thread.SetApartmentState(ApartmentState.STA);
             thread.Start();
@@ -66,6 +66,17 @@ namespace Tests
             // as VELRIRENComp_Begin readies the C32 viewer (its C32_Stop is the wait left out)
             form.btnSave.Enabled = form.btnPrint.Enabled = form.c32.rdbShowHtml.Enabled = form.c32.rdbShowXml.Enabled = false;
             return form;
+        }
+
+        /// <summary>
+        /// Drops the browser as C32_StopBrowser does, less its wait on IsBusy: the page's streams are
+        /// closed with it (C32_StopBrowser without a browser forgets them open).
+        /// </summary>
+        private static void DropBrowser(VELRIRENComp form)
+        {
+            foreach (string name in new[] { "decryptStream", "encryptedFile" })
+                ((Stream)typeof(C32Control).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form.c32))?.Dispose();
+            form.c32.C32Browser = null;
         }
 
         private static void WaitFor(Func<bool> done, Dialogs dialogs = null)
@@ -133,7 +144,7 @@ namespace Tests
             VELRIRENComp form = Open();
             {
                 Retrieve(form, "CCD-1001");
-                form.c32.C32Browser = null;
+                DropBrowser(form);
                 form.c32.rdbShowXml.PerformClick();
                 string html = Shown(form);
                 Assert.Contains("&lt;ClinicalDocument", html);
@@ -209,6 +220,18 @@ namespace Tests
                     Assert.Contains(text, html);
                 Assert.Contains("href=\"CCR-MSC.xsl\"", form.c32.GetXmlFile());
             }
+        });
+
+        [Fact]
+        public void ADocumentWhoseXmlWasReadIsRetrievedAgain() => OnSta(() =>
+        {
+            VELRIRENComp form = Open();
+            Retrieve(form, "CCD-1001");
+            Assert.Contains("<ClinicalDocument", form.c32.GetXmlFile());
+            DropBrowser(form);
+            form.c32.rdbShowHtml.Enabled = false;
+            Assert.Contains("Essential hypertension", Retrieve(form, "CCD-1001"));
+            Assert.DoesNotContain(Host.Session.EventLog, e => e.StartsWith("C32Error^CCD-1001"));
         });
 
         [Fact]

@@ -658,6 +658,8 @@ namespace VELRIREN
         {
             DESCryptoServiceProvider provider = null;
             byte[] cleanData = null;
+            FileStream encryptedFile = null;
+            CryptoStream decryptStream = null;
 
             try
             {
@@ -666,27 +668,27 @@ namespace VELRIREN
                 provider.Key = System.Text.Encoding.ASCII.GetBytes(keyPart.PadRight(8, '*'));
                 provider.IV = System.Text.Encoding.ASCII.GetBytes(ivPart.PadRight(8, '*'));
 
-                this.encryptedFile = new FileStream(fileName, FileMode.Open, FileAccess.Read);
+                encryptedFile = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 ICryptoTransform ict = provider.CreateDecryptor();
 
-                this.decryptStream = new CryptoStream(encryptedFile, ict, CryptoStreamMode.Read);
+                decryptStream = new CryptoStream(encryptedFile, ict, CryptoStreamMode.Read);
 
-                cleanData = new byte[this.encryptedFile.Length];
-                this.decryptStream.Read(cleanData, 0, (int) this.encryptedFile.Length);
+                cleanData = new byte[encryptedFile.Length];
+                decryptStream.Read(cleanData, 0, (int) encryptedFile.Length);
             }
             finally
             {
-                if (this.encryptedFile != null)
+                if (encryptedFile != null)
                 {
-                    this.encryptedFile.Close();
-                    this.encryptedFile.Dispose();
-                    this.encryptedFile = null;
+                    encryptedFile.Close();
+                    encryptedFile.Dispose();
+                    encryptedFile = null;
                 }
-                if (this.decryptStream != null)
+                if (decryptStream != null)
                 {
-                    this.decryptStream.Close();
-                    this.decryptStream.Dispose();
-                    this.decryptStream = null;
+                    decryptStream.Close();
+                    decryptStream.Dispose();
+                    decryptStream = null;
                 }
                 if (provider != null)
                 {
