@@ -240,7 +240,19 @@ namespace Tests
             Assert.Contains("Confirm Delete: Really delete the displayed suicide form?", messages);
             Assert.Equal(new[] { "11/05/2026|DEMO,PATIENT ONE|PROVIDER,ALICE|IDEATION WITH PLAN" }, Rows());
             Assert.DoesNotContain(MServer.Rows("suicide.forms"), r => r.StartsWith("1^") || r.StartsWith("1,"));
+            Assert.True(AcceptsInput(window));
+            var grid = Find<DataGrid>(ctl, "grdSuicide");
+            var cell = grid.GetCellBounds(0, 2);
+            typeof(Control).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(grid, new object[] { new MouseEventArgs(MouseButtons.Left, 1, cell.X + 2, cell.Y + 2, 0) });
+            string shown = null;
+            onForm = f => shown = Shown(f);
+            Click(ctl, "btnEdit");
+            Assert.StartsWith("PROVIDER,ALICE|", shown);
         }
+
+        /// <summary>Whether the window takes input, as the windowing layer keeps it (a modal form disables its owner).</summary>
+        protected static bool AcceptsInput(Form form) =>
+            (bool)typeof(Form).Assembly.GetType("System.Windows.Forms.XplatUI").GetMethod("IsEnabled", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { form.Handle });
 
         [Fact]
         public void S4DeleteIsNotOfferedWithoutTheKey()

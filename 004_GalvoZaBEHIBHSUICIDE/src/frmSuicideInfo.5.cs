@@ -195,10 +195,10 @@ namespace GalvoZa.BEH.IBH.SUICIDE
                 }
 
                 // The record no longer exists, so the unsaved-changes state is cleared before the
-                // form is hidden.
+                // form is closed.
                 SetDataChanged(false);
                 file.CloseFile();
-                this.Hide();
+                this.Close();
                 return;
             }
             catch (Exception ex)

@@ -555,6 +555,9 @@ namespace GalvoZa.BEH.IBH.SUICIDE.CONTROLS
 
 			try 
 			{
+				// The grid keeps its selected row indexes across a new data source, so a row that
+				// is gone (after Delete) would stay selected; the selection is cleared first.
+				DeselectAllGridRows();
 				grdSuicide.DataSource						= null;
 				grdSuicide.DataMember						= null;
 
