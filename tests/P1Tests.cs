@@ -62,7 +62,21 @@ namespace Tests
                 typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
                     .Invoke(Find<TextBox>(form, "txtProvider"), new object[] { System.EventArgs.Empty });
                 Assert.False(form.btnSave.Enabled);
+                Type(Find<TextBox>(form, "txtProvider"), "NURSE", Keys.Return);
+                Assert.True(form.btnSave.Enabled);
+                typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                    .Invoke(Find<TextBox>(form, "txtCategory"), new object[] { System.EventArgs.Empty });
+                Assert.False(form.btnSave.Enabled);
             }
+        }
+
+        [Fact]
+        public void WithNoCategoriesFromTheServerThePrimaryProviderIsOffered()
+        {
+            MServer.Rows("pcpcategories").Clear();
+            using (var form = new frmAddPCP())
+                Assert.Equal(new object[] { "DESIGNATED PRIMARY PROVIDER" },
+                    Find<DataGridView>(form, "dgvCategory").Rows.Cast<DataGridViewRow>().Select(r => r.Cells[0].Value));
         }
 
         [Fact]

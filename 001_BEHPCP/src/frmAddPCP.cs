@@ -61,8 +61,8 @@ namespace BEHPCP
     ArrayList dataElements = new ArrayList();
     VCInit.CallRPCList("BEHOPTPC GETCATS", dataElements, null);
     // Only the first returned element is checked for a leading minus as the error signal; an empty
-    // result list would throw here before any check.
-    if (dataElements[0].ToString().StartsWith("-"))
+    // result list leaves only the designated primary provider row.
+    if (dataElements.Count > 0 && dataElements[0].ToString().StartsWith("-"))
       if (!ModShared.ErrorCheck(dataElements[0].ToString(), "Error in Load Categories")) return;
 
     dgvCategory.Rows.Clear();
@@ -95,7 +95,7 @@ namespace BEHPCP
      param.SetValue("A", 4);
      param.SetValue("2000", 5);
      VCInit.CallRPCList("BEHOUSCX NEWPERS", dataElements, param);
-     if (!ModShared.ErrorCheck(dataElements[0].ToString(), param.ToString())) return;
+     if (!ModShared.ErrorCheck(dataElements[0].ToString(), "Error in Load Providers")) return;
 
      dgvProvider.Rows.Clear();
 
