@@ -154,6 +154,31 @@ namespace Tests
         }
 
         [Fact]
+        public void AReviewedMarkKeepsItsDataThroughPendingUntilTheHostSigns()
+        {
+            Open();
+            Choose("btnPL", 0);
+            Button("btnSave").PerformClick();
+            Button("btnSign").PerformClick();
+            Assert.Equal(new[] { "1^" + Visit + "^101" }, Marks);
+            Assert.Empty(Messages);
+        }
+
+        [Fact]
+        public void AButtonPressedByKeyboardOpensTheMenuOfItsOwnList()
+        {
+            Open();
+            Button("btnAR").PerformClick();
+            Assert.Equal("No Active Allergies", Menu().Items[1].Text);
+            Menu().Close();
+            Click("btnPL").Close();
+            Button("btnAR").PerformClick();
+            Menu().Items[1].PerformClick();
+            Menu().Close();
+            Assert.Equal("[RN]", Text("btnAR"));
+        }
+
+        [Fact]
         public void AStoredUpdatedMarkIsNotSentAgainAtTheNextPending()
         {
             Open("P^U^1");

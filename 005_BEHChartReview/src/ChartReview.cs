@@ -110,8 +110,8 @@ namespace BEHChartReview
 		/// </summary>
 		private TTAInfo[,] gTAInfo = new TTAInfo[3, 3];
 		/// <summary>
-		/// Button under the mouse, set on MouseEnter; the click and menu handlers read its Tag to
-		/// know which list is meant.
+		/// Button under the mouse, set on MouseEnter and by btn_Click; the click and menu handlers
+		/// read its Tag to know which list is meant.
 		/// </summary>
 		private System.Windows.Forms.Button gCurBtn = new System.Windows.Forms.Button();
 		/// <summary>
@@ -315,7 +315,7 @@ namespace BEHChartReview
 				StoreEntry(gTAInfo[AR, UP].ESigID, AR, UP);
 			if (gTAInfo[ME, UP].State == TState.rsUpdated && !gTAInfo[ME, UP].StatusSaved)
 				StoreEntry(gTAInfo[ME, UP].ESigID, ME, UP);
-			RefreshButtons();
+			GetPAM("PAM");
 			return "";
 		}
 		
@@ -686,8 +686,9 @@ namespace BEHChartReview
 					}
 					ien = Convert.ToInt32(MFunctions.Piece(lstResult[i].ToString(),"^",2));
 					// The third piece is the action text, and FindActionState turns it into a
-					// state.
+					// state; a text it does not know (rsNotSet) skips the row.
 					state = FindActionState(MFunctions.Piece(lstResult[i].ToString(),"^",3));
+					if (state == TState.rsNotSet) continue;
 					active = (MFunctions.Piece(lstResult[i].ToString(),"^",4) == "1");
 					switch (code)
 					{
@@ -793,7 +794,7 @@ namespace BEHChartReview
 			int i = 1;
 			while (i <= gTypeActions.GetUpperBound(0))
 			{
-				if (gTypeActions[i].Text.Contains(Action))
+				if (gTypeActions[i] != null && gTypeActions[i].Text.Contains(Action))
 				{
 					return i;
 				}
@@ -812,7 +813,7 @@ namespace BEHChartReview
 			int i = 1;
 			while (i <= gTypeActions.GetUpperBound(0))
 			{
-				if (gTypeActions[i].Text == Action)
+				if (gTypeActions[i] != null && gTypeActions[i].Text == Action)
 				{
 					return gTypeActions[i].State;
 				}
@@ -832,7 +833,7 @@ namespace BEHChartReview
 
 		#region Buttons and Menu
 		/// <summary>
-		/// Hovering sets gCurBtn, which btn_Click and the menu handlers rely on.
+		/// Hovering sets gCurBtn, which the menu handlers rely on; btn_Click sets it too.
 		/// </summary>
 		private void Button_MouseEnter(object sender, System.EventArgs e)
 		{
@@ -845,6 +846,7 @@ namespace BEHChartReview
 		/// </summary>
 		private void btn_Click(object sender, System.EventArgs e)
 		{
+			gCurBtn = ((Button)sender);
 			int type = (int)gCurBtn.Tag;
 
 
