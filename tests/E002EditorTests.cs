@@ -181,6 +181,18 @@ namespace Tests
             Assert.NotEqual("", MServer.Piece(MServer.Find("templates", "RX STANDARD"), 4));
         }
 
+        [Fact]
+        public void TemplateWithoutAFontIsSaved()
+        {
+            // A stored template that names no font: the editor keeps it unset.
+            MServer.Rows("templatelines").RemoveAll(r => r.StartsWith("RX STANDARD^<Font>"));
+            Exception error = null;
+            EditTemplate("Prescription (Non-C)", "RX STANDARD", form => error = Record.Exception(() => Button(form, "okButton").PerformClick()));
+
+            Assert.Null(error);
+            Assert.Contains(MServer.Log, c => c.StartsWith("BEHORXFM SETTEMPL^RX STANDARD^"));
+        }
+
         /// <summary>Runs the printer preferences as the given user; the answer works the dialog.</summary>
         private static Dialogs EditPreferences(string user, Action<Form> answer, Action<Form> others = null)
         {
@@ -277,6 +289,25 @@ namespace Tests
             Assert.Contains(seen, s => s.StartsWith("Clear Default Printer"));
             Assert.DoesNotContain(MServer.Log, c => c.StartsWith("CIAVMRPC SETPAR"));
             Assert.Equal("PDF^PDF", GetPar("BEHORX PRINT FORMAT TYPE", "SYS", "PN"));
+        }
+
+        [Fact]
+        public void EnterInAnEmptyListAndApplyWithoutATemplateTypeChangeNothing()
+        {
+            MServer.Rows("divisions").Clear();
+            Exception error = null;
+            var seen = EditPreferences("101", form => error = Record.Exception(() =>
+            {
+                Pick(Find<ComboBox>(form, "printerLevelComboBox"), "Division");
+                var entry = Find<TextBox>(form, "entityTextBox");
+                entry.GetType().GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(entry, new object[] { new KeyEventArgs(System.Windows.Forms.Keys.Return) });
+                Pick(Find<ComboBox>(form, "printerLevelComboBox"), "System");
+                Button(form, "applyButton").PerformClick();
+            }), f => Button(f, "Yes").PerformClick()).Seen;
+
+            Assert.Null(error);
+            Assert.DoesNotContain(seen, s => s.StartsWith("Clear Default Printer"));
+            Assert.DoesNotContain(MServer.Log, c => c.StartsWith("CIAVMRPC SETPAR"));
         }
     }
 }

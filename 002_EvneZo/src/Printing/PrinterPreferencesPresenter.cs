@@ -99,6 +99,11 @@ namespace EvneZo.Printing
         {
             _rx_target = target;
             UpdateRxSensitivity();
+            // A chosen template type shows the printer stored at the new target.
+            if (_printer_template != null)
+            {
+                OrderPrinterTemplateTypeSelected(_printer_template);
+            }
         }
 
         public void OrderPrinterTargetUnselected()
@@ -171,9 +176,9 @@ namespace EvneZo.Printing
 
         private bool IsClearingPrescriptionPrinter()
         {
-            // With a target chosen but no printer, saving stores an empty printer and removes the
-            // default, so the user is asked first.
-            return _rx_target != null && !_rx_printer.HasValue;
+            // With a target and a template type chosen but no printer, saving stores an empty
+            // printer and removes the default, so the user is asked first.
+            return _rx_target != null && _printer_template != null && !_rx_printer.HasValue;
         }
 
         private void UpdatePromptSensitivity()
@@ -203,13 +208,12 @@ namespace EvneZo.Printing
 
         private void SaveRxSetting()
         {
-            if (_rx_target == null)
+            // Without a target or a template type there is no printer setting to save.
+            if (_rx_target == null || _printer_template == null)
             {
                 return;
             }
 
-            // Uses _printer_template without a null check; it must be set whenever _rx_target is
-            // set.
             _printer_settings_repo.Set(_rx_target, _printer_template.Target,
                                        new DefaultPrinterParameter
                                            {

@@ -60,8 +60,9 @@ namespace EvneZo.Templates
     {
       Template result = new Template();
 
-      // Goes through UpdateFont, so copying a template with no font set throws.
-      result.UpdateFont(FontFamily, FontEmSize);
+      // Copied as it is, so a template with no font set copies too.
+      result.FontFamily = FontFamily;
+      result.FontEmSize = FontEmSize;
 
       foreach (FieldConfiguration config in _item_configs)
       {

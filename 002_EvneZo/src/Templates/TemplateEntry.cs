@@ -87,11 +87,11 @@ namespace EvneZo.Templates
 		}
 
 		/// <summary>
-		/// A null or empty Id or Name adds nothing to the hash.
+		/// Made of Id and Name, as Equals is; a null or empty Id or Name adds nothing to the hash.
 		/// </summary>
 		public override int GetHashCode()
 		{
-			int hashCode = Target.GetHashCode();
+			int hashCode = 0;
 			if (!string.IsNullOrEmpty(Id))
 			{
 				hashCode ^= Id.GetHashCode();

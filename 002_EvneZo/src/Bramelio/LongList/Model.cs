@@ -247,6 +247,10 @@ namespace Bramelio.LongList
             // update leaves that mode on.
             var save = immediate_text_update;
             immediate_text_update = true;
+            // The text is written with updating set, so matching runs once, below, on that text.
+            updating = true;
+            _entry.Text = text ?? String.Empty;
+            updating = false;
             OnEntryChanged(null, null);
             immediate_text_update = save;
         }
@@ -378,7 +382,7 @@ namespace Bramelio.LongList
             {
                 updating = true;
                 int? item_id;
-                if (StringStartMatches(save, EntryText) && ContainsRoot(EntryText, out item_id))
+                if (StringStartMatches(save, EntryText) && ContainsRoot(EntryText, out item_id) && item_id.HasValue)
                 {
                     // A row that is already selected has its full text written back into the entry
                     // here.
@@ -760,7 +764,7 @@ namespace Bramelio.LongList
                 fetch_term = search_term.ToUpper();
             }
 
-            var values = request_delegate(fetch_term, dir).ToArray();
+            var values = request_delegate(fetch_term, dir)?.ToArray();
             if (values == null) return;
 
             // An empty page means that end of the results is reached, so the row the fetch started

@@ -68,12 +68,9 @@ namespace EvneZo.Templates.Swf
         public string PromptForFreeTextFieldLabel()
         {
             var dlg = new NewFreeTextFieldDialog { Label = string.Empty };
-            var result = dlg.ShowDialog();
-            if (result != System.Windows.Forms.DialogResult.OK)
-            {
-                return string.Empty;
-            }
-            return dlg.Label;
+            var result = dlg.ShowDialog() == System.Windows.Forms.DialogResult.OK ? dlg.Label : string.Empty;
+            dlg.Dispose();
+            return result;
         }
 
         /// <summary>
@@ -694,8 +691,9 @@ namespace EvneZo.Templates.Swf
             Cursor = Cursors.WaitCursor;
             try
             {
-                // Column 0 is the Enabled check box, so clicks on its header do nothing.
-                if (e.ColumnIndex != 0)
+                // Column 0 is the Enabled check box, so clicks on its header do nothing; nor does
+                // any click while the list is empty.
+                if (e.ColumnIndex != 0 && _fields.Count > 0)
                 {
                     // Clear the glyphs on the other sortable columns. Only one column shows a
                     // direction, and the next click on any other column starts ascending.
