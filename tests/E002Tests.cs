@@ -177,13 +177,36 @@ namespace Tests
         [Theory]
         [InlineData("user", "103")]                                  // prompt on for this user
         [InlineData("default", "BEHORX PRINT FORMATS^SYS^PC^")]      // no default CII template
-        public void SilentOnlyWithTheDefaultsAndThePromptOff(string change, string value)
+        [InlineData("default", "BEHORX PRINT FORMATS^SYS^OF^", "PrintOrderForSignature", "orders.xml")]   // no default C35 template
+        [InlineData("printer", "BEHORX PRINT FORMAT TYPE^SYS^PN^")]  // the default printer is not installed
+        [InlineData("prompt", "System")]                             // the prompt saved unset, no level holding it
+        public void SilentOnlyWithTheDefaultsAndThePromptOff(string change, string value, string method = "PrintPrescription", string file = "prescriptions.xml")
         {
+            var rows = MServer.Rows("parameters");
             if (change == "user") Host.SetContext(new Dictionary<string, string> { ["user"] = value });
-            else MServer.Rows("parameters").RemoveAll(r => r.StartsWith(value));
+            else if (change == "printer")
+            {
+                rows[rows.FindIndex(r => r.StartsWith(value))] = value + "GONE";
+                // nor a printer chosen at an earlier print of this process
+                typeof(EvneZoService).Assembly.GetType("EvneZo.Printing.CustomPrintDialogPresenter")
+                    .GetField("session_printer", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            }
+            else if (change == "prompt")
+            {
+                rows.RemoveAll(r => r.StartsWith("BEHORX PRINT PROMPT^"));
+                using (new Dialogs(form => form.BeginInvoke((Action)(() =>
+                {
+                    var level = (ComboBox)form.Controls.Find("promptLevelComboBox", true).Single();
+                    level.SelectedIndex = level.Items.Cast<object>().Select(level.GetItemText).ToList().IndexOf(value);
+                    Click(form, "okButton");
+                }))))
+                using (var service = new EvneZoService())
+                    service.EditPrinterPreferences();
+            }
+            else rows.RemoveAll(r => r.StartsWith(value));
             using (var dialogs = new Dialogs())
             {
-                Assert.False(Call("PrintPrescription", Input("prescriptions.xml")));
+                Assert.False(Call(method, Input(file)));
                 Assert.Single(dialogs.Seen, s => s.StartsWith("Print: "));
             }
             Assert.Empty(PrintLog);

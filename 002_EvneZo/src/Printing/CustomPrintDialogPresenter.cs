@@ -72,13 +72,14 @@ namespace EvneZo.Printing
             // With no default printer, GetValueOrDefault gives a default Printer, and IndexOf is
             // usually -1, so nothing gets selected.
             _dlg.SelectPrinter(_printers.IndexOf(printer.GetValueOrDefault()));
-            // Printing without the dialog needs a default printer and both normal and CII
-            // templates found. The C35 template is not checked here, so ValidateAndAct can still
-            // warn.
+            // Printing without the dialog needs a default printer that is installed, both normal
+            // and CII templates found, and a C35 template found when C35 printables exist.
             if (
                 (printer.HasValue) &&
+                (_current_printer != null) &&
                 (normal_entry != -1) &&
-                (cii_entry != -1))
+                (cii_entry != -1) &&
+                !Controlled35TemplateSelectionMissing())
             {
                 // A missing prompt preference counts as "prompt", so only an explicit false skips
                 // the dialog.

@@ -21,8 +21,8 @@ namespace EvneZo.Swf
                 {
                     PaperSize = new PaperSize()
                     {
-                        Height = input.Items.Count() > 0 && input.Items.First().Template.PageHeight > 0.0f ? (int)Math.Round(100.0 * input.Items.First().Template.PageHeight) : 1100,
-                        Width = input.Items.Count() > 0 && input.Items.First().Template.PageWidth > 0.0f ? (int)Math.Round(100.0 * input.Items.First().Template.PageWidth) : 850
+                        Height = input.Items.Count() > 0 && input.Items.First().Template != null && input.Items.First().Template.PageHeight > 0.0f ? (int)Math.Round(100.0 * input.Items.First().Template.PageHeight) : 1100,
+                        Width = input.Items.Count() > 0 && input.Items.First().Template != null && input.Items.First().Template.PageWidth > 0.0f ? (int)Math.Round(100.0 * input.Items.First().Template.PageWidth) : 850
                     }
                 }
             };
