@@ -479,11 +479,12 @@ namespace EvneZo
     }
 
 		/// <summary>
-		/// Releases only the COM references. Disposing twice is harmless because the fields are
-		/// nulled.
+		/// Releases the COM references and unhooks the assembly resolver. Disposing twice is
+		/// harmless because the fields are nulled.
 		/// </summary>
 		public void Dispose()
 		{
+			AppDomain.CurrentDomain.AssemblyResolve -= OnAssemblyResolve;
 			if (_session != null)
 			{
 				if (Marshal.IsComObject(_session)) Marshal.ReleaseComObject(_session);

@@ -86,6 +86,8 @@ namespace EvneZo.Swf
                     g.DrawString(printable.Footer.Text, font, Brushes.Gray, layout_rect, format);
                 }
             }
+
+            font.Dispose();
         }
 
         /// <summary>
@@ -100,7 +102,9 @@ namespace EvneZo.Swf
             bool include_footer)
         {
             var indexes = this.Enumerate(printable, template).Select(t => t.Item1.Line).ToArray();
-            var em_size = this.GetEmSize(g, this.GetFont(template));
+            SizeF em_size;
+            using (var font = this.GetFont(template))
+                em_size = this.GetEmSize(g, font);
 
             // Line indexes are zero-based, so the highest index plus one lines are needed; with no
             // fields one line is still reserved.
@@ -109,7 +113,7 @@ namespace EvneZo.Swf
                 max_line_index += indexes.Max();
 
             var height = max_line_index * em_size.Height;
-            if (include_header)
+            if (include_header && printable.Header != null)
                 height += this.GetHeaderHeight(em_size);
 
             if (include_footer)

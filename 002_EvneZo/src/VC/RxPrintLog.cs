@@ -19,8 +19,10 @@ namespace EvneZo.VC
                     () {
                             {Target.Prescription, "0"},
                             {Target.ControlledPrescription, "0"},
+                            {Target.Controlled35Prescription, "0"},
                             {Target.OrderForSignature, "2"},
                             {Target.ControlledOrderForSignature, "2"},
+                            {Target.Controlled35OrderForSignature, "2"},
                     };
 
         private ICSS_Session _session;

@@ -34,9 +34,10 @@ namespace EvneZo.Printing.Swf
             var details = new PrinterDetails();
             try
             {
-                var searcher = new ManagementObjectSearcher(path, string.Format(QUERY_STRING, printer_name));
+                using (var searcher = new ManagementObjectSearcher(path, string.Format(QUERY_STRING, printer_name)))
+                using (var results = searcher.Get())
                 // If several printers match, the last one's values win.
-                foreach (ManagementBaseObject mgmt_obj in searcher.Get())
+                foreach (ManagementBaseObject mgmt_obj in results)
                 {
                     details.Comment = GetPropertyString(mgmt_obj, "Comment");
                     details.Status = GetPropertyString(mgmt_obj, "Status");
