@@ -23,7 +23,7 @@ namespace Tests
     {
         protected Form window;
         protected ctlSUICIDE_FORM ctl;
-        /// <summary>Filter texts for the choosers and answers for the free-text prompts, in order.</summary>
+        /// <summary>Filter texts for the choosers (or entries to pick, split by |) and answers for the free-text prompts, in order.</summary>
         protected readonly Queue<string> picks = new Queue<string>(), typed = new Queue<string>();
         /// <summary>What the test does in the suicide form once it is shown; the form is closed after.</summary>
         protected Action<frmSuicideInfo> onForm;
@@ -64,7 +64,10 @@ namespace Tests
                     f.BeginInvoke((Action)(() => { onForm?.Invoke(f); if (!f.IsDisposed && f.Visible) f.Close(); }));
                     break;
                 case frmMChooser c:
-                    Find<TextBox>(c, "txtFilter").Text = picks.Dequeue();
+                    string[] names = picks.Dequeue().Split('|');
+                    Find<TextBox>(c, "txtFilter").Text = names.Length > 1 ? "" : names[0];
+                    if (names.Length > 1)
+                        foreach (ListViewItem item in Find<ListView>(c, "lvItems").Items) item.Selected = names.Contains(item.SubItems[1].Text);
                     Click(c, "btnOK");
                     break;
                 case frmInputFreeText t:
@@ -180,6 +183,20 @@ namespace Tests
         }
 
         [Fact]
+        public void S1AllPatientsByDateShowsTheFormsAfterAFetchOfHiddenOnes()
+        {
+            // five forms of the sensitive patient, dated before the others: the server's first fetch (five) holds only them
+            for (int ien = 5; ien <= 9; ien++)
+                MServer.Rows("suicide.forms").AddRange(new[] { ien + "^.01^471101" + ien.ToString("00") + "20260000000002", ien + "^.03^101", ien + "^.04^2",
+                    ien + "^.06^32601" + ien.ToString("00"), ien + "^.13^I", ien + "^.18^32601" + ien.ToString("00") });
+            Open(true, "103");
+            Find<DateTimePicker>(ctl, "dtpStartDate").Value = new DateTime(2026, 1, 1);
+            Click(ctl, "btnDisplay");
+            Assert.Equal(new[] { "11/05/2026|DEMO,PATIENT ONE|PROVIDER,ALICE|IDEATION WITH PLAN", "09/10/2026|DEMO,PATIENT ONE|DOCTOR,CAROL|SUICIDE ATTEMPT",
+                "07/15/2026|SAMPLE,MARY ANN|PROVIDER,ALICE|SELF-HARM WITHOUT INTENT" }, Rows());
+        }
+
+        [Fact]
         public void S2AddSavesTheFormAndEditShowsWhatWasSaved()
         {
             Open();
@@ -216,6 +233,42 @@ namespace Tests
             Edit("09/10/2026");
             Assert.Contains("|chkCFFinancial,chkCFLegal,chkCFMental,chkMethodHanging,chkSANone||", shown);
             Assert.Single(MServer.Rows("suicide.forms"), r => r.StartsWith("1,") && r.Contains("^1101!"));
+        }
+
+        [Fact]
+        public void S3EditThatCannotBeFiledKeepsTheStoredFormAndStaysOpen()
+        {
+            Open();
+            bool? open = null;
+            onForm = f =>
+            {
+                // the form's community is taken out of the community file while the form is open
+                MServer.Rows("suicide.communities").RemoveAll(r => r.StartsWith("1^"));
+                Find<CheckBox>(f, "chkCFLegal").Checked = true;
+                Click(f, "btnSave");
+                open = f.Visible;
+            };
+            Edit("09/10/2026");
+            Assert.Contains(messages, s => s.Contains("The value '1' for field .07"));
+            Assert.True(open);
+            Assert.Equal(new[] { "1,1^1101!.01^2", "1,1^1301!.01^9", "1,2^1301!.01^8" },
+                MServer.Rows("suicide.forms").Where(r => r.StartsWith("1,") && !r.Contains("^4100!")));
+        }
+
+        [Fact]
+        public void S3SubstanceAddKeepsTheTypedNameOnItsOtherRow()
+        {
+            MServer.Rows("suicide.substancetypes").Add("8^TOBACCO");
+            Open();
+            string[] rows = null;
+            onForm = f =>
+            {
+                Find<CheckBox>(f, "chkSAAlcoholAndDrugs").Checked = true;
+                picks.Enqueue("OTHER DRUG|TOBACCO"); typed.Enqueue("KRATOM"); Click(f, "btnSAAdd");
+                rows = Find<ListView>(f, "lvSASubstances").Items.Cast<ListViewItem>().Select(i => i.SubItems[2].Text + ":" + i.SubItems[5].Text).ToArray();
+            };
+            Edit("09/10/2026");
+            Assert.Equal(new[] { "OTHER DRUG:KRATOM", "TOBACCO:" }, rows);
         }
 
         [Fact]

@@ -7,8 +7,8 @@
  * and delete handlers all index by position. Saving runs ValidData, LoadOutputRecord and
  * UpdateRecord in that order, then marks the form clean so the closing handler does not prompt.
  * DeleteSubstances opens the stored record through the IHSCMDAOLib COM objects, using the field
- * map from Define_MHSS_SUICIDE_FORM_FIELDS, and removes every DrugsAbused entry together with its
- * text.
+ * map from Define_MHSS_SUICIDE_FORM_FIELDS, and stages the removal of every DrugsAbused entry
+ * together with its text on the file object UpdateRecord commits.
  */
 using System;
 using System.Collections.Specialized;
@@ -31,12 +31,13 @@ namespace GalvoZa.BEH.IBH.SUICIDE
         #region Private Methods
 
         /// <summary>
-        /// Removes every DrugsAbused entry, and the DrugsAbusedText at the same node, from the
-        /// stored record with IEN strIEN. Returns true on success, including when the record has no
-        /// such entries. Returns false after showing the error when connecting, defining, opening
-        /// or deleting fails. The COM objects are released either way.
+        /// Stages on objUpdateFile, which the caller's Update commits, the removal of every
+        /// DrugsAbused entry, and the DrugsAbusedText at the same node, of the stored record with
+        /// IEN strIEN. Returns true on success, including when the record has no such entries.
+        /// Returns false after showing the error when connecting, defining, opening or deleting
+        /// fails. The file is closed and the COM objects are released either way.
         /// </summary>
-        private bool DeleteSubstances(string strIEN)
+        private bool DeleteSubstances(string strIEN, IHSCMDAOLib.IMFile objUpdateFile)
         {
             IHSCMDAOLib.IServer mglobal = new IHSCMDAOLib.ServerClass();
             IHSCMDAOLib.IMFile Suicide = null;
@@ -89,24 +90,13 @@ namespace GalvoZa.BEH.IBH.SUICIDE
                     if (intMCount != tempCol.Count)
                         throw new Exception("File object's node (SA) count and the node collection count do not match");
 
-                    // Each node is removed twice, once per field, and each removal has its own
-                    // Edit and Update pair so it is written before the next starts; three entries
-                    // give six Edit/Update pairs.
+                    // Each node is removed twice, once per field, both staged on the caller's
+                    // file object, so they are written by its Update with the new entries.
                     for (ii = 0; ii <= tempCol.Count - 1; ii++)
                     {
-                        Suicide.Edit();
-                        Suicide.DeleteNode("DrugsAbused", tempCol[ii]);
-                        Suicide.Update();
-
-                        Suicide.Edit();
-                        Suicide.DeleteNode("DrugsAbusedText", tempCol[ii]);
-                        Suicide.Update();
-
+                        objUpdateFile.DeleteNode("DrugsAbused", tempCol[ii]);
+                        objUpdateFile.DeleteNode("DrugsAbusedText", tempCol[ii]);
                     }
-
-                    // CloseFile is reached only on this path, after all deletions have been
-                    // written.
-                    Suicide.CloseFile();
                 }
                 return true;
 
@@ -129,6 +119,7 @@ namespace GalvoZa.BEH.IBH.SUICIDE
                 }
                 if (Suicide != null)
                 {
+                    Suicide.CloseFile();
                     if (Marshal.IsComObject(Suicide)) Marshal.ReleaseComObject(Suicide);
                     Suicide = null;
                 }
@@ -617,8 +608,8 @@ namespace GalvoZa.BEH.IBH.SUICIDE
                     lblOtherLocation.Visible = true;
                     txtActLocation.Enabled = true;
                     txtActLocation.ReadOnly = false;
-                    txtActLocation.Focus();
                     txtActLocation.Visible = true;
+                    txtActLocation.Focus();
                 }
                 else
                 {
@@ -873,10 +864,10 @@ namespace GalvoZa.BEH.IBH.SUICIDE
                     return;
                 }
 
-                SetDataChanged(true);
-
                 if ((objMChooser.SelectedItems == null) || (objMChooser.SelectedItems.GetUpperBound(0) < 0))
                     return;
+
+                SetDataChanged(true);
 
                 for (int i = 0; i <= objMChooser.SelectedItems.GetUpperBound(0); i++)
                 {
@@ -884,10 +875,10 @@ namespace GalvoZa.BEH.IBH.SUICIDE
                     if ((objMChooser.SelectedItems[i].Length >= 5) && (objMChooser.SelectedItems[i].Substring(0, 5).ToUpper() == "OTHER"))
                         blIsOther = true;
 
+                    strUserInput = "";
                     if (blIsOther)
                     {
                         //They selected "Other"
-                        strUserInput = "";
                         objInputFreeText.ShowDialog(this);
                         if ((objInputFreeText.UserInput == null) || (objInputFreeText.UserInput.Trim() == ""))
                         {
@@ -1220,7 +1211,7 @@ namespace GalvoZa.BEH.IBH.SUICIDE
 
                 string strDisplay = null;
 
-                if ((this.lvODUsing.SelectedItems[0].SubItems[2].Text.Length >= 5) && (this.lvODUsing.SelectedItems[0].SubItems[2].Text.Trim().ToUpper().Substring(0, 5) == "OTHER"))
+                if ((this.lvODUsing.SelectedItems[0].SubItems[2].Text.Trim().Length >= 5) && (this.lvODUsing.SelectedItems[0].SubItems[2].Text.Trim().ToUpper().Substring(0, 5) == "OTHER"))
                     strDisplay = this.lvODUsing.SelectedItems[0].SubItems[2].Text.Trim() + ": " + this.lvODUsing.SelectedItems[0].SubItems[5].Text.Trim();
                 else
                     strDisplay = this.lvODUsing.SelectedItems[0].SubItems[2].Text.Trim();
@@ -1287,7 +1278,7 @@ namespace GalvoZa.BEH.IBH.SUICIDE
                     return;
                 }
 
-                if ((this.lvSASubstances.SelectedItems[0].SubItems[2].Text.Length >= 5) && (this.lvSASubstances.SelectedItems[0].SubItems[2].Text.Trim().ToUpper().Substring(0, 5) == "OTHER"))
+                if ((this.lvSASubstances.SelectedItems[0].SubItems[2].Text.Trim().Length >= 5) && (this.lvSASubstances.SelectedItems[0].SubItems[2].Text.Trim().ToUpper().Substring(0, 5) == "OTHER"))
                     strDisplay = this.lvSASubstances.SelectedItems[0].SubItems[2].Text.Trim() + ": " + this.lvSASubstances.SelectedItems[0].SubItems[5].Text.Trim();
                 else
                     strDisplay = this.lvSASubstances.SelectedItems[0].SubItems[2].Text.Trim();

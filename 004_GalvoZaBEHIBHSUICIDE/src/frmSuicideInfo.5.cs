@@ -56,8 +56,8 @@ namespace GalvoZa.BEH.IBH.SUICIDE
 				{
 					btnODUsingDelete.Enabled = true;
 					// The length test keeps Substring(0, 5) from being called on a column shorter
-					// than five characters, such as "Pot".
-					if (((lvODUsing.SelectedItems[0].SubItems[2].Text.Length >= 5)) && (lvODUsing.SelectedItems[0].SubItems[2].Text.Trim().ToUpper().Substring(0, 5) == "OTHER"))
+					// than five characters once trimmed, such as "Pot" or "Pot   ".
+					if (((lvODUsing.SelectedItems[0].SubItems[2].Text.Trim().Length >= 5)) && (lvODUsing.SelectedItems[0].SubItems[2].Text.Trim().ToUpper().Substring(0, 5) == "OTHER"))
 					{
 						btnODUsingEdit.Enabled = true;
 					}
@@ -89,7 +89,7 @@ namespace GalvoZa.BEH.IBH.SUICIDE
 				if (lvSASubstances.SelectedItems.Count > 0)
 				{
 					btnSADelete.Enabled = true;
-					if (((lvSASubstances.SelectedItems[0].SubItems[2].Text.Length >= 5)) && (lvSASubstances.SelectedItems[0].SubItems[2].Text.Trim().ToUpper().Substring(0, 5) == "OTHER"))
+					if (((lvSASubstances.SelectedItems[0].SubItems[2].Text.Trim().Length >= 5)) && (lvSASubstances.SelectedItems[0].SubItems[2].Text.Trim().ToUpper().Substring(0, 5) == "OTHER"))
 					{
 						btnSAEdit.Enabled = true;
 					}

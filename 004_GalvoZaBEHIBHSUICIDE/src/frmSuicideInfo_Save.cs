@@ -5,9 +5,10 @@
  * code arrays, and for ADD it builds a case number with GenerateCaseNumber. UpdateRecord then
  * reads that record, opens its own connection, sets each top-level field and each nested multiple
  * entry, and commits everything with one Update. On EDIT it first calls DeleteMethods,
- * DeleteFactors and DeleteSubstances, each of which opens a separate connection to the same record
- * and removes the old multiple entries so the new ones replace them. strOp must be ADD or EDIT and
- * steers both phases. Failures are shown with Utility.ShowError and become a false or null return
+ * DeleteFactors and DeleteSubstances, each of which reads the old multiple entries through a
+ * separate connection to the same record and stages their removal on UpdateRecord's file object,
+ * so the one Update replaces them with the new ones, or changes nothing. strOp must be ADD or EDIT
+ * and steers both phases. Failures are shown with Utility.ShowError and become a false or null return
  * rather than a thrown exception.
  */
 using System;
@@ -430,9 +431,10 @@ namespace GalvoZa.BEH.IBH.SUICIDE
 
 		/// <summary>
 		/// Writes NEW_MHSS_SUICIDE_FORMS_RECORD to the server, so LoadOutputRecord must have filled
-		/// it first. All field and multiple-entry values are staged on one file object and
-		/// committed by a single Update at the end. Errors show a message and return false, and the
-		/// finally block releases both COM objects on every path.
+		/// it first. All field and multiple-entry values, and on EDIT the removal of the old
+		/// entries, are staged on one file object and committed by a single Update at the end.
+		/// Errors show a message and return false, and the finally block releases both COM
+		/// objects on every path.
 		/// </summary>
 		private bool UpdateRecord()
 		{
@@ -691,9 +693,12 @@ namespace GalvoZa.BEH.IBH.SUICIDE
 				// Delete all of the methods if in edit mode
 				if (strOp == "EDIT")
 				{
-					// Old methods are removed through DeleteMethods' own connection and committed
-					// at once. The new entries staged here are committed only by the final Update.
-					DeleteMethods(strMainIEN);
+					// DeleteMethods stages the removal of the old methods on objIFile, so the final
+					// Update commits it together with the new entries staged here.
+					if (!(DeleteMethods(strMainIEN, objIFile)))
+					{
+						return false;
+					} // if... error deleting the methods
 				} // if... in edit mode
   
 				// METHODS
@@ -764,9 +769,11 @@ namespace GalvoZa.BEH.IBH.SUICIDE
 				// They aren't cleaning out all of the previously (prior to the update) factors.
 				if (strOp == "EDIT")
 				{
-					// Old factors are cleared the same way as methods, through DeleteFactors'
-					// separate connection.
-					DeleteFactors(strMainIEN);
+					// Old factors are cleared the same way as methods, staged by DeleteFactors.
+					if (!(DeleteFactors(strMainIEN, objIFile)))
+					{
+						return false;
+					} // if... error deleting the factors
 				} // if... in edit mode
   
 				// CONTRIBUTING FACTORS
@@ -797,9 +804,12 @@ namespace GalvoZa.BEH.IBH.SUICIDE
 				// Delete all of the substances if in edit mode
 				if (strOp == "EDIT")
 				{
-					// DeleteSubstances is called only on EDIT, with the same main IEN as the other
-					// delete helpers.
-					DeleteSubstances(strMainIEN);
+					// DeleteSubstances is called only on EDIT, with the same main IEN and file
+					// object as the other delete helpers.
+					if (!(DeleteSubstances(strMainIEN, objIFile)))
+					{
+						return false;
+					} // if... error deleting the substances
 				} // if... in edit mode
   
 				// SUBSTANCES USED
@@ -833,11 +843,12 @@ namespace GalvoZa.BEH.IBH.SUICIDE
 				// This single Update commits every value staged above.
 				objIFile.Update();
 				strError = objIFile.LastError;
-				// A non-empty LastError after Update is shown in a message box. The method returns
-				// true either way.
+				// A non-empty LastError after Update is shown in a message box, and false tells the
+				// caller that nothing was saved.
 				if (strError != "")
 				{
 					MessageBox.Show(this, "Error adding the Substance Used nodes: " + strError);
+					return false;
 				} // if... error updating
      
 				return true;
@@ -871,11 +882,11 @@ namespace GalvoZa.BEH.IBH.SUICIDE
 		}
 
 		/// <summary>
-		/// Removes every Method entry of record strIEN through its own connection. Each deletion is
-		/// committed as it happens. Returns true when there is nothing to delete, and false with a
-		/// shown error on any failure.
+		/// Reads every Method entry of record strIEN through its own connection and stages its
+		/// removal on objUpdateFile, which the caller's Update commits. Returns true when there is
+		/// nothing to delete, and false with a shown error on any failure.
 		/// </summary>
-		private bool DeleteMethods(string strIEN)
+		private bool DeleteMethods(string strIEN, IMFile objUpdateFile)
 		{
 			IServer objGARRALINServer = new ServerClass();
 			IMFile objIFile = null;
@@ -938,18 +949,11 @@ namespace GalvoZa.BEH.IBH.SUICIDE
 				} // if... some problem with count
 
 
-				objIFile.Edit();
 				for (int i = 0; i <= (scNodes.Count - 1); i++)
 				{
-					// Each node is deleted and then committed by the Update right after it, one at
-					// a time.
-					objIFile.DeleteNode("Method", scNodes[i]);
-     
-					// Because MDAO must store the delete in memory, we
-					// should probably do it one at a time to avoid a memory
-					// overflow.  This can happen if there are multiple nodes
-					// to delete.
-					objIFile.Update();
+					// Each node's deletion is staged on the caller's file object and committed by
+					// its Update, with the new entries.
+					objUpdateFile.DeleteNode("Method", scNodes[i]);
 				} // for... i...
 
 				// CloseFile is reached only on success. The finally block releases the objects
@@ -985,9 +989,9 @@ namespace GalvoZa.BEH.IBH.SUICIDE
   
 		/// <summary>
 		/// Does the same as DeleteMethods, but for the ContributingFactors entries of record
-		/// strIEN. It opens its own connection and commits each deletion as it goes.
+		/// strIEN. It opens its own connection and stages each deletion on objUpdateFile.
 		/// </summary>
-		private bool DeleteFactors(string strIEN)
+		private bool DeleteFactors(string strIEN, IMFile objUpdateFile)
 		{
 			IServer objGARRALINServer = new ServerClass();
 			IMFile objIFile = null;
@@ -1049,18 +1053,10 @@ namespace GalvoZa.BEH.IBH.SUICIDE
 				} // if... some problem with count
 
 
-				objIFile.Edit();
 				for (int i = 0; i <= (scNodes.Count - 1); i++)
 				{
-					// Each factor node is deleted and committed one at a time by the Update that
-					// follows.
-					objIFile.DeleteNode("ContributingFactors", scNodes[i]);
-     
-					// Because MDAO must store the delete in memory, we
-					// should probably do it one at a time to avoid a memory
-					// overflow.  This can happen if there are multiple nodes
-					// to delete.
-					objIFile.Update();
+					// Each factor node's deletion is staged on the caller's file object.
+					objUpdateFile.DeleteNode("ContributingFactors", scNodes[i]);
 				} // for... i...
 
 				objIFile.CloseFile();

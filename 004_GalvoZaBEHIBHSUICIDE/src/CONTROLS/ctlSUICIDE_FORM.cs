@@ -358,8 +358,6 @@ namespace GalvoZa.BEH.IBH.SUICIDE.CONTROLS
 					throw new Exception("Unable to define codesets");
 				}
 				SetMode();
-				// The handler is attached to whichever view exists once SetMode has run.
-				dvGridData.ListChanged += new ListChangedEventHandler(OnSuicideListChanged);
 			} 
 			catch (Exception tmpException) 
 			{
@@ -528,6 +526,8 @@ namespace GalvoZa.BEH.IBH.SUICIDE.CONTROLS
 				dvGridData						= dsGridData.Tables["GRIDDATA"].DefaultView;
 				// Reapplies the last known sort, whether the default or one the user chose.
 				dvGridData.Sort					= GridSortColumn;
+				// Each rebuild makes a new view, so the handler is attached to this one.
+				dvGridData.ListChanged += new ListChangedEventHandler(OnSuicideListChanged);
 				grdSuicide.DataSource			= dvGridData;
 
 				grdSuicide.Refresh();
@@ -760,6 +760,9 @@ namespace GalvoZa.BEH.IBH.SUICIDE.CONTROLS
 				{
 					blnMaySeeSensitive					= true;
 				}
+				// MoveFirst runs before each GetMore test. After the loop, RecordCount covers
+				// every batch fetched, so both passes below see every record.
+				do {mysuicide.MoveFirst();} while(mysuicide.GetMore());
 				// This first pass only counts visible records, so the method can return early when
 				// every one is hidden. Example: with 4 records, 1 of them for a sensitive patient,
 				// a user without the keys gets iMaxRec 3; a user with a key gets 4.
@@ -791,10 +794,7 @@ namespace GalvoZa.BEH.IBH.SUICIDE.CONTROLS
 				{
 					return gTab;
 				}
-				// MoveFirst runs before each GetMore test. After the loop, RecordCount covers
-				// every batch fetched, and the array is sized to that total rather than to the
-				// visible count.
-				do {mysuicide.MoveFirst();} while(mysuicide.GetMore());
+				// The array is sized to the total fetched rather than to the visible count.
 				iMaxRec										= mysuicide.RecordCount;// Reassign this after having fetched everything.
 				gTab										= new SuicideLibrary.SuicideListView_Record_Definition[iMaxRec];
 				mysuicide.MoveFirst();
@@ -964,7 +964,8 @@ namespace GalvoZa.BEH.IBH.SUICIDE.CONTROLS
 		/// <summary>
 		/// Clears every selection, then selects intRow and moves the current cell to its first
 		/// column. RowSwitching is raised first because moving CurrentCell fires
-		/// CurrentCellChanged, whose handler would otherwise call back into this method.
+		/// CurrentCellChanged, whose handler would otherwise call back into this method; it is
+		/// lowered again on every path, an empty view or a failure included.
 		/// </summary>
 		private void SelectRow(int intRow)
 		{
@@ -980,11 +981,14 @@ namespace GalvoZa.BEH.IBH.SUICIDE.CONTROLS
 				grdSuicide.CurrentCell			= new DataGridCell(intRow, 0);
 				SetEditButton();
 				grdSuicide.Refresh();
-				RowSwitching					= false;
 			} 
 			catch (Exception tmpException) 
 			{
 				MSC.VC.Common.Utility.ShowError(tmpException.Message );
+			}
+			finally
+			{
+				RowSwitching					= false;
 			}
 		}
 		/// <summary>
@@ -1149,7 +1153,7 @@ namespace GalvoZa.BEH.IBH.SUICIDE.CONTROLS
 			string								pien	= null;
 			int									oldien	= 0;
 			int									iRow	= -1;
-			frmSuicideInfo						frm		= new frmSuicideInfo("ADD",null,ref SuiLib);
+			frmSuicideInfo						frm		= null;
 
 			try
 			{
@@ -1211,7 +1215,10 @@ namespace GalvoZa.BEH.IBH.SUICIDE.CONTROLS
 			} 
 			finally
 			{
-				frm.Dispose();
+				if (frm != null)
+				{
+					frm.Dispose();
+				}
 			}
 		}
 		/// <summary>
