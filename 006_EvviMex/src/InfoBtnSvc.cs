@@ -161,8 +161,8 @@ namespace EvviMex
                 }
             }
 
-            // For labs, TEXT takes precedence over NAME. The term is lower-cased and wrapped in
-            // %22, so "Lipid Panel" is sent as %22lipid panel%22.
+            // For labs, TEXT takes precedence over NAME. The term is lower-cased, URL-encoded and
+            // wrapped in %22, so "Lipid Panel" is sent as %22lipid%20panel%22.
             if (m_bLab)
             {
                 sPiece1 = "";
@@ -170,7 +170,7 @@ namespace EvviMex
                     sPiece1 = m_sName;
                 if (m_sText != "")
                     sPiece1 = m_sText;
-                return "http://www.labtestsonline.org/search.php?&sp_q=%22" + sPiece1.ToLower() + "%22";
+                return "http://www.labtestsonline.org/search.php?&sp_q=%22" + Uri.EscapeDataString(sPiece1.ToLower()) + "%22";
             }
             else
             {
@@ -196,11 +196,11 @@ namespace EvviMex
                     default: break; //applies to everything else
                 }
                 if (m_sName != "")
-                    sU = sU + "mainSearchCriteria.v.dn=" + m_sName + "&";
+                    sU = sU + "mainSearchCriteria.v.dn=" + Uri.EscapeDataString(m_sName) + "&";
                 // TEXT is sent as a display name under its own fixed code-system identifier, so a
                 // lookup with both NAME and TEXT carries two display names.
                 if (m_sText != "")
-                    sU = sU + "mainSearchCriteria.v.cs=2.16.840.1.113883.11.76&mainSearchCriteria.v.dn=" + m_sText + "&";
+                    sU = sU + "mainSearchCriteria.v.cs=2.16.840.1.113883.11.76&mainSearchCriteria.v.dn=" + Uri.EscapeDataString(m_sText) + "&";
                 // Adds a code parameter only when some RxNorm concept matched the drug text.
                 if (m_sRxcui != "")
                     sU = sU + ProcessRxcui(m_sRxcui);
@@ -211,7 +211,7 @@ namespace EvviMex
                     switch (m_sLang)
                     {
                         case "EN": sU = sU + "informationRecipient.languageCode=en&"; break;
-                        case "SP": sU = sU + "informationRecipient.languageCode=sp&"; break;
+                        case "SP": sU = sU + "informationRecipient.languageCode=es&"; break;
                         default: sU = sU + "informationRecipient.languageCode=en&"; break;
                     }
                 }
@@ -253,7 +253,8 @@ namespace EvviMex
         /// <summary>
         /// Splits the drug text into words and asks the drug service for concepts matching the
         /// first word. It returns "mainSearchCriteria.v.c=&lt;RXCUI&gt;&amp;" for the concept whose
-        /// name shares the most words with the text, or empty when no concept shares any.
+        /// name shares the most words with the text, or empty when no concept shares any or the
+        /// service call fails; the service is closed either way.
         /// </summary>
         private string ProcessRxcui(string data)
         {
@@ -265,73 +266,80 @@ namespace EvviMex
             DBManagerService MDB = new DBManagerService();
             if (a.Length > 0)
             {
-                mrt = new List<matchRecType>();
-                // Only the first word is sent to the service; all the words are used for scoring
-                // below.
-                RxConceptGroup[] grp = MDB.getDrugs(a[0]);
-                cnt = 0;
-                foreach (RxConceptGroup g in grp)
+                try
                 {
-                    idx = 0;
-                    foreach (RxConcept cnp in g.rxConcept)
+                    mrt = new List<matchRecType>();
+                    // Only the first word is sent to the service; all the words are used for scoring
+                    // below.
+                    RxConceptGroup[] grp = MDB.getDrugs(a[0]);
+                    cnt = 0;
+                    foreach (RxConceptGroup g in grp)
                     {
-                        // Records the group and position so the winning concept can be found again
-                        // in grp.
-                        matchRecType mr = new matchRecType(cnt, idx);
-                        string[] chkList = cnp.STR.Split(Separators);
-                        if (chkList.Length > 0)
+                        idx = 0;
+                        foreach (RxConcept cnp in g.rxConcept)
                         {
-                            // Each input word counts at most once per concept. Example: "metformin
-                            // 500 mg" scores 3 against "metformin 500 MG Oral Tablet" but 2
-                            // against "metformin 1000 MG Oral Tablet", because "500" is not a
-                            // prefix of "1000".
-                            foreach (string d in a)
+                            // Records the group and position so the winning concept can be found again
+                            // in grp.
+                            matchRecType mr = new matchRecType(cnt, idx);
+                            string[] chkList = cnp.STR.Split(Separators);
+                            if (chkList.Length > 0)
                             {
-                                foreach (string c in chkList)
+                                // Each input word counts at most once per concept. Example: "metformin
+                                // 500 mg" scores 3 against "metformin 500 MG Oral Tablet" but 2
+                                // against "metformin 1000 MG Oral Tablet", because "500" is not a
+                                // prefix of "1000".
+                                foreach (string d in a)
                                 {
-                                    if (PartialMatch(d.ToUpper(), c.ToUpper()))
+                                    foreach (string c in chkList)
                                     {
-                                        mr.Matches++;
-                                        break;
-                                    }
-                                } //for each c
-                            } //foreach d
+                                        if (PartialMatch(d.ToUpper(), c.ToUpper()))
+                                        {
+                                            mr.Matches++;
+                                            break;
+                                        }
+                                    } //for each c
+                                } //foreach d
+                            }
+                            if (mr.Matches > 0)
+                                mrt.Add(mr);
+                            idx++;
                         }
-                        if (mr.Matches > 0)
-                            mrt.Add(mr);
-                        idx++;
+                        cnt++;
                     }
-                    cnt++;
-                }
 
-                // The strict greater-than keeps the first concept to reach the top score, so ties
-                // go to the earliest group and position.
-                int pref = -1, mostMatches = 0, y = 0, ties = 0;
-                foreach (matchRecType x in mrt)
-                {
-                    if (x.Matches > mostMatches)
+                    // The strict greater-than keeps the first concept to reach the top score, so ties
+                    // go to the earliest group and position.
+                    int pref = -1, mostMatches = 0, y = 0, ties = 0;
+                    foreach (matchRecType x in mrt)
                     {
-                        pref = y;
-                        mostMatches = x.Matches;
+                        if (x.Matches > mostMatches)
+                        {
+                            pref = y;
+                            mostMatches = x.Matches;
+                        }
+                        y++;
                     }
-                    y++;
+                    foreach (matchRecType x in mrt)
+                    {
+                        if (x.Matches == mostMatches)
+                            ties++;
+                    }
+                    // ties is positive exactly when at least one concept matched, which also means
+                    // pref indexes into mrt.
+                    if (ties > 0)
+                    {
+                        matchRecType m1 = mrt[pref];
+                        RxConcept c1 = grp[m1.GrpIndex].rxConcept[m1.CnpIndex];
+                        s = "mainSearchCriteria.v.c=" + c1.RXCUI + "&";
+                    }
                 }
-                foreach (matchRecType x in mrt)
+                catch
+                { }
+                finally
                 {
-                    if (x.Matches == mostMatches)
-                        ties++;
+                    MDB.close();
+                    MDB = null;
                 }
-                // ties is positive exactly when at least one concept matched, which also means
-                // pref indexes into mrt.
-                if (ties > 0)
-                {
-                    matchRecType m1 = mrt[pref];
-                    RxConcept c1 = grp[m1.GrpIndex].rxConcept[m1.CnpIndex];
-                    s = "mainSearchCriteria.v.c=" + c1.RXCUI + "&";
-                }
-
-                MDB.close();
-                MDB = null;
             }
             return s;
         }

@@ -22,9 +22,12 @@ namespace RxNormSrv
     {
         private static readonly char[] Words = { ' ', ',', '.', ';', '[', ']', '(', ')', '/' };
 
+        /// <summary>The service cannot be reached (the network is down): getDrugs throws as the proxy does.</summary>
+        public static bool Down;
+
         /// <summary>The drugs (RXCUI^STR^TTY) that have the name as a whole word (ingredient, brand
         /// or form), one group per term type; none for an unknown name.</summary>
-        public RxConceptGroup[] getDrugs(string name) =>
+        public RxConceptGroup[] getDrugs(string name) => Down ? throw new System.Net.WebException("Unable to connect to the remote server") :
             MServer.Rows("rxconcepts")
                 .Where(r => MServer.Piece(r, 2).Split(Words).Contains(name.Trim(), StringComparer.OrdinalIgnoreCase))
                 .GroupBy(r => MServer.Piece(r, 3))
