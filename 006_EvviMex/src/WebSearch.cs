@@ -1,7 +1,7 @@
 /*
  * Dialog for choosing a reference site and searching it in Internet Explorer. The site list is
- * reloaded from the BEHWEB RPCs on every activation, into cboSite and the parallel Sites array.
- * Search opens the chosen site's URL with the search term appended.
+ * loaded from the BEHWEB RPCs on the first activation, into cboSite and the parallel Sites array.
+ * Search opens the chosen site's URL with the search term appended, URL-encoded.
  */
 using System;
 using System.Windows.Forms;
@@ -18,12 +18,13 @@ namespace EvviMex
         }
 
         /// <summary>
-        /// Runs on every activation, so the list is rebuilt each time the dialog regains focus;
-        /// Items.Clear keeps entries from piling up.
+        /// Runs on every activation; the list is loaded on the first only, so returning to the
+        /// dialog keeps the chosen site.
         /// </summary>
         private void WebSearch_Activated(object sender, EventArgs e)
         {
-            LoadSites();
+            if (Sites == null)
+                LoadSites();
         }
         public struct TSite
         {
@@ -75,7 +76,7 @@ namespace EvviMex
             // the dialog.
             if (cboSite.SelectedIndex < 0)
                 return;
-            Process.Start("iexplore", "\"" + (Sites[cboSite.SelectedIndex].URL + txtSearch.Text).Replace("\"", "%22") + "\"");
+            Process.Start("iexplore", "\"" + (Sites[cboSite.SelectedIndex].URL + Uri.EscapeDataString(txtSearch.Text)).Replace("\"", "%22") + "\"");
         }
 
     }
