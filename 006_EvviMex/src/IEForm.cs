@@ -92,16 +92,16 @@ namespace EvviMex
         private void btnForward_Click(object sender, EventArgs e)
         {
             // Moves to the next slot, then briefly advances count again to test whether the slot
-            // after it is empty, disabling Forward if so. Example: from count 2 it shows slot 3
-            // and tests slot 4, leaving count at 3.
-            if (count < 100)
+            // after it is empty or past the end, disabling Forward if so. Example: from count 2 it
+            // shows slot 3 and tests slot 4, leaving count at 3.
+            if (count < 99)
             {
                 count++;
                 txtURL.Text = SiteMemoryArray[count];
                 WebBrowser.Navigate(txtURL.Text);
                 btnBack.Enabled = true;
                 count++;
-                if (SiteMemoryArray[count] == null)
+                if (count == 100 || SiteMemoryArray[count] == null)
                 {
                     btnForward.Enabled = false;
                 }
@@ -142,11 +142,15 @@ namespace EvviMex
             lblDone.Visible = true;
 
             // A completed page that differs from the current slot is appended as the next slot, so
-            // reloading the same URL adds no entry.
+            // reloading the same URL adds no entry; with all 100 slots used it replaces the last.
+            // The slots after it (pages left by Back) are cleared, so Forward has none to go to.
             if (SiteMemoryArray[count].ToString() != WebBrowser.Url.ToString())
             {
-                count++;
+                if (count < 99)
+                    count++;
                 SiteMemoryArray[count] = txtURL.Text;
+                Array.Clear(SiteMemoryArray, count + 1, 99 - count);
+                btnForward.Enabled = false;
             }
 
             if (count > 0)
@@ -177,7 +181,6 @@ namespace EvviMex
         private void LoadSites()
         {
             System.Collections.ArrayList Sites = new System.Collections.ArrayList();
-            string[] Delimiter = { "," };
             string[] a;
             string DefaultSURL, S;
 
@@ -186,7 +189,9 @@ namespace EvviMex
             DefaultSURL = MSC.VC.Common.VCInit.CallRPCStr("BEHWEB DEFSURL", "");
 
             S = MSC.VC.Common.VCInit.VCSession().CallRPCList("BEHWEB GETSITES", "").ToString();
-            a = S.Split(Delimiter, StringSplitOptions.None);
+            var Lines = new System.Collections.ArrayList();
+            MSC.VC.Common.Utility.CommaTextToList(S, Lines);
+            a = (string[])Lines.ToArray(typeof(string));
             foreach (string x in a)
             {
                 if (x == "")
@@ -204,7 +209,8 @@ namespace EvviMex
             cboSite.DataSource = Sites;
             cboSite.DisplayMember = "SiteName";
             cboSite.ValueMember = "URL";
-            cboSite.SelectedItem = DefaultSURL;
+            if (cboSite.FindStringExact(DefaultSURL) >= 0)
+                cboSite.SelectedIndex = cboSite.FindStringExact(DefaultSURL);
         }
 
         private void cboSite_SelectedValueChanged(object sender, EventArgs e)
