@@ -15,7 +15,8 @@ namespace Tests
     /// <summary>
     /// Jobs I1 (info-button lookup opened in the browser, INFOBUTTON.CLOSE) and I2 (WebSearch): the
     /// service created as the example creates it, INFOBUTTON fired on the session; the browser is
-    /// stubs/Browser/iexplore, which writes each address to IEXPLORE_LOG.
+    /// stubs/Browser/iexplore, which writes each address to IEXPLORE_LOG. IEForm (no caller) is only
+    /// built: its site list and default site.
     /// </summary>
     public sealed class P6Tests : IDisposable
     {
@@ -64,7 +65,7 @@ namespace Tests
             try
             {
                 var events = Fire("NOTIFYINFOCLOSE^CODE=E11.9^TYPE=ICD^NAME=DIABETES MELLITUS TYPE 2");
-                string url = Medline + "mainSearchCriteria.v.c=E11.9&mainSearchCriteria.v.cs=2.16.840.1.113883.6.103&mainSearchCriteria.v.dn=DIABETES MELLITUS TYPE&";
+                string url = Medline + "mainSearchCriteria.v.c=E11.9&mainSearchCriteria.v.cs=2.16.840.1.113883.6.103&mainSearchCriteria.v.dn=DIABETES%20MELLITUS%20TYPE&";
                 Assert.Equal(new[] { url }, Opened());
                 Assert.Equal(new[] { "INFOBUTTON.CLOSE^CODE=E11.9^TYPE=ICD^NAME=DIABETES MELLITUS TYPE" }, events);
                 Assert.Equal(new[] { url }, sink.OpenedAtClose);
@@ -80,16 +81,18 @@ namespace Tests
             {
                 var ws = (WebSearch)form;
                 // The window manager activates a shown dialog (none runs under Xvfb): the list loads then.
-                typeof(Form).GetMethod("OnActivated", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(ws, new object[] { EventArgs.Empty });
+                var activate = typeof(Form).GetMethod("OnActivated", BindingFlags.Instance | BindingFlags.NonPublic);
+                activate.Invoke(ws, new object[] { EventArgs.Empty });
                 shown.AddRange(ws.cboSite.Items.Cast<string>().Append("default " + ws.cboSite.SelectedItem));
                 ws.cboSite.SelectedItem = "Lab Tests Online";
+                activate.Invoke(ws, new object[] { EventArgs.Empty }); // back from another window: the choice stays
                 ws.txtSearch.Text = "lipid panel";
                 ((Button)ws.Controls.Find("btnSearch", false).Single()).PerformClick();
             }))
                 Fire("");
             Assert.Equal(new[] { "MedlinePlus", "PubMed", "Lab Tests Online", "default MedlinePlus" }, shown);
             for (int i = 0; i < 50 && Opened().Length == 0; i++) System.Threading.Thread.Sleep(100);
-            Assert.Equal(new[] { "https://www.testing.com/?s=lipid panel" }, Opened());
+            Assert.Equal(new[] { "https://www.testing.com/?s=lipid%20panel" }, Opened());
         }
 
         [Theory]
@@ -97,7 +100,8 @@ namespace Tests
         [InlineData("CODE=C1^TYPE=SNOMED", "mainSearchCriteria.v.c=C1&mainSearchCriteria.v.cs=2.16.840.1.113883.6.96&")]
         [InlineData("CODE=C1^TYPE=NDC", "mainSearchCriteria.v.c=C1&mainSearchCriteria.v.cs=2.16.840.1.113883.6.69&")]
         [InlineData("CODE=C1^TYPE=CPT", "mainSearchCriteria.v.c=C1&")]
-        [InlineData("TEXT=chest pain^LANG=SP", "mainSearchCriteria.v.cs=2.16.840.1.113883.11.76&mainSearchCriteria.v.dn=chest pain&informationRecipient.languageCode=sp&")]
+        [InlineData("TEXT=chest pain^LANG=SP", "mainSearchCriteria.v.cs=2.16.840.1.113883.11.76&mainSearchCriteria.v.dn=chest%20pain&informationRecipient.languageCode=es&")]
+        [InlineData("NAME=Amoxicillin & Clavulanate^TEXT=salt + pepper #", "mainSearchCriteria.v.dn=Amoxicillin%20%26%20Clavulanate&mainSearchCriteria.v.cs=2.16.840.1.113883.11.76&mainSearchCriteria.v.dn=salt%20%2B%20pepper%20%23&")]
         [InlineData("RXCUI=metformin 500 mg", "mainSearchCriteria.v.c=861007&")]
         [InlineData("RXCUI=Glucophage 500", "mainSearchCriteria.v.c=861008&")]
         [InlineData("RXCUI=lisinopril 10 MG [Zestril]", "mainSearchCriteria.v.c=104377&")]
@@ -105,10 +109,28 @@ namespace Tests
             Assert.Equal(Medline + query, service.BuildURI(stub));
 
         [Fact]
+        public void DrugServiceDownLeavesTheDrugCodeOut()
+        {
+            RxNormSrv.DBManagerService.Down = true;
+            try { Assert.Equal(Medline + "mainSearchCriteria.v.dn=metformin&", service.BuildURI("RXCUI=metformin 500 mg^NAME=metformin")); }
+            finally { RxNormSrv.DBManagerService.Down = false; }
+        }
+
+        [Fact]
+        public void IEFormSelectsTheServersDefaultSite()
+        {
+            var rows = MServer.Rows("websites");
+            for (int i = 0; i < rows.Count; i++)
+                rows[i] = rows[i].Substring(0, rows[i].Length - 1) + (rows[i].StartsWith("Lab Tests Online") ? "1" : "0");
+            using (var form = new IEForm())
+                Assert.Equal("Lab Tests Online https://www.testing.com/?s=", ((URLs)form.cboSite.SelectedItem).SiteName + " " + form.cboSite.SelectedValue);
+        }
+
+        [Fact]
         public void LabLookupOpensTheLabSearchAndClosesAsLabLiterature()
         {
             var events = Fire("TYPE=LAB^NAME=LIPID^TEXT=Lipid Panel^NOTIFYINFOCLOSE");
-            Assert.Equal(new[] { "http://www.labtestsonline.org/search.php?&sp_q=%22lipid panel%22" }, Opened());
+            Assert.Equal(new[] { "http://www.labtestsonline.org/search.php?&sp_q=%22lipid%20panel%22" }, Opened());
             Assert.Equal(new[] { "INFOBUTTON.CLOSE^TYPE=LAB^NAME=Laboratory-Literature" }, events);
         }
 
