@@ -261,6 +261,20 @@ namespace Tests
             Assert.Equal("PDF^PDF", GetPar("BEHORX PRINT FORMAT TYPE", "LOC.`13", "PN"));
         }
 
+        [Fact]
+        public void ANewLevelShowsItsOwnPrinterForTheChosenType()
+        {
+            string shown = null;
+            EditPreferences("101", form =>
+            {
+                Pick(Find<ComboBox>(form, "printerLevelComboBox"), "Current User");
+                Pick(Find<ComboBox>(form, "templateTypeComboBox"), "Prescription (Non-C)");
+                Pick(Find<ComboBox>(form, "printerLevelComboBox"), "System");
+                shown = Find<ComboBox>(form, "printerComboBox").Text;
+            });
+            Assert.Equal("PDF", shown);
+        }
+
         [Theory]
         [InlineData("101", "System,Division,Location,Current User", "System,Division,Current User")]
         [InlineData("102", "Current User", "Current User")]

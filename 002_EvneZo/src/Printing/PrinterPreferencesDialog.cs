@@ -170,10 +170,6 @@ namespace EvneZo.Printing
                 : ParameterTarget.CreateWithEntity(item.Level, new ParameterEntity(e.Item.ID, e.Item.Name)));
         }
 
-        /// <summary>
-        /// The chosen template type is reported again for a new target, so its printer is read at
-        /// that target.
-        /// </summary>
         private void SetTarget(ParameterTarget target)
         {
             _target = target;
@@ -183,10 +179,6 @@ namespace EvneZo.Printing
                 return;
             }
             _observer.OrderPrinterTargetSelected(target);
-            if (templateTypeComboBox.SelectedItem != null)
-            {
-                _observer.OrderPrinterTemplateTypeSelected((TemplateType)templateTypeComboBox.SelectedItem);
-            }
         }
 
         private void OnTemplateTypeChanged(object sender, EventArgs e)
