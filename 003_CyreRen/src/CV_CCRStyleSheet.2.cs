@@ -99,11 +99,11 @@ namespace CyreRen {
                 // isNegative, so that only a "-" negates the year later on.
                 unsignedValue = runtime.TextRtfConstruction((!isNegative) && (!XsltFunctions.StartsWith(dateTime.Value, "+")) ? dateTime.Value : XsltFunctions.Substring(dateTime.Value, 2), "file:///c:/Development/TorroVia/GARRALIN/v1.1p11/Objects/VELRIREN/ccr-msc.xsl");
                 unsignedLength = XsltConvert.ToDouble(unsignedValue.Value.Length);
-                // If the last character is "Z", the zone is "Z". Otherwise the zone is taken as
-                // the last six characters, since XPath substring is 1-based and runs from length
-                // minus 5 to the end. For "10:30:00+05:30" (length 14) it starts at 9 and yields
-                // "+05:30".
-                zoneNode = runtime.TextRtfConstruction(!string.Equals(XsltFunctions.Substring(unsignedValue.Value, unsignedLength), "Z") ? XsltFunctions.Substring(unsignedValue.Value, (unsignedLength - 5)) : "Z", "file:///c:/Development/TorroVia/GARRALIN/v1.1p11/Objects/VELRIREN/ccr-msc.xsl");
+                // If the last character is "Z", the zone is "Z". Otherwise the zone is the last six
+                // characters when they read "+hh:mm" or "-hh:mm", else empty (no zone), since XPath
+                // substring is 1-based and runs from length minus 5 to the end. For "10:30:00+05:30"
+                // (length 14) it starts at 9 and yields "+05:30"; "2026-11-20" and "10:30:00" have none.
+                zoneNode = runtime.TextRtfConstruction(!string.Equals(XsltFunctions.Substring(unsignedValue.Value, unsignedLength), "Z") ? ((string.Equals(XsltFunctions.Substring(unsignedValue.Value, (unsignedLength - 5), 1), "+") || string.Equals(XsltFunctions.Substring(unsignedValue.Value, (unsignedLength - 5), 1), "-")) && string.Equals(XsltFunctions.Substring(unsignedValue.Value, (unsignedLength - 2), 1), ":") ? XsltFunctions.Substring(unsignedValue.Value, (unsignedLength - 5)) : "") : "Z", "file:///c:/Development/TorroVia/GARRALIN/v1.1p11/Objects/VELRIREN/ccr-msc.xsl");
                 // Parts that do not parse as numbers become NaN. Every comparison with NaN is
                 // false, so a non-numeric zone hour or minute rejects the whole value and nothing
                 // is written.
