@@ -4,6 +4,8 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Security.Cryptography;
+using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using BRIRITOR32Client;
@@ -257,6 +259,57 @@ namespace Tests
                 WaitFor(() => Status(form).StartsWith("Error"));
                 Assert.Equal("Error: -1 - No document NO-SUCH", Status(form));
                 Assert.Contains("C32Error^NO-SUCH^-1^No document NO-SUCH", Host.Session.EventLog);
+            }
+        });
+
+        [Fact]
+        public void TheDocumentOnDiskDoesNotOpenWithAKeyMadeFromItsId() => OnSta(() =>
+        {
+            VELRIRENComp form = Open();
+            Retrieve(form, "CCD-1001");
+            byte[] file = File.ReadAllBytes(@"C:\c32\S" + Host.Session.SessionID + "_CCD-1001.xml");
+            string text = "";
+            using (var des = new DESCryptoServiceProvider { Key = Encoding.ASCII.GetBytes("CCD-****"), IV = Encoding.ASCII.GetBytes("1001****") })
+                try { text = Encoding.UTF8.GetString(des.CreateDecryptor().TransformFinalBlock(file, 0, file.Length)); }
+                catch (CryptographicException) { }
+            Assert.DoesNotContain("ClinicalDocument", text);
+        });
+
+        [Fact]
+        public void TwoRetrievalsInFlightEachEndWithTheirOwnDocument() => OnSta(() =>
+        {
+            VELRIRENComp form = Open();
+            Host.Session.EventUnsubscribe("C32Data", form); // no browser to post to twice (its stop waits on IsBusy)
+            int before = Host.Session.EventLog.Count;
+            using (new Dialogs())
+            {
+                // the second is asked for (the patient changed, say) while the first is on its way
+                Program.Repository.Answering.Reset();
+                form.c32.traffic.RetrieveDocuments("1");
+                form.c32.traffic.RetrieveDocumentForPatient("CCD-1001", "1", DocumentType.CCD);
+                form.c32.traffic.RetrieveDocuments("1");
+                form.c32.traffic.RetrieveDocumentForPatient("CCR-2001", "1", DocumentType.CCR);
+                WaitFor(() => RepositoryLog.Count(l => l.StartsWith("GetDocumentById")) == 2);
+                Program.Repository.Answering.Set();
+                WaitFor(() => Host.Session.EventLog.Skip(before).Count(e => e.StartsWith("C32")) == 2);
+                Assert.Equal(new[] { "C32Data^CCD-1001^CCD-1001", "C32Data^CCR-2001^CCR-2001" }, Host.Session.EventLog.Skip(before).OrderBy(e => e));
+                form.c32.msgIdUniquePart = "CCR-2001";
+                Assert.Contains("<ContinuityOfCareRecord", form.c32.GetXmlFile());
+                form.c32.msgIdUniquePart = "CCD-1001";
+                Assert.Contains("<ClinicalDocument", form.c32.GetXmlFile());
+            }
+        });
+
+        [Fact]
+        public void ADocumentWhoseFilesAreGoneIsNotShownAsLoaded() => OnSta(() =>
+        {
+            VELRIRENComp form = Open();
+            using (var dialogs = new Dialogs())
+            {
+                // C32Data for a document whose files are no longer there (removed when the session's other viewer of it closed)
+                form.c32.HandleResponse(false, "CCD-1002^CCD-1002");
+                Assert.Contains(dialogs.Seen, s => s.StartsWith("C32Control: C32_PostBrowser"));
+                Assert.False(form.btnSave.Enabled || form.btnPrint.Enabled || form.c32.rdbShowHtml.Enabled);
             }
         });
     }

@@ -23,6 +23,8 @@ namespace BRIRITOR32Client
         internal static long maxReceivedMessageSize = 1048576;
         internal static int maxReceivedBufferSize = 65536;
         public static ICSS_Session gSession;
+        // key of the documents written to C:\c32\ for the viewer, made for this process alone
+        private static readonly byte[] fileKey = Aes.Create().Key;
         public string URL
         {
             get
@@ -76,6 +78,22 @@ namespace BRIRITOR32Client
             dr.DFN = patientId;
             dr.DocumentDestination = dest;
             itf.ShowDocumentAccess(dr);
+        }
+        /// <summary>
+        /// The cipher of the documents written to C:\c32\ (008's C32Control reads them back): AES under the
+        /// process's key. Each file begins with its own IV; given the file to read, it is read from there.
+        /// </summary>
+        public static SymmetricAlgorithm FileCipher(Stream encryptedFile)
+        {
+            SymmetricAlgorithm aes = Aes.Create();
+            aes.Key = fileKey;
+            if (encryptedFile != null)
+            {
+                byte[] iv = new byte[aes.IV.Length];
+                encryptedFile.Read(iv, 0, iv.Length);
+                aes.IV = iv;
+            }
+            return aes;
         }
         public void Dispose()
         {
@@ -227,7 +245,10 @@ namespace BRIRITOR32Client
                         {
                             currentDocId = docId;
                             docTypeRequested = docType;
-                            asychResult = proxy.BeginGetDocumentById(new GetDocumentByIdRequest(docId), new AsyncCallback(ProcessC32Information), docId);
+                            DocumentRepositoryServiceChannel docProxy = proxy;
+                            System.ServiceModel.Channels.IChannelFactory<DocumentRepositoryServiceChannel> docFactory = channelFactory;
+                            asychResult = proxy.BeginGetDocumentById(new GetDocumentByIdRequest(docId), r => ProcessC32Information(r, docProxy, docFactory, docType), docId);
+                            return;     // the callback closes the proxy and the factory
                         }
                         catch (Exception ex)
                         {
@@ -239,13 +260,18 @@ namespace BRIRITOR32Client
                 {
                     ShowExceptionError(ex, "Carevue C32 Web Service Exception for " + localUrl);
                 }
+                proxy.Close();
+                channelFactory.Close();
             }
-            private void ProcessC32Information(IAsyncResult result)
+            // The proxy, factory and document type are this request's own: a later retrieval or access log
+            // replaces the fields of the same names before this callback runs.
+            private void ProcessC32Information(IAsyncResult result, DocumentRepositoryServiceChannel proxy,
+                                               System.ServiceModel.Channels.IChannelFactory<DocumentRepositoryServiceChannel> channelFactory, DocumentType docTypeRequested)
             {
                 string docId = (string)result.AsyncState;
                 string ErrMsg = string.Empty;
                 FileStream outputFile = null;
-                DESCryptoServiceProvider des = null;
+                SymmetricAlgorithm des = null;
                 ICryptoTransform encryptor = null;
                 CryptoStream crypto = null;
                 MemoryStream chopStream = null;
@@ -253,7 +279,7 @@ namespace BRIRITOR32Client
                 XPathDocument chopDoc = null;
                 try
                 {
-                    GetDocumentByIdResponse c32results = proxy.EndGetDocumentById(asychResult);
+                    GetDocumentByIdResponse c32results = proxy.EndGetDocumentById(result);
                     if (c32results != null)
                     {
                         // "Chop & write" out just the clinical document information - transform from SOAP def like this
@@ -288,17 +314,9 @@ namespace BRIRITOR32Client
                         }
                         // Put adjusted C32 "page 1" in output plus transform sheet - encrypt about
                         byte []docBytes = Encoding.UTF8.GetBytes(workSb.ToString());
-                        des = new DESCryptoServiceProvider();
+                        des = BRIRITOR32Traffic.FileCipher(null);
                         try
                         {
-                            int keyLen = (docId.Length + 1) >> 1;
-                            if (keyLen > 8)
-                                keyLen = 8;
-                            int ivLen = docId.Length - keyLen;
-                            if (ivLen > 8)
-                                ivLen = 8;
-                            des.Key = Encoding.ASCII.GetBytes(docId.Substring(0, keyLen).PadRight(8, '*'));
-                            des.IV = Encoding.ASCII.GetBytes(docId.Substring(keyLen, ivLen).PadRight(8, '*'));
                             encryptor = des.CreateEncryptor();
 
                             try
@@ -306,6 +324,7 @@ namespace BRIRITOR32Client
                                 try
                                 {
                                     outputFile = new FileStream(@"C:\c32\S" + BRIRITOR32Traffic.gSession.SessionID.ToString() + "_" + docId + ".xml", FileMode.Create, FileAccess.Write);
+                                    outputFile.Write(des.IV, 0, des.IV.Length);
                                     crypto = new CryptoStream(outputFile, encryptor, CryptoStreamMode.Write);
                                     crypto.Write(docBytes, 0, docBytes.Length);
                                 }
@@ -366,6 +385,8 @@ namespace BRIRITOR32Client
                                     docBytes = new byte[chopStream.Length];
                                     chopStream.Read(docBytes, 0, (int)chopStream.Length);
                                     outputFile = new FileStream(@"C:\c32\S" + BRIRITOR32Traffic.gSession.SessionID.ToString() + "_" + docId + ".html", FileMode.Create, FileAccess.Write);
+                                    des.GenerateIV();
+                                    outputFile.Write(des.IV, 0, des.IV.Length);
                                     crypto = new CryptoStream(outputFile, encryptor = des.CreateEncryptor(), CryptoStreamMode.Write);
                                     crypto.Write(docBytes, 0, docBytes.Length);
                                 }
@@ -428,6 +449,8 @@ namespace BRIRITOR32Client
                                     docBytes = new byte[chopStream.Length];
                                     chopStream.Read(docBytes, 0, (int) chopStream.Length);
                                     outputFile = new FileStream(@"C:\c32\S" + BRIRITOR32Traffic.gSession.SessionID.ToString() + "_xml-" + docId + ".html", FileMode.Create, FileAccess.Write);
+                                    des.GenerateIV();
+                                    outputFile.Write(des.IV, 0, des.IV.Length);
                                     crypto = new CryptoStream(outputFile, encryptor = des.CreateEncryptor(), CryptoStreamMode.Write);
                                     crypto.Write(docBytes, 0, docBytes.Length);
                                 }
@@ -494,8 +517,17 @@ namespace BRIRITOR32Client
                                                      System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
                     BRIRITOR32Traffic.gSession.EventFireLocal("C32Error", docId + "^-1^" + ex.Message);
                 }
-                proxy.Close();
-                channelFactory.Close();
+                try
+                {
+                    proxy.Close();
+                    channelFactory.Close();
+                }
+                catch (Exception)
+                {
+                    // a faulted channel cannot close; nothing on this thread-pool thread would catch it
+                    proxy.Abort();
+                    channelFactory.Abort();
+                }
             }
             public void ShowDocumentAccess(LogDocumentAccess docInfo)
             {

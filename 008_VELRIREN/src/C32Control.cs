@@ -656,19 +656,25 @@ namespace VELRIREN
 
         private string GetDecryptedFile(string keyPart, string ivPart, string fileName)
         {
-            DESCryptoServiceProvider provider = null;
+            SymmetricAlgorithm provider = null;
             byte[] cleanData = null;
             FileStream encryptedFile = null;
             CryptoStream decryptStream = null;
 
             try
             {
-                provider = new DESCryptoServiceProvider();
-
-                provider.Key = System.Text.Encoding.ASCII.GetBytes(keyPart.PadRight(8, '*'));
-                provider.IV = System.Text.Encoding.ASCII.GetBytes(ivPart.PadRight(8, '*'));
-
                 encryptedFile = new FileStream(fileName, FileMode.Open, FileAccess.Read);
+                if (top.IsCareView)
+                    // written by 007 under the process's key, its IV at the head
+                    provider = BRIRITOR32Client.BRIRITOR32Traffic.FileCipher(encryptedFile);
+                else
+                {
+                    // written by the EHR reply service, keyed by the document id
+                    provider = new DESCryptoServiceProvider();
+
+                    provider.Key = System.Text.Encoding.ASCII.GetBytes(keyPart.PadRight(8, '*'));
+                    provider.IV = System.Text.Encoding.ASCII.GetBytes(ivPart.PadRight(8, '*'));
+                }
                 ICryptoTransform ict = provider.CreateDecryptor();
 
                 decryptStream = new CryptoStream(encryptedFile, ict, CryptoStreamMode.Read);
@@ -809,20 +815,27 @@ namespace VELRIREN
                             this.decryptStream = null;
                         }
 
-                        DESCryptoServiceProvider provider = new DESCryptoServiceProvider();
+                        SymmetricAlgorithm provider = null;
                         try
                         {
                             try
                             {
-                                int lk = (this.msgIdUniquePart.Length + 1) >> 1;
-                                if (lk > 8) lk = 8;
-                                int li = this.msgIdUniquePart.Length - lk;
-                                if (li > 8) li = 8;
-
-                                provider.Key = System.Text.Encoding.ASCII.GetBytes(this.msgIdUniquePart.Substring(0, lk).PadRight(8, '*'));
-                                provider.IV = System.Text.Encoding.ASCII.GetBytes(this.msgIdUniquePart.Substring(lk, li).PadRight(8, '*'));
-
                                 this.encryptedFile = new FileStream(Url, FileMode.Open, FileAccess.Read);
+                                if (top.IsCareView)
+                                    // written by 007 under the process's key, its IV at the head
+                                    provider = BRIRITOR32Client.BRIRITOR32Traffic.FileCipher(this.encryptedFile);
+                                else
+                                {
+                                    // written by the EHR reply service, keyed by the document id
+                                    provider = new DESCryptoServiceProvider();
+                                    int lk = (this.msgIdUniquePart.Length + 1) >> 1;
+                                    if (lk > 8) lk = 8;
+                                    int li = this.msgIdUniquePart.Length - lk;
+                                    if (li > 8) li = 8;
+
+                                    provider.Key = System.Text.Encoding.ASCII.GetBytes(this.msgIdUniquePart.Substring(0, lk).PadRight(8, '*'));
+                                    provider.IV = System.Text.Encoding.ASCII.GetBytes(this.msgIdUniquePart.Substring(lk, li).PadRight(8, '*'));
+                                }
                                 ICryptoTransform ict = provider.CreateDecryptor();
 
                                 this.decryptStream = new CryptoStream(encryptedFile, ict, CryptoStreamMode.Read);
@@ -831,12 +844,16 @@ namespace VELRIREN
                             {
                                 string msg =  "VELRIRENComp.C32Control.C32_PostBrowser Decryption: " + ex.Message;
                                 MessageBox.Show(msg, "C32Control: C32_PostBrowser  Exception", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                                return;     // nothing to show: the browser is not marked posted, nor save and print enabled
                             }
                         }
                         finally
                         {
-                            provider.Clear();
-                            provider.Dispose();
+                            if (provider != null)
+                            {
+                                provider.Clear();
+                                provider.Dispose();
+                            }
                         }
 
                         this.C32Browser.DocumentStream = this.decryptStream;

@@ -25,6 +25,9 @@ namespace Stubs
         /// <summary>Each call received, as OPERATION^arg^arg..., in order.</summary>
         public readonly List<string> Log = new List<string>();
 
+        /// <summary>While reset (by a test), the answers to GetDocumentById wait, each after its call is logged.</summary>
+        public readonly ManualResetEvent Answering = new ManualResetEvent(true);
+
         public string Url => "http://127.0.0.1:" + Port + "/MSCDocumentWS/DocumentRepositoryService";
 
         public static string Folder =>
@@ -139,6 +142,7 @@ namespace Stubs
                     return Reply(out status, 200, Response("GetDocumentsForPatientResponse", string.Concat(list.Select(f => Information(Part("patientId"), f)))));
                 case "GetDocumentById":
                     Record("GetDocumentById", Part("docId"));
+                    Answering.WaitOne();
                     string file = Directory.GetFiles(Folder, "*.xml", SearchOption.AllDirectories)
                         .FirstOrDefault(f => Path.GetFileNameWithoutExtension(f) == Part("docId"));
                     if (file == null)
