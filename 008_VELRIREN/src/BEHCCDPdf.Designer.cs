@@ -107,8 +107,8 @@ namespace VELRIREN
 			this.cmbEncryption.FormattingEnabled = true;
 			this.cmbEncryption.Items.AddRange(new object[] {
             "None - None - Any",
-            "RC4   -  40  bit - Acrobat 2.0+",
-            "RC4   - 128 bit - Acrobat 5.0+"});
+            "RC4   - 128 bit - Acrobat 5.0+",
+            "AES   - 256 bit - Acrobat 9.0+"});
 			this.cmbEncryption.Location = new System.Drawing.Point(64, 48);
 			this.cmbEncryption.Name = "cmbEncryption";
 			this.cmbEncryption.Size = new System.Drawing.Size(227, 21);

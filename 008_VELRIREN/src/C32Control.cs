@@ -112,8 +112,8 @@ namespace VELRIREN
                 {
                     Monitor.Enter(this);
                     DocumentInvokeScriptDelegate dSc = new DocumentInvokeScriptDelegate(this.DocumentInvokeScript);
-                    this.Invoke(dSc, new object[] { scriptFunc, eventType, eventStub });
-                    Monitor.Exit(this);
+                    try { this.Invoke(dSc, new object[] { scriptFunc, eventType, eventStub }); }
+                    finally { Monitor.Exit(this); }
                 }
                 else
                     this.KmrBrowser.Document.InvokeScript(scriptFunc, new Object[] { eventType, eventStub });
@@ -129,8 +129,8 @@ namespace VELRIREN
             {
                 Monitor.Enter(this);
                 KmrStopDelegate dSc = new KmrStopDelegate(this.Kmr_StopBrowser);
-                this.Invoke(dSc);
-                Monitor.Exit(this);
+                try { this.Invoke(dSc); }
+                finally { Monitor.Exit(this); }
                 return;
             }
 
@@ -139,7 +139,7 @@ namespace VELRIREN
                 this.browserPostSent = false;
                 this.browserForceRepost = false;
                 this.KmrBrowser.Stop();
-                do { } while (this.KmrBrowser.IsBusy);
+                do { Application.DoEvents(); } while (this.KmrBrowser.IsBusy);
                 top.UnsubscribeToEHREvents();
                 top.subscribedEvents = new List<string>();
                 this.Controls.Remove(KmrBrowser);
@@ -155,8 +155,8 @@ namespace VELRIREN
             {
                 Monitor.Enter(this);
                 KMR_PostBrowserDelegate dSc = new KMR_PostBrowserDelegate(this.KMR_PostBrowser);
-                this.Invoke(dSc);
-                Monitor.Exit(this);
+                try { this.Invoke(dSc); }
+                finally { Monitor.Exit(this); }
                 return;
             }
 
@@ -194,8 +194,9 @@ namespace VELRIREN
                 string targetUrl;
                 object[] Parms = 
                     {
-                        top.usrName, top.usrId, top.visitId, GetMSCSessionToken(),
-                        top.ptName, top.ptId
+                        System.Net.WebUtility.UrlEncode(top.usrName), top.usrId, top.visitId,
+                        System.Net.WebUtility.UrlEncode(GetMSCSessionToken()),
+                        System.Net.WebUtility.UrlEncode(top.ptName), top.ptId
                     };
                 if ((top.visitId.CompareTo("-1") != 0) && (top.ptId != null) && (top.ptId.Length > 0) && (top.ptId.CompareTo("-1") != 0))
                 {
@@ -217,7 +218,7 @@ namespace VELRIREN
                 //Finally redirect to the required Url.
 
                 this.KmrBrowser.Navigate(top.configSiteUrl, "",
-                    Data, "Content-Type: application/x-www-form-urlencoded\n\r");
+                    Data, "Content-Type: application/x-www-form-urlencoded\r\n");
 
                 this.browserPostSent = true;
             }
@@ -626,8 +627,8 @@ namespace VELRIREN
             {
                 Monitor.Enter(this);
                 ResponseHandler dSc = new ResponseHandler(this.HandleResponse);
-                this.Invoke(dSc, new object[] { Error, responseData });
-                Monitor.Exit(this);
+                try { this.Invoke(dSc, new object[] { Error, responseData }); }
+                finally { Monitor.Exit(this); }
                 return;
             }
             else
@@ -731,8 +732,8 @@ namespace VELRIREN
             {
                 Monitor.Enter(this);
                 C32_PostBrowserDelegate dSc = new C32_PostBrowserDelegate(this.C32_PostBrowser);
-                this.Invoke(dSc);
-                Monitor.Exit(this);
+                try { this.Invoke(dSc); }
+                finally { Monitor.Exit(this); }
                 return;
             }
 
@@ -866,8 +867,8 @@ namespace VELRIREN
             {
                 Monitor.Enter(this);
                 C32StopDelegate dSc = new C32StopDelegate(this.C32_StopBrowser);
-                this.Invoke(dSc);
-                Monitor.Exit(this);
+                try { this.Invoke(dSc); }
+                finally { Monitor.Exit(this); }
                 return;
             }
 
@@ -878,7 +879,7 @@ namespace VELRIREN
                     this.browserPostSent = false;
                     this.browserForceRepost = false;
                     this.C32Browser.Stop();
-                    do { } while (this.C32Browser.IsBusy);
+                    do { Application.DoEvents(); } while (this.C32Browser.IsBusy);
                     this.Controls.Remove(this.C32Browser);
                     this.C32Browser.DocumentStream = null;
                     this.C32Browser.Dispose();
