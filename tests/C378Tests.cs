@@ -154,6 +154,36 @@ namespace Tests
         });
 
         [Fact]
+        public void C1_TheDocumentPickedAfterAColumnHeaderSortIsTheOneRetrieved() => OnSta(() =>
+        {
+            VELRIRENComp form = Open();
+            DialogResult afterHeaderClick = DialogResult.Abort;
+            // with the first row (CCD-1001) selected, a click on the Message Id header sorts CCR-2001 to the
+            // top and fires the click with no row (as .NET's grid does; Mono's OnCellClick takes no header
+            // cell, so the dialog's handler is called); then the CCD-1001 row is clicked
+            using (var dialogs = new Dialogs(dialog =>
+            {
+                if (dialog is C32Selection)
+                {
+                    var grid = dialog.Controls.OfType<DataGridView>().Single();
+                    grid.Rows[0].Selected = true;
+                    grid.Sort(grid.Columns["colId"], System.ComponentModel.ListSortDirection.Descending);
+                    typeof(C32Selection).GetMethod("dgvDocSelection_CellClick", BindingFlags.Instance | BindingFlags.NonPublic)
+                        .Invoke(dialog, new object[] { grid, new DataGridViewCellEventArgs(grid.Columns["colId"].Index, -1) });
+                    afterHeaderClick = dialog.DialogResult;
+                }
+                Pick("CCD-1001")(dialog);
+            }))
+            {
+                form.c32.C32_RetrieveDoc(form.c32LocalIpPort);
+                WaitFor(() => form.c32.rdbShowHtml.Enabled, dialogs);
+            }
+            Assert.Equal(DialogResult.None, afterHeaderClick);
+            Assert.Equal(new[] { "GetDocumentsForPatient^1", "GetDocumentById^CCD-1001" }, RepositoryLog.Where(l => l.StartsWith("Get")));
+            Assert.Contains("Essential hypertension", Shown(form));
+        });
+
+        [Fact]
         public void C3_SaveAsXmlWritesTheDocumentAndLogsTheAccess() => OnSta(() =>
         {
             string file = Path.Combine(Path.GetTempPath(), "c378-" + Guid.NewGuid().ToString("N")); // the filter's .xml is added
@@ -174,8 +204,8 @@ namespace Tests
                 }
                 WaitFor(() => RepositoryLog.Any(l => l.StartsWith("LogDocumentAccess")));
             }
-            // (the format sent is the filter's only for a name typed without extension; the dialog adds .xml)
-            Assert.Contains(RepositoryLog, l => l.StartsWith("LogDocumentAccess^CCD-1001^1^") && l.EndsWith("^FILE"));
+            // (the dialog adds .xml to the name typed; the format sent is the filter's all the same)
+            Assert.Contains("LogDocumentAccess^CCD-1001^1^XML^FILE", RepositoryLog);
             string xml = File.ReadAllText(file + ".xml");
             File.Delete(file + ".xml");
             Assert.StartsWith("<?xml version=\"1.0\" encoding=\"UTF-8\"?><?xml-stylesheet type=\"text/xsl\" href=\"CCD.xsl\"?>", xml);

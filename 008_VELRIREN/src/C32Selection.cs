@@ -1,7 +1,7 @@
 /*
  * Shows a read-only grid with one row per DocumentInformation, added in array order, and closes
- * with OK as soon as any cell is clicked. The caller reads selectedIndex after the dialog returns
- * to learn which row was picked.
+ * with OK as soon as any row's cell is clicked. The caller reads selectedIndex after the dialog
+ * returns to learn which document was picked.
  */
 using System;
 using System.Collections.Generic;
@@ -15,8 +15,8 @@ namespace VELRIREN
 	public class C32Selection : Form
 	{
 		/// <summary>
-		/// Zero-based position of the picked row among the grid's rows, and it is 0 until a cell is
-		/// clicked.
+		/// Zero-based position of the picked row's document in the list given, and it is 0 until a
+		/// row's cell is clicked.
 		/// </summary>
 		public int selectedIndex;
 		private System.ComponentModel.IContainer components;
@@ -44,21 +44,26 @@ namespace VELRIREN
 				dgvDocSelection.Rows[i].Cells["colDocumentTypeSpecified"].Value = docInfo.DocumentTypeSpecified;
 				dgvDocSelection.Rows[i].Cells["colId"].Value = docInfo.DocumentId;
 				dgvDocSelection.Rows[i].Cells["colUrl"].Value = docInfo.URL;
+				dgvDocSelection.Rows[i].Tag = i;
 			}
 		}
 
 		/// <summary>
-		/// Counts the rows before the first one whose Selected flag is set. With MultiSelect off
-		/// and full-row selection, at most one row can be selected, so clicking the third row gives
-		/// 2.
+		/// Takes the list position kept with the first row whose Selected flag is set, whatever
+		/// order a column sort put the rows in. With MultiSelect off and full-row selection, at most
+		/// one row can be selected, so clicking the third document's row gives 2. A click on a column
+		/// header (no row) only sorts.
 		/// </summary>
 		private void dgvDocSelection_CellClick(object sender, DataGridViewCellEventArgs e)
 		{
+			if (e.RowIndex < 0)
+				return;
 			selectedIndex = 0;
 			foreach (DataGridViewRow row in dgvDocSelection.Rows)
 			{
 				if (row.Selected)
 				{
+					selectedIndex = (int)row.Tag;
 					break;
 				}
 				selectedIndex++;

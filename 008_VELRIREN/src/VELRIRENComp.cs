@@ -257,8 +257,8 @@ namespace VELRIREN {
                 Monitor.Enter(this);
 
                 SizerDelegate del = new SizerDelegate(VELRIRENComp_Resize);
-                this.Invoke(del, new Object[2] { sender, e });
-                Monitor.Exit(this);
+                try { this.Invoke(del, new Object[2] { sender, e }); }
+                finally { Monitor.Exit(this); }
 
             } else {
                 // When DoEvent passes the form itself as sender, the form is given its own current
@@ -278,8 +278,8 @@ namespace VELRIREN {
             if (this.InvokeRequired) {
                 Monitor.Enter(this);
                 evc del = new evc(DoEvent);
-                this.Invoke(del, new Object[2] { eventType, eventStub });
-                Monitor.Exit(this);
+                try { this.Invoke(del, new Object[2] { eventType, eventStub }); }
+                finally { Monitor.Exit(this); }
 
             } else {
                 DoEvent(eventType, eventStub);
@@ -333,8 +333,8 @@ namespace VELRIREN {
             if (this.InvokeRequired) {
                 Monitor.Enter(this);
                 CssToThisDelegate del = new CssToThisDelegate(DoPatientCommit);
-                this.Invoke(del);
-                Monitor.Exit(this);
+                try { this.Invoke(del); }
+                finally { Monitor.Exit(this); }
 
             } else {
                 DoPatientCommit();
@@ -399,8 +399,8 @@ namespace VELRIREN {
             if (this.InvokeRequired) {
                 Monitor.Enter(this);
                 CssToThisDelegate del = new CssToThisDelegate(DoEncounterCommit);
-                this.Invoke(del);
-                Monitor.Exit(this);
+                try { this.Invoke(del); }
+                finally { Monitor.Exit(this); }
 
             } else {
                 DoEncounterCommit();
@@ -511,12 +511,12 @@ namespace VELRIREN {
                             && (this.saveFileDialog1.FilterIndex <= 3)
                             && (this.saveFileDialog1.FileName.Length > 0)) {
 
-                            BRIRITOR32Client.DocumentOutputFormat format = BRIRITOR32Client.DocumentOutputFormat.HTML;
-                            // A name already ending in .pdf, .html, .xml or .txt is kept as typed
-                            // and format stays HTML. Otherwise the filter's extension is appended,
-                            // so "summary" with filter 1 becomes "summary.pdf" with format PDF.
-                            // The content written always follows the filter index, not the
-                            // extension.
+                            BRIRITOR32Client.DocumentOutputFormat format = (this.saveFileDialog1.FilterIndex == 1) ? BRIRITOR32Client.DocumentOutputFormat.PDF
+                                : (this.saveFileDialog1.FilterIndex == 3) ? BRIRITOR32Client.DocumentOutputFormat.XML : BRIRITOR32Client.DocumentOutputFormat.HTML;
+                            // A name already ending in .pdf, .html, .xml or .txt is kept as typed.
+                            // Otherwise the filter's extension is appended, so "summary" with
+                            // filter 1 becomes "summary.pdf". The format reported and the content
+                            // written always follow the filter index, not the extension.
                             Regex r = new Regex(@"(?<1>\.(pdf|html|xml|txt))$");
                             Match m = r.Match(this.saveFileDialog1.FileName.ToLower());
                             if (false == m.Success) {
@@ -541,8 +541,9 @@ namespace VELRIREN {
                             // even when the PDF options dialog is later cancelled.
                             this.c32.traffic.ShowDocumentAccess(this.c32.msgIdUniquePart, this.gPatient.Handle.ToString(), BRIRITOR32Client.DocumentOutputDestination.FILE, format);
                             // OpenFile creates the file at the chosen name, and each branch below
-                            // closes the stream itself.
-                            Stream dataStream = this.saveFileDialog1.OpenFile();
+                            // closes the stream itself. A PDF is left to the converter, which
+                            // writes it by name once its options are confirmed.
+                            Stream dataStream = (this.saveFileDialog1.FilterIndex == 1) ? Stream.Null : this.saveFileDialog1.OpenFile();
                             EvoPdf.HtmlToPdf.PdfConverter pdfConverter = null;
                             switch (this.saveFileDialog1.FilterIndex) {
                                 default:
