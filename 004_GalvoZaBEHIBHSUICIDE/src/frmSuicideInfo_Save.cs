@@ -925,8 +925,8 @@ namespace GalvoZa.BEH.IBH.SUICIDE
 
 				// Is there anything to do?
 				iMethodCount = objIFile.get_ValueCount("Method");
-				// An early return here still runs the finally block, so the COM objects are
-				// released.
+				// An early return here still runs the finally block, so the file is closed and
+				// the COM objects are released.
 				if (iMethodCount <= 0)
 				{
 					return true;
@@ -956,10 +956,7 @@ namespace GalvoZa.BEH.IBH.SUICIDE
 					objUpdateFile.DeleteNode("Method", scNodes[i]);
 				} // for... i...
 
-				// CloseFile is reached only on success. The finally block releases the objects
-				// either way.
-				objIFile.CloseFile();
-     
+				// The finally block closes the file and releases the objects either way.
 				return true;
 			} 
 			catch (Exception e)
@@ -981,6 +978,7 @@ namespace GalvoZa.BEH.IBH.SUICIDE
 
 				if (objIFile != null)
 				{
+					objIFile.CloseFile();
 					if (System.Runtime.InteropServices.Marshal.IsComObject(objIFile)) System.Runtime.InteropServices.Marshal.ReleaseComObject(objIFile);
 					objIFile = null;
 				} // if... not null
@@ -1031,7 +1029,7 @@ namespace GalvoZa.BEH.IBH.SUICIDE
 				// Is there anything to do?
 				iFactorsCount = objIFile.get_ValueCount("ContributingFactors");
 				// With no factors stored, it returns true at once, and the finally block still
-				// releases the COM objects.
+				// closes the file and releases the COM objects.
 				if (iFactorsCount <= 0)
 				{
 					return true;
@@ -1059,8 +1057,6 @@ namespace GalvoZa.BEH.IBH.SUICIDE
 					objUpdateFile.DeleteNode("ContributingFactors", scNodes[i]);
 				} // for... i...
 
-				objIFile.CloseFile();
-     
 				return true;
 			} 
 			catch (Exception e)
@@ -1082,6 +1078,7 @@ namespace GalvoZa.BEH.IBH.SUICIDE
 
 				if (objIFile != null)
 				{
+					objIFile.CloseFile();
 					if (System.Runtime.InteropServices.Marshal.IsComObject(objIFile)) System.Runtime.InteropServices.Marshal.ReleaseComObject(objIFile);
 					objIFile = null;
 				} // if... not null
