@@ -643,7 +643,7 @@ namespace VELRIREN {
         }
 
         /// <summary>
-        /// In C32 mode, printing needs the CCDPRINT key and reports the access as Screen with Text
+        /// In C32 mode, printing needs the CCDPRINT key and reports the access as a print in HTML
         /// format before opening the browser's print dialog. KMR mode prints with no key check, and
         /// other modes do nothing.
         /// </summary>
