@@ -209,8 +209,9 @@ namespace EvviMex
             cboSite.DataSource = Sites;
             cboSite.DisplayMember = "SiteName";
             cboSite.ValueMember = "URL";
-            if (cboSite.FindStringExact(DefaultSURL) >= 0)
-                cboSite.SelectedIndex = cboSite.FindStringExact(DefaultSURL);
+            int DefaultIndex = cboSite.FindStringExact(DefaultSURL);
+            if (DefaultIndex >= 0)
+                cboSite.SelectedIndex = DefaultIndex;
         }
 
         private void cboSite_SelectedValueChanged(object sender, EventArgs e)
