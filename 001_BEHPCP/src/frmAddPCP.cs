@@ -46,12 +46,11 @@ namespace BEHPCP
     // provider box resets it to empty, so Save must stay disabled until a row is chosen again.
     param[2] = this.txtProvider.Tag.ToString();
     string call = VCInit.CallRPCStr("BEHOPTPC SETBDP", param); 
-    if (call != "" && call != null) ModShared.ErrorCheck(call, call.ToString());
+    if (call != "" && call != null) ModShared.ErrorCheck(call, call);
 
-        string changed = "Add";
         // Other screens listening for this event reload their provider lists; it fires after the
         // save call even when that call returned an error string.
-        VCInit.VCSession().EventFireLocal("BEHPCP.REFRESH", changed);
+        VCInit.VCSession().EventFireLocal("BEHPCP.REFRESH", "Add");
 
 }
 

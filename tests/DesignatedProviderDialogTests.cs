@@ -9,10 +9,10 @@ using static Tests.Dialogs;
 
 namespace Tests
 {
-    /// <summary>Job P1: add a designated provider for the patient (frmAddPCP as the example opens it).</summary>
-    public class P1Tests
+    /// <summary>Add a designated provider for the patient (frmAddPCP as the example opens it).</summary>
+    public class DesignatedProviderDialogTests
     {
-        public P1Tests()
+        public DesignatedProviderDialogTests()
         {
             MServer.Load();
             Host.SetContext(new Dictionary<string, string>());
