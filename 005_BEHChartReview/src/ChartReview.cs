@@ -256,11 +256,11 @@ namespace BEHChartReview
 					stype = MFunctions.Piece(gTypeActions[i].Text, " ", 3)[0];
 					saction = 'N';
 				}
-				j = -1;
+				j = UNK;
 				if (stype == 'P') j = PL;
 				if (stype == 'A') j = AR;
 				if (stype == 'M') j = ME;
-				if (j == -1)
+				if (j == UNK)
 					return;
 				k = -1;
 				if (saction == 'R') k = RV;
@@ -379,26 +379,24 @@ namespace BEHChartReview
 		{
 			ArrayList lstResult = new ArrayList(20);
 
-			string slist = "PAM";
-			VCInit.CallRPCList("BGOVUPD2 GETTYP", lstResult, slist);
+			VCInit.CallRPCList("BGOVUPD2 GETTYP", lstResult, "PAM");
 			TypeActions = new TTypeActions[lstResult.Count + 1];
 			for (int i = 0; i <= lstResult.Count - 1; i++)
 			{
-				int num1 = Convert.ToInt16(MFunctions.Piece(lstResult[i].ToString(), "^"));
-				TTypeActions ttypeaction1 = new TTypeActions();
-				TypeActions.SetValue(ttypeaction1, num1);
-				TypeActions[num1].Text = MFunctions.Piece(lstResult[i].ToString(), "^", 2);
+				int number = Convert.ToInt16(MFunctions.Piece(lstResult[i].ToString(), "^"));
+				TypeActions.SetValue(new TTypeActions(), number);
+				TypeActions[number].Text = MFunctions.Piece(lstResult[i].ToString(), "^", 2);
 				// The order of the tests matters: the "NO ACTIVE" and "NEED" texts are checked
 				// before the third word, whose first letter R or U marks a reviewed or updated
 				// action.
-				if (TypeActions[num1].Text.Contains("NO ACTIVE"))
-					TypeActions[num1].State = TState.rsNoActive;
-				else if (TypeActions[num1].Text.Contains("NEED"))
-					TypeActions[num1].State = TState.rsNeedsReview;
-				else if (MFunctions.Piece(TypeActions[num1].Text, " ", 3)[0] == 'R')
-					TypeActions[num1].State = TState.rsReviewed;
-				else if (MFunctions.Piece(TypeActions[num1].Text, " ", 3)[0] == 'U')
-					TypeActions[num1].State = TState.rsUpdated;
+				if (TypeActions[number].Text.Contains("NO ACTIVE"))
+					TypeActions[number].State = TState.rsNoActive;
+				else if (TypeActions[number].Text.Contains("NEED"))
+					TypeActions[number].State = TState.rsNeedsReview;
+				else if (MFunctions.Piece(TypeActions[number].Text, " ", 3)[0] == 'R')
+					TypeActions[number].State = TState.rsReviewed;
+				else if (MFunctions.Piece(TypeActions[number].Text, " ", 3)[0] == 'U')
+					TypeActions[number].State = TState.rsUpdated;
 			}
 		}
 
@@ -556,8 +554,8 @@ namespace BEHChartReview
 		private void SetButtonState(Button Btn, TState State)
 		{
 			int type = (int)Btn.Tag;
-            string lromBtnStr = "";
-            string rlomBtnStr = "";
+            string savedBtnStr = "";
+            string unsavedBtnStr = "";
 			try
 			{
 				switch (State)
@@ -604,27 +602,27 @@ namespace BEHChartReview
 				// letters go in brackets: saved Reviewed, no Update and unsaved No Active give "R
 				// " and "N", shown as "R    [N]".
 				if ((gTAInfo[type, RV].State == TState.rsNotSet) || (gTAInfo[type, RV].State == TState.rsNeedsReview))
-					lromBtnStr = lromBtnStr + " ";
+					savedBtnStr = savedBtnStr + " ";
 				else if (gTAInfo[type, RV].StatusSaved == true)
-					lromBtnStr = lromBtnStr + "R";
+					savedBtnStr = savedBtnStr + "R";
 				else
-					rlomBtnStr = rlomBtnStr + "R";
+					unsavedBtnStr = unsavedBtnStr + "R";
 
 				if ((gTAInfo[type, UP].State == TState.rsNotSet) || (gTAInfo[type, UP].State == TState.rsNeedsReview))
-					lromBtnStr = lromBtnStr + " ";
+					savedBtnStr = savedBtnStr + " ";
 				else if (gTAInfo[type, UP].StatusSaved == true)
-					lromBtnStr = lromBtnStr + "U";
+					savedBtnStr = savedBtnStr + "U";
 				else
-					rlomBtnStr = rlomBtnStr + "U";
+					unsavedBtnStr = unsavedBtnStr + "U";
 
 				if ((gTAInfo[type, NA].State == TState.rsNotSet) || (gTAInfo[type, NA].State == TState.rsNeedsReview))
-					lromBtnStr = lromBtnStr + " ";
+					savedBtnStr = savedBtnStr + " ";
 				else if (gTAInfo[type, NA].StatusSaved == true)
-					lromBtnStr = lromBtnStr + "N";
+					savedBtnStr = savedBtnStr + "N";
 				else
-					rlomBtnStr = rlomBtnStr + "N";
+					unsavedBtnStr = unsavedBtnStr + "N";
 
-				Btn.Text = lromBtnStr + "   " + (rlomBtnStr.Length == 0 ? "" : "[" + rlomBtnStr + "]");
+				Btn.Text = savedBtnStr + "   " + (unsavedBtnStr.Length == 0 ? "" : "[" + unsavedBtnStr + "]");
 			}
 			catch (Exception e)
 			{
@@ -659,7 +657,6 @@ namespace BEHChartReview
 			ArrayList lstResult = new ArrayList(10);
 			string code;
 			int ien;
-			Button btn = new Button();
 			int i;
 			TState state;
 			bool active;
@@ -739,7 +736,6 @@ namespace BEHChartReview
 			string sparam;
 			ArrayList lstResult = new ArrayList(10);
 			string code;
-			Button btn = new Button();
 			int i;
 			bool active;
 

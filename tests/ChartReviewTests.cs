@@ -11,14 +11,14 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>Jobs R1-R3: chart review marks (ChartReview in the host window as the example joins it).</summary>
-    public class R005Tests : IDisposable
+    /// <summary>Chart review marks (ChartReview in the host window as the example joins it).</summary>
+    public class ChartReviewTests : IDisposable
     {
         private const string Visit = "11;3261218.09;A";
         private readonly Dialogs dialogs;
         private Form form;
 
-        public R005Tests()
+        public ChartReviewTests()
         {
             MServer.Load();
             Host.SetContext(new Dictionary<string, string>());
@@ -67,7 +67,7 @@ namespace Tests
         private int Stores => MServer.Log.Count(c => c.StartsWith("BGOVUPD SET^"));
 
         [Fact]
-        public void R1_TheButtonsShowTheServersMarksForTheVisit()
+        public void TheButtonsShowTheServersMarksForTheVisit()
         {
             MServer.Rows("pammarks").Add("1^1^" + Visit + "^7^3261218.1^101");
             MServer.Rows("pammarks").Add("2^1^11;3261217.1;A^1^3261217.1^101");
@@ -79,7 +79,7 @@ namespace Tests
         }
 
         [Fact]
-        public void R2_ReviewedIsStoredWhenTheHostSigns()
+        public void ReviewedIsStoredWhenTheHostSigns()
         {
             Open();
             Choose("btnPL", 0);
@@ -92,7 +92,7 @@ namespace Tests
         }
 
         [Fact]
-        public void R2_NoActiveIsStoredWithReviewedWhenTheHostSigns()
+        public void NoActiveIsStoredWithReviewedWhenTheHostSigns()
         {
             Open();
             Choose("btnAR", 1);
@@ -103,7 +103,7 @@ namespace Tests
         }
 
         [Fact]
-        public void R3_UpdatedFromChartReviewEventIsStoredAtPending()
+        public void UpdatedFromChartReviewEventIsStoredAtPending()
         {
             Open("M^U^1");
             Button("btnChartReview").PerformClick();
