@@ -188,7 +188,7 @@ namespace EvviMex
 
             DefaultSURL = MSC.VC.Common.VCInit.CallRPCStr("BEHWEB DEFSURL", "");
 
-            S = MSC.VC.Common.VCInit.VCSession().CallRPCList("BEHWEB GETSITES", "").ToString();
+            S = MSC.VC.Common.VCInit.VCSession().CallRPCList("BEHWEB GETSITES", "");
             var Lines = new System.Collections.ArrayList();
             MSC.VC.Common.Utility.CommaTextToList(S, Lines);
             a = (string[])Lines.ToArray(typeof(string));

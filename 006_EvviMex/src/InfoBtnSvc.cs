@@ -46,7 +46,7 @@ namespace EvviMex
         {
             // Registers this object for INFOBUTTON events, so the session calls EventCallback with
             // each lookup.
-            VCInit.VCSession().EventSubscribe("INFOBUTTON", (CIA_CSS.ICSS_SessionEvents)this);
+            VCInit.VCSession().EventSubscribe("INFOBUTTON", this);
         }
         public void Dispose()
         {
@@ -120,7 +120,7 @@ namespace EvviMex
         public string BuildURI(string lkupData)
         {
             char[] sepIndicator = { '^' };
-            char[] Separators = { '0', '1', '2', '3', '4', '5', '6', '7', '8', '9' };
+            char[] Digits = { '0', '1', '2', '3', '4', '5', '6', '7', '8', '9' };
             string[] a = lkupData.Split(sepIndicator);
             string sPiece0, sPiece1;
             // Resetting first keeps values from the previous lookup from leaking into this one.
@@ -146,9 +146,9 @@ namespace EvviMex
                         // too, but only when that digit sits at index 2 or later. Example:
                         // "ASPIRIN 81MG" has '8' at index 8, so iNum is 7 and the name becomes
                         // "ASPIRIN".
-                        if (sPiece1.IndexOfAny(Separators) > 1)
+                        if (sPiece1.IndexOfAny(Digits) > 1)
                         {
-                            int iNum = sPiece1.IndexOfAny(Separators) - 1;
+                            int iNum = sPiece1.IndexOfAny(Digits) - 1;
                             m_sName = sPiece1.Substring(0, iNum);
                         }
                         break;

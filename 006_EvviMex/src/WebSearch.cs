@@ -42,7 +42,7 @@ namespace EvviMex
             cboSite.Items.Clear();
             DefaultSURL = MSC.VC.Common.VCInit.CallRPCStr("BEHWEB DEFSURL", "");
 
-            S = MSC.VC.Common.VCInit.VCSession().CallRPCList("BEHWEB GETSITES", "").ToString();
+            S = MSC.VC.Common.VCInit.VCSession().CallRPCList("BEHWEB GETSITES", "");
 
             var Lines = new System.Collections.ArrayList();
             MSC.VC.Common.Utility.CommaTextToList(S, Lines);

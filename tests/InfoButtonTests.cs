@@ -13,17 +13,17 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Jobs I1 (info-button lookup opened in the browser, INFOBUTTON.CLOSE) and I2 (WebSearch): the
+    /// The info-button lookup opened in the browser (INFOBUTTON.CLOSE) and WebSearch: the
     /// service created as the example creates it, INFOBUTTON fired on the session; the browser is
     /// stubs/Browser/iexplore, which writes each address to IEXPLORE_LOG. IEForm (no caller) is only
     /// built: its site list and default site.
     /// </summary>
-    public sealed class P6Tests : IDisposable
+    public sealed class InfoButtonTests : IDisposable
     {
         private static readonly string Log = Path.Combine(Path.GetTempPath(), "p006-iexplore.log");
         private readonly InfoBtnSvc service;
 
-        public P6Tests()
+        public InfoButtonTests()
         {
             MServer.Load();
             Host.SetContext(new Dictionary<string, string>());
