@@ -36,7 +36,7 @@ namespace BRIRITOR32Client
                 url = value;
             }
         }
-        public long MaxRceivedMessageSize
+        public long MaxReceivedMessageSize
         {
             get
             {
@@ -132,16 +132,15 @@ namespace BRIRITOR32Client
         internal interface ITrafficHandler : IDisposable
         {
             DocumentInformation[] RetrieveDocuments(string patientId, string url);
-            void RetrieveDocumentForPatient(string docId, string paitentId, DocumentType docType);
+            void RetrieveDocumentForPatient(string docId, string patientId, DocumentType docType);
             void ShowDocumentAccess(LogDocumentAccess docInfo);
-            void Dispose();
         }
 
         internal class OV_TrafficHandler : ITrafficHandler
         {
             private BasicHttpBinding binding;
             private ICSS_Session gSession;
-            private IAsyncResult asychResult;
+            private IAsyncResult asyncResult;
             private DocumentRepositoryServiceChannel proxy;
             private System.ServiceModel.Channels.IChannelFactory<DocumentRepositoryServiceChannel> channelFactory;
             private string localUrl;
@@ -247,7 +246,7 @@ namespace BRIRITOR32Client
                             docTypeRequested = docType;
                             DocumentRepositoryServiceChannel docProxy = proxy;
                             System.ServiceModel.Channels.IChannelFactory<DocumentRepositoryServiceChannel> docFactory = channelFactory;
-                            asychResult = proxy.BeginGetDocumentById(new GetDocumentByIdRequest(docId), r => ProcessC32Information(r, docProxy, docFactory, docType), docId);
+                            asyncResult = proxy.BeginGetDocumentById(new GetDocumentByIdRequest(docId), r => ProcessC32Information(r, docProxy, docFactory, docType), docId);
                             return;     // the callback closes the proxy and the factory
                         }
                         catch (Exception ex)
@@ -271,7 +270,7 @@ namespace BRIRITOR32Client
                 string docId = (string)result.AsyncState;
                 string ErrMsg = string.Empty;
                 FileStream outputFile = null;
-                SymmetricAlgorithm des = null;
+                SymmetricAlgorithm cipher = null;
                 ICryptoTransform encryptor = null;
                 CryptoStream crypto = null;
                 MemoryStream chopStream = null;
@@ -314,17 +313,17 @@ namespace BRIRITOR32Client
                         }
                         // Put adjusted C32 "page 1" in output plus transform sheet - encrypt about
                         byte []docBytes = Encoding.UTF8.GetBytes(workSb.ToString());
-                        des = BRIRITOR32Traffic.FileCipher(null);
+                        cipher = BRIRITOR32Traffic.FileCipher(null);
                         try
                         {
-                            encryptor = des.CreateEncryptor();
+                            encryptor = cipher.CreateEncryptor();
 
                             try
                             {
                                 try
                                 {
                                     outputFile = new FileStream(@"C:\c32\S" + BRIRITOR32Traffic.gSession.SessionID.ToString() + "_" + docId + ".xml", FileMode.Create, FileAccess.Write);
-                                    outputFile.Write(des.IV, 0, des.IV.Length);
+                                    outputFile.Write(cipher.IV, 0, cipher.IV.Length);
                                     crypto = new CryptoStream(outputFile, encryptor, CryptoStreamMode.Write);
                                     crypto.Write(docBytes, 0, docBytes.Length);
                                 }
@@ -385,9 +384,9 @@ namespace BRIRITOR32Client
                                     docBytes = new byte[chopStream.Length];
                                     chopStream.Read(docBytes, 0, (int)chopStream.Length);
                                     outputFile = new FileStream(@"C:\c32\S" + BRIRITOR32Traffic.gSession.SessionID.ToString() + "_" + docId + ".html", FileMode.Create, FileAccess.Write);
-                                    des.GenerateIV();
-                                    outputFile.Write(des.IV, 0, des.IV.Length);
-                                    crypto = new CryptoStream(outputFile, encryptor = des.CreateEncryptor(), CryptoStreamMode.Write);
+                                    cipher.GenerateIV();
+                                    outputFile.Write(cipher.IV, 0, cipher.IV.Length);
+                                    crypto = new CryptoStream(outputFile, encryptor = cipher.CreateEncryptor(), CryptoStreamMode.Write);
                                     crypto.Write(docBytes, 0, docBytes.Length);
                                 }
                                 catch (Exception)
@@ -449,9 +448,9 @@ namespace BRIRITOR32Client
                                     docBytes = new byte[chopStream.Length];
                                     chopStream.Read(docBytes, 0, (int) chopStream.Length);
                                     outputFile = new FileStream(@"C:\c32\S" + BRIRITOR32Traffic.gSession.SessionID.ToString() + "_xml-" + docId + ".html", FileMode.Create, FileAccess.Write);
-                                    des.GenerateIV();
-                                    outputFile.Write(des.IV, 0, des.IV.Length);
-                                    crypto = new CryptoStream(outputFile, encryptor = des.CreateEncryptor(), CryptoStreamMode.Write);
+                                    cipher.GenerateIV();
+                                    outputFile.Write(cipher.IV, 0, cipher.IV.Length);
+                                    crypto = new CryptoStream(outputFile, encryptor = cipher.CreateEncryptor(), CryptoStreamMode.Write);
                                     crypto.Write(docBytes, 0, docBytes.Length);
                                 }
                                 catch (Exception)
@@ -501,11 +500,11 @@ namespace BRIRITOR32Client
                         }
                         finally
                         {
-                            if (des != null)
+                            if (cipher != null)
                             {
-                                des.Clear();
-                                des.Dispose();
-                                des = null;
+                                cipher.Clear();
+                                cipher.Dispose();
+                                cipher = null;
                             }
                         }
                         BRIRITOR32Traffic.gSession.EventFireLocal("C32Data", docId + "^" + docId);
@@ -637,7 +636,7 @@ namespace BRIRITOR32Client
 
                     channelFactory.Open();
 
-                    C32DocumentRepositoryServiceSoap proxy = (C32DocumentRepositoryServiceSoap) channelFactory.CreateChannel(endpoint);
+                    C32DocumentRepositoryServiceSoap proxy = channelFactory.CreateChannel(endpoint);
 
                     // below is the .NET way of packaging as Soap - important in WSHttpBinding is setting the reply id which is mapped into the WS-Addressing header
                     // so when GARRALIN replies we know what code we sent them, since EHR gets asynchronous replies; second part is using EHR assigned uri to both send the
