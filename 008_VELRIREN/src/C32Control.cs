@@ -191,7 +191,7 @@ namespace VELRIREN
 
                 top.Refresh();
 
-                string targetUrl;
+                string postData;
                 object[] Parms = 
                     {
                         System.Net.WebUtility.UrlEncode(top.usrName), top.usrId, top.visitId,
@@ -200,18 +200,16 @@ namespace VELRIREN
                     };
                 if ((top.visitId.CompareTo("-1") != 0) && (top.ptId != null) && (top.ptId.Length > 0) && (top.ptId.CompareTo("-1") != 0))
                 {
-                    targetUrl = string.Format("userName={0}&userId={1}&patientName={4}&patientId={5}&visitId={2}&token={3}", Parms);
+                    postData = string.Format("userName={0}&userId={1}&patientName={4}&patientId={5}&visitId={2}&token={3}", Parms);
                 }
                 else if ((top.ptId != null) && (top.ptId.Length > 0) && (top.ptId.CompareTo("-1") != 0))
                 {
-                    targetUrl = string.Format("userName={0}&userId={1}&patientName={4}&patientId={5}&token={3}", Parms);
+                    postData = string.Format("userName={0}&userId={1}&patientName={4}&patientId={5}&token={3}", Parms);
                 }
                 else
                 {
-                    targetUrl = string.Format("userName={0}&userId={1}&token={3}", Parms);
+                    postData = string.Format("userName={0}&userId={1}&token={3}", Parms);
                 }
-
-                string postData = targetUrl;
 
                 byte[] Data = System.Text.Encoding.ASCII.GetBytes(postData);
 
@@ -255,13 +253,13 @@ namespace VELRIREN
             }
         }
 
-        public void FireRemoteEvent(string eventName, string subInfo, string receipients)
+        public void FireRemoteEvent(string eventName, string subInfo, string recipients)
         {
             try
             {
                 if (top.gSession != null)
                 {
-                    top.gSession.EventFireRemote(eventName, subInfo, receipients);
+                    top.gSession.EventFireRemote(eventName, subInfo, recipients);
                     return;
                 }
                 else

@@ -85,7 +85,7 @@ namespace VELRIREN {
         /// Everything runs inside one try, so a failure at any step shows a message box and leaves
         /// the later fields unset while the form itself is still created.
         /// </summary>
-        public VELRIRENComp(OpModeType opj, string site, CIA_CSS.ICSS_Session session, string localIpPort, SetCompleteType showdone) {
+        public VELRIRENComp(OpModeType opMode, string site, CIA_CSS.ICSS_Session session, string localIpPort, SetCompleteType showdone) {
             try {
                 InitializeComponent();
                 this.SetAutoSizeMode(AutoSizeMode.GrowAndShrink);
@@ -115,7 +115,7 @@ namespace VELRIREN {
                 // catch below.
                 this.IsCareView = (gSite.AgencyCode[0] == 'I') ? false : true;
 
-                this.workingMode = opj;
+                this.workingMode = opMode;
                 this.configSiteUrl = site;
 
                 this.usrName = gUser.Name;
