@@ -17,14 +17,14 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Jobs C1-C7: the C32 viewer (VELRIRENComp as the example creates it) with its C32Control and
+    /// The C32 viewer (VELRIRENComp as the example creates it) with its C32Control and
     /// BRIRITOR32Traffic against the stand-in repository on 127.0.0.1. Begin is left out: its
     /// C32_Stop waits on WebBrowser.IsBusy, which never ends under Mono; so the tests drop the
     /// browser before each reload and read the page C32_PostBrowser decrypted for it.
     /// </summary>
-    public class C378Tests : IDisposable
+    public class C32ViewerTests : IDisposable
     {
-        public C378Tests()
+        public C32ViewerTests()
         {
             MServer.Load();
             Host.SetContext(new Dictionary<string, string>());
@@ -123,7 +123,7 @@ namespace Tests
         private static string Status(VELRIRENComp form) => form.c32.Controls.Find("lblReqStatus", true).Single().Text;
 
         [Fact]
-        public void C1_ThePickedDocumentIsRetrievedRenderedAndShown() => OnSta(() =>
+        public void ThePickedDocumentIsRetrievedRenderedAndShown() => OnSta(() =>
         {
             VELRIRENComp form = Open();
             {
@@ -141,7 +141,7 @@ namespace Tests
         });
 
         [Fact]
-        public void C2_TheXmlViewShowsTheSourceAsText() => OnSta(() =>
+        public void TheXmlViewShowsTheSourceAsText() => OnSta(() =>
         {
             VELRIRENComp form = Open();
             {
@@ -156,7 +156,7 @@ namespace Tests
         });
 
         [Fact]
-        public void C1_TheDocumentPickedAfterAColumnHeaderSortIsTheOneRetrieved() => OnSta(() =>
+        public void TheDocumentPickedAfterAColumnHeaderSortIsTheOneRetrieved() => OnSta(() =>
         {
             VELRIRENComp form = Open();
             DialogResult afterHeaderClick = DialogResult.Abort;
@@ -186,9 +186,9 @@ namespace Tests
         });
 
         [Fact]
-        public void C3_SaveAsXmlWritesTheDocumentAndLogsTheAccess() => OnSta(() =>
+        public void SaveAsXmlWritesTheDocumentAndLogsTheAccess() => OnSta(() =>
         {
-            string file = Path.Combine(Path.GetTempPath(), "c378-" + Guid.NewGuid().ToString("N")); // the filter's .xml is added
+            string file = Path.Combine(Path.GetTempPath(), "c32-" + Guid.NewGuid().ToString("N")); // the filter's .xml is added
             VELRIRENComp form = Open();
             {
                 Retrieve(form, "CCD-1001");
@@ -216,7 +216,7 @@ namespace Tests
         });
 
         [Fact]
-        public void C6_AtAnISiteTheEhrRequestGoesOutWithPatientReplyAddressAndMessageId() => OnSta(() =>
+        public void AtAnISiteTheEhrRequestGoesOutWithPatientReplyAddressAndMessageId() => OnSta(() =>
         {
             VELRIRENComp form = Open("site", "2");
             // Mono's OperationContextScope throws on Dispose after the send ("TransactionScope is already
@@ -232,7 +232,7 @@ namespace Tests
         });
 
         [Fact]
-        public void C7_OptParamsReadsBackWhatItSetAndTheServerKeepsIt() => OnSta(() =>
+        public void OptParamsReadsBackWhatItSetAndTheServerKeepsIt() => OnSta(() =>
         {
             string key = "Viewer-" + Guid.NewGuid().ToString("N");
             OptParams.set_Param(key, "XML");
