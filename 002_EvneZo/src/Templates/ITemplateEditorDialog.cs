@@ -48,7 +48,7 @@ namespace EvneZo.Templates
 		void Run();
 		void Close();
 
-		void ShowActiveOnRequredErrorMessage();
+		void ShowActiveOnRequiredErrorMessage();
 		bool VerifyMarkInactive(TemplateEntry entry);
 		string PromptForFreeTextFieldLabel();
 		/// <summary>

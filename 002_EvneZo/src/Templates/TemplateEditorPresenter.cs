@@ -72,7 +72,7 @@ namespace EvneZo.Templates
             {
                 if (!_active_on.HasValue)
                 {
-                    _dlg.ShowActiveOnRequredErrorMessage();
+                    _dlg.ShowActiveOnRequiredErrorMessage();
                     return;
                 }
                 _entry.ActiveOn = _active_on;

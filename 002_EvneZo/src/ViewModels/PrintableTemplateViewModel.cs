@@ -7,7 +7,7 @@ namespace EvneZo.ViewModels
   {
     public bool Enabled { get;  set; }
     public string Description { get;  set; }
-    public string Lable { get;  set; }
+    public string Label { get;  set; }
     public int Line { get;  set; }
     public int Column { get;  set; }
   }

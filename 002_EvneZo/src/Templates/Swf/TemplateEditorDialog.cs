@@ -45,7 +45,7 @@ namespace EvneZo.Templates.Swf
             Close();
         }
 
-        public void ShowActiveOnRequredErrorMessage()
+        public void ShowActiveOnRequiredErrorMessage()
         {
             MessageBox.Show(
                 this,
