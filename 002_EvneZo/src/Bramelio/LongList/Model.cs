@@ -381,14 +381,14 @@ namespace Bramelio.LongList
             else
             {
                 updating = true;
-                int? item_id;
-                if (StringStartMatches(save, EntryText) && ContainsRoot(EntryText, out item_id) && item_id.HasValue)
+                int? item_index;
+                if (StringStartMatches(save, EntryText) && ContainsRoot(EntryText, out item_index) && item_index.HasValue)
                 {
                     // A row that is already selected has its full text written back into the entry
                     // here.
-                    if (_ll_view.IndexIsSelected(item_id.Value))
-                        UpdateEntryText(item_id.Value);
-                    _ll_view.SelectIndex(item_id);
+                    if (_ll_view.IndexIsSelected(item_index.Value))
+                        UpdateEntryText(item_index.Value);
+                    _ll_view.SelectIndex(item_index);
                 }
                 else
                 {
@@ -578,10 +578,10 @@ namespace Bramelio.LongList
 
             if (select)
             {
-                int? item_id;
-                if (ContainsRoot(search_term, out item_id))
+                int? item_index;
+                if (ContainsRoot(search_term, out item_index))
                 {
-                    _ll_view.SelectIndex(item_id);
+                    _ll_view.SelectIndex(item_index);
                 }
                 else
                 {
@@ -602,10 +602,10 @@ namespace Bramelio.LongList
         private void IdleSelect()
         {
             cancel_select = null;
-            int? item_id;
-            if (ContainsRoot(idle_select_text, out item_id))
+            int? item_index;
+            if (ContainsRoot(idle_select_text, out item_index))
             {
-                _ll_view.SelectIndex(item_id);
+                _ll_view.SelectIndex(item_index);
             }
             else
             {

@@ -17,10 +17,10 @@ namespace EvneZo.Printing.Swf
         {
             // The installed-printer list is reversed before use, so callers see it in reverse
             // enumeration order.
-            var printer_settings = PrinterSettings.InstalledPrinters.Cast<string>().Reverse();
+            var printer_names = PrinterSettings.InstalledPrinters.Cast<string>().Reverse();
 
             // The printer name serves as both constructor arguments.
-            return printer_settings.Select(s => new Printer(s, s)).ToArray();
+            return printer_names.Select(s => new Printer(s, s)).ToArray();
         }
 
         public PrinterDetails GetDetails(Printer printer)

@@ -425,7 +425,7 @@ namespace EvneZo.Templates.Swf
             }
         }
 
-        private void OnTemplateSelectionChanged(object sender, EventArgs e)
+        private void OnTemplateTypeSelectionChanged(object sender, EventArgs e)
         {
             // The type box is a DropDownList, so SelectedItem is null only when nothing is
             // selected.
@@ -457,7 +457,7 @@ namespace EvneZo.Templates.Swf
         /// This is wired to TextUpdate, so it runs on every keystroke. Typing "Ab" first reports a
         /// new entry named "A", then one named "Ab".
         /// </summary>
-        private void OnTemplateEntryNameValidated(object sender, EventArgs e)
+        private void OnTemplateEntryNameTextUpdate(object sender, EventArgs e)
         {
             UpdateTemplateEntrySelection();
         }
@@ -1107,7 +1107,7 @@ namespace EvneZo.Templates.Swf
             this.templateTypeComboBox.Name = "templateTypeComboBox";
             this.templateTypeComboBox.Size = new System.Drawing.Size(527, 21);
             this.templateTypeComboBox.TabIndex = 1;
-            this.templateTypeComboBox.SelectedIndexChanged += new EventHandler(this.OnTemplateSelectionChanged);
+            this.templateTypeComboBox.SelectedIndexChanged += new EventHandler(this.OnTemplateTypeSelectionChanged);
             // 
             // settingLevelTable
             // 
@@ -1151,7 +1151,7 @@ namespace EvneZo.Templates.Swf
             this.templateComboBox.Size = new System.Drawing.Size(323, 21);
             this.templateComboBox.TabIndex = 1;
             this.templateComboBox.SelectedIndexChanged += new EventHandler(this.OnTemplateEntrySelected);
-            this.templateComboBox.TextUpdate += new EventHandler(this.OnTemplateEntryNameValidated);
+            this.templateComboBox.TextUpdate += new EventHandler(this.OnTemplateEntryNameTextUpdate);
             // 
             // label1
             // 
