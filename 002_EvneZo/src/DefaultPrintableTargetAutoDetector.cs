@@ -8,7 +8,7 @@ namespace EvneZo
     {
       // Only Schedule 2 drugs go to the order-for-signature form; everything else, including
       // Schedule 3 to 5, prints as a prescription.
-      return (printable == null) ? (Target?)null : (Target?)
+      return (printable == null) ? (Target?)null :
         (printable.IsControlled() ? Target.OrderForSignature : Target.Prescription);
     }
   }

@@ -132,7 +132,7 @@ namespace EvneZo.Swf
         {
             // Measured as a non-first item without footer; the footer is decided later.
             float height = _renderer.DetermineHeight(g, items[index].Item, items[index].Template, false, false);
-            return height <= (int)area.Height;
+            return height <= area.Height;
         }
     }
 }

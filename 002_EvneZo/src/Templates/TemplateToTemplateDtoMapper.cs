@@ -20,14 +20,10 @@ namespace EvneZo.Templates
                 PageMargins = new PageMarginsDto { Left = input.LeftMargin, Right = input.RightMargin, Top = input.TopMargin, Bottom = input.BottomMargin }
             };
             IEnumerable<FieldConfigDto> enumerable = from c in input.Items select new FieldConfigDto { Id = c.TemplateItemID, Label = c.Label, Line = c.Line, Column = c.Column };
-            using (IEnumerator<FieldConfigDto> enumerator = enumerable.GetEnumerator())
+            foreach (FieldConfigDto current in enumerable)
             {
-                while (enumerator.MoveNext())
-                {
-                    FieldConfigDto current = enumerator.Current;
-                    // Fields must already be created by TemplateDto, because this only adds to it.
-                    dto.Fields.Add(current);
-                }
+                // Fields must already be created by TemplateDto, because this only adds to it.
+                dto.Fields.Add(current);
             }
             return dto;
         }

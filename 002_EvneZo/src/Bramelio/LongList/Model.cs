@@ -368,7 +368,7 @@ namespace Bramelio.LongList
 
             cancel_entry_changed = null;
 
-            var save = new string(previous_entry_text.ToCharArray());
+            var save = previous_entry_text;
             previous_entry_text = EntryText;
 
             // With AllowEmpty set, an empty box drops the selection and reloads from the top
@@ -504,7 +504,6 @@ namespace Bramelio.LongList
         {
             var save = updating;
             updating = true;
-            var temp = previous_entry_text != String.Empty ? previous_entry_text : EntryText;
             var add = list[index].Text;
             if (ExtraEntryTextDelegate != null)
                 add += ExtraEntryTextDelegate(list[index].Item);

@@ -392,7 +392,6 @@ namespace EvneZo.Templates.Swf
         private void OnCellValueChanged(object sender, DataGridViewCellEventArgs e)
         { var rowIdx = e.RowIndex;
             var field = _fields[rowIdx];
-            var fieldId = field.FieldId;
             switch (e.ColumnIndex)
             {
                 // Column indexes follow the order of Columns.AddRange: 0 Enabled, 1 Description, 2
