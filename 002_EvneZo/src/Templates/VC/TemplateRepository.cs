@@ -51,9 +51,9 @@ namespace EvneZo.Templates.VC
             if (arr == null || arr.Length < 2) return null;
 
             // The id in field 0 serves as both arguments.
-            var r = TemplateEntry.CreateExisting(arr[0], target, arr[0]);
-            if (arr.Length >= 3) r.ActiveOn = _fmdt_parser.Parse(arr[2]);
-            if (arr.Length >= 4) r.InactiveOn = _fmdt_parser.Parse(arr[3]);
+            var r = TemplateEntry.CreateExisting(arr[ID_IDX], target, arr[ID_IDX]);
+            if (arr.Length >= 3) r.ActiveOn = _fmdt_parser.Parse(arr[ACTIVE_ON_IDX]);
+            if (arr.Length >= 4) r.InactiveOn = _fmdt_parser.Parse(arr[INACTIVE_ON_IDX]);
 
             return r;
         }
