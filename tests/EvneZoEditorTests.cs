@@ -13,12 +13,12 @@ using static Tests.Dialogs;
 namespace Tests
 {
     /// <summary>
-    /// Jobs E5 (edit print templates) and E6 (edit printer preferences) of part 002, through
-    /// EvneZoService as the example's 002 start calls it.
+    /// Editing the print templates and the printer preferences through EvneZoService, as the
+    /// example calls it.
     /// </summary>
-    public class E002EditorTests
+    public class EvneZoEditorTests
     {
-        public E002EditorTests()
+        public EvneZoEditorTests()
         {
             MServer.Load();
             Host.SetContext(new Dictionary<string, string>());
@@ -132,7 +132,7 @@ namespace Tests
         [Fact]
         public void ExportThenImportNeedsAFreeNameAndListsTheCopy()
         {
-            string file = Path.Combine(Path.GetTempPath(), "e002-" + Guid.NewGuid().ToString("N") + ".ptxml");
+            string file = Path.Combine(Path.GetTempPath(), "template-" + Guid.NewGuid().ToString("N") + ".ptxml");
             var names = new Queue<string>(new[] { "RX STANDARD", "RX COPY" });
             var files = new Queue<string>(new[] { file, file });
             string refused = null;

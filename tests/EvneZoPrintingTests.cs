@@ -15,14 +15,14 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Jobs E1-E4: EvneZoService as the example calls it, with the example's input files, printing
+    /// EvneZoService's print methods as the example calls them, with the example's input files, printing
     /// to the CUPS queue PDF (cups-pdf writes ~/PDF; pdftotext reads the pages back).
     /// </summary>
-    public class E002Tests
+    public class EvneZoPrintingTests
     {
         private static readonly string PdfDir = Path.Combine(Environment.GetEnvironmentVariable("HOME") ?? "", "PDF");
 
-        public E002Tests()
+        public EvneZoPrintingTests()
         {
             MServer.Load();
             Host.SetContext(new Dictionary<string, string>());
@@ -82,7 +82,7 @@ namespace Tests
         [InlineData("PrintPrescription", "prescriptions.xml", "Rx: IBUPROFEN 400MG TAB|Rx Ref#: 26121801|SCHEDULE II -|DEA#: AP1234563", "745^PDF^0^|746^PDF^0^")]
         [InlineData("PrintOrderForSignature", "orders.xml", "In-house pharmacy use only.|Order: LORAZEPAM 1MG TAB|SCHEDULE III-V", "801^PDF^2^")]
         [InlineData("PrintReceipt", "receipts.xml", "Dispensed: AMOXICILLIN 500MG CAP|Patient: SAMPLE,MARY ANN|Dispensed: LISINOPRIL 10MG TAB", "901^PDF^^|902^PDF^^")]
-        public void E1_PrintsSilentlyWithTheTemplatesLogsAndFiresStatus(string method, string file, string texts, string log)
+        public void PrintsSilentlyWithTheTemplatesLogsAndFiresStatus(string method, string file, string texts, string log)
         {
             string xml = Input(file);
             bool printed = false;
@@ -97,7 +97,7 @@ namespace Tests
         }
 
         [Fact]
-        public void E2_PreviewShowsThePagesAndLogsNothing()
+        public void PreviewShowsThePagesAndLogsNothing()
         {
             Host.SetContext(new Dictionary<string, string> { ["user"] = "103" });   // prompt on
             int pages = -1;
@@ -128,7 +128,7 @@ namespace Tests
         }
 
         [Fact]
-        public void E3_BatchPrintsOneDocumentPerPrinterAndKind()
+        public void BatchPrintsOneDocumentPerPrinterAndKind()
         {
             string xml = Input("batch.xml");
             bool printed = false;
@@ -147,7 +147,7 @@ namespace Tests
         }
 
         [Fact]
-        public void E4_ANeededReasonIsAskedAndLoggedWithItsComment()
+        public void ANeededReasonIsAskedAndLoggedWithItsComment()
         {
             string xml = Input("prescriptions.xml").Replace("<OrderID>745</OrderID><RxRefNum>26121801</RxRefNum><DEA></DEA><NeedsReason>False",
                 "<OrderID>745</OrderID><RxRefNum>26121801</RxRefNum><DEA></DEA><NeedsReason>True");
