@@ -439,9 +439,10 @@ namespace GalvoZa.BEH.IBH.SUICIDE
 						fldValue = file.get_FieldSetVal(iCtr);
 						// Field-set position iCtr is stored at array index iCtr-1.
 						MHSS_SUICIDE_FORMS_RECORD.strContributingFactorsCodes[iCtr-1] = fldValue;
-						// Only an entry whose value is "13" causes its ContributingFactorOther
-						// text to be read, and a later match overwrites an earlier one.
-						if(fldValue == "13")
+						// Only an entry whose value is SuiLib.SuicideContributingFactors.Other causes
+						// its ContributingFactorOther text to be read, and a later match overwrites
+						// an earlier one.
+						if(fldValue == SuiLib.SuicideContributingFactors.Other)
 						{
 							MHSS_SUICIDE_FORMS_RECORD.strContribFactorIfOther = file.get_Value("ContributingFactorOther", str2);
 						}

@@ -18,7 +18,6 @@ using System.Windows.Forms;
 using MSC.VC.Common;
 
 using GalvoZa.BEH.MDAO.FUNCTIONS;
-using IbhMdao = GalvoZa.BEH.MDAO.FUNCTIONS;
 
 using GalvoZa.BEH.MDAO.FORMS;
 
