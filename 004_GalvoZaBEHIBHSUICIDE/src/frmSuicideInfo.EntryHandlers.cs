@@ -708,11 +708,11 @@ namespace GalvoZa.BEH.IBH.SUICIDE
             MDAO.FORMS.frmMChooser objMChooser = new MDAO.FORMS.frmMChooser(MDAO.CommonFormFunctions.ChooserDataType.SubstanceName, true);
             frmInputFreeText objInputFreeText = new frmInputFreeText("", "Enter the substance name", "Enter other substances", 80);
 
-            Boolean blDeleteItem = true;
+            Boolean blAddDrug = true;
             Boolean blOtherDrug = false;
 
-            string strDrugTxt;
             string strIENS;
+            string strDrugTxt;
             string strOverDosedDrug;
 
             try
@@ -743,7 +743,7 @@ namespace GalvoZa.BEH.IBH.SUICIDE
 
                 for (int i = 0; i <= objMChooser.SelectedItems.GetUpperBound(0); i++)
                 {
-                    blDeleteItem = true;
+                    blAddDrug = true;
                     blOtherDrug = false;
 
                     // The length guard keeps Substring from throwing on item texts shorter than
@@ -773,31 +773,31 @@ namespace GalvoZa.BEH.IBH.SUICIDE
                     // in the same batch.
                     for (int ii = 0; ii <= lvODUsing.Items.Count - 1; ii++)
                     {
-                        strDrugTxt = lvODUsing.Items[ii].SubItems[1].Text;
-                        strIENS = lvODUsing.Items[ii].SubItems[2].Text;
+                        strIENS = lvODUsing.Items[ii].SubItems[1].Text;
+                        strDrugTxt = lvODUsing.Items[ii].SubItems[2].Text;
                         strOverDosedDrug = lvODUsing.Items[ii].SubItems[5].Text;
 
                         if (blOtherDrug)
                         {
-                            if ((objMChooser.SelectedIENs[i] == strDrugTxt) && (strUserInput == strOverDosedDrug))
+                            if ((objMChooser.SelectedIENs[i] == strIENS) && (strUserInput == strOverDosedDrug))
                             {
-                                MessageBox.Show("The '" + strIENS + "' substance '" + strUserInput + "' is already on the overdose drugs list and will not be duplicated.", "Duplicate item", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
-                                blDeleteItem = false;
+                                MessageBox.Show("The '" + strDrugTxt + "' substance '" + strUserInput + "' is already on the overdose drugs list and will not be duplicated.", "Duplicate item", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                                blAddDrug = false;
                             }
                         }
                         else
                         {
-                            if (objMChooser.SelectedIENs[i] == strDrugTxt)
+                            if (objMChooser.SelectedIENs[i] == strIENS)
                             {
-                                MessageBox.Show("The substance '" + strIENS + "' is already on the overdose drugs list and will not be duplicated.", "Duplicate item", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
-                                blDeleteItem = false;
+                                MessageBox.Show("The substance '" + strDrugTxt + "' is already on the overdose drugs list and will not be duplicated.", "Duplicate item", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                                blAddDrug = false;
                             }
                         }
                     }
 
-                    // blDeleteItem stays true unless a duplicate was found, and only then is the
+                    // blAddDrug stays true unless a duplicate was found, and only then is the
                     // row added.
-                    if (blDeleteItem)
+                    if (blAddDrug)
                     {
                         // The row text is the index within this batch, so it restarts at 0 on
                         // every add and is not unique across the list.
@@ -843,8 +843,8 @@ namespace GalvoZa.BEH.IBH.SUICIDE
 
             string strUserInput = null;
             string strSubstanceType = null;
-            string strIENS = null;
-            string strOverDosedDrug = null;
+            string strSubstanceTxt = null;
+            string strOtherSubstance = null;
 
             Boolean blIsOther = false;
             Boolean blAddDrug = false;
@@ -903,16 +903,16 @@ namespace GalvoZa.BEH.IBH.SUICIDE
                         //2 is the displayed substance text
                         //5 is the user entered text for OTHER items
                         strSubstanceType = this.lvSASubstances.Items[ii].SubItems[1].Text;
-                        strIENS = this.lvSASubstances.Items[ii].SubItems[2].Text;
-                        strOverDosedDrug = this.lvSASubstances.Items[ii].SubItems[5].Text;
+                        strSubstanceTxt = this.lvSASubstances.Items[ii].SubItems[2].Text;
+                        strOtherSubstance = this.lvSASubstances.Items[ii].SubItems[5].Text;
 
                         if (blIsOther)
                         {
                             // An OTHER item counts as a duplicate only when both the type IEN and
                             // the typed name match an existing row.
-                            if ((objMChooser.SelectedIENs[i] == strSubstanceType) && (strUserInput == strOverDosedDrug))
+                            if ((objMChooser.SelectedIENs[i] == strSubstanceType) && (strUserInput == strOtherSubstance))
                             {
-                                MessageBox.Show("The '" + strIENS + "' substance '" + strUserInput + "' is already on the substances list and will not be duplicated.", "Duplicate item", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                                MessageBox.Show("The '" + strSubstanceTxt + "' substance '" + strUserInput + "' is already on the substances list and will not be duplicated.", "Duplicate item", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                                 blAddDrug = false;
                             }
                         }
@@ -920,7 +920,7 @@ namespace GalvoZa.BEH.IBH.SUICIDE
                         {
                             if (objMChooser.SelectedIENs[i] == strSubstanceType)
                             {
-                                MessageBox.Show("The substance '" + strIENS + "' is already on the substances list and will not be duplicated.", "Duplicate item", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                                MessageBox.Show("The substance '" + strSubstanceTxt + "' is already on the substances list and will not be duplicated.", "Duplicate item", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                                 blAddDrug = false;
                             }
                         }
