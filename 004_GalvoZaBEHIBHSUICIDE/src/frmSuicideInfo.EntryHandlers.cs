@@ -338,27 +338,27 @@ namespace GalvoZa.BEH.IBH.SUICIDE
         /// </summary>
         public string FormatDateMMDDYYYY(System.DateTime InDate, bool blIncludeSlashes)
         {
-            string strColon = null;
+            string strMonth = null;
             string strDay = null;
             string strYear = null;
             string strOutDate = null;
 
             try
             {
-                // strColon holds the month. Day and month are padded by prefixing "0" only when
+                // Day and month are padded by prefixing "0" only when
                 // they are one digit long.
                 strDay = Convert.ToString(InDate.Day).Trim();
                 if (strDay.Length < 2) strDay = "0" + strDay;
-                strColon = Convert.ToString(InDate.Month).Trim();
-                if (strColon.Length < 2) strColon = "0" + strColon;
+                strMonth = Convert.ToString(InDate.Month).Trim();
+                if (strMonth.Length < 2) strMonth = "0" + strMonth;
                 strYear = Convert.ToString(InDate.Year).Trim();
                 if (blIncludeSlashes)
                 {
-                    strOutDate = strColon + "/" + strDay + "/" + strYear;
+                    strOutDate = strMonth + "/" + strDay + "/" + strYear;
                 }
                 else
                 {
-                    strOutDate = strColon + strDay + strYear;
+                    strOutDate = strMonth + strDay + strYear;
                 }
 
                 return strOutDate;
@@ -406,29 +406,12 @@ namespace GalvoZa.BEH.IBH.SUICIDE
         }
 
         /// <summary>
-        /// Walks every tab, building a font that is bold for the selected index and regular for the
-        /// rest. It then refreshes the selected page so it repaints.
+        /// Refreshes the selected page so it repaints.
         /// </summary>
         private void tabSuicide_SelectedIndexChanged(object sender, System.EventArgs e)
         {
-            System.Drawing.FontStyle intFS = System.Drawing.FontStyle.Regular;
-
             try
             {
-                for (int i = 0; i <= tabSuicide.TabCount - 1; i++)
-                {
-                    if (tabSuicide.SelectedIndex == i)
-                    {
-                        intFS = System.Drawing.FontStyle.Bold;
-                    }
-                    else
-                    {
-                        intFS = System.Drawing.FontStyle.Regular;
-                    }
-
-                    Font tmpFont = new Font(tabSuicide.TabPages[i].Font.FontFamily.Name, tabSuicide.TabPages[i].Font.Size, intFS);
-                }
-
                 tabSuicide.TabPages[tabSuicide.SelectedIndex].Refresh();
             }
             catch ( Exception ex )
