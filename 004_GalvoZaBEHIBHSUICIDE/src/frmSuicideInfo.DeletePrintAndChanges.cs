@@ -223,7 +223,7 @@ namespace GalvoZa.BEH.IBH.SUICIDE
 
 		private void btnPrint_Click(object sender, System.EventArgs e)
 		{
-			string apiReply = null;
+			string strPrintText = null;
 			string strFooter;
 			string strDivider;
 			int intRMargin = 80;
@@ -258,8 +258,8 @@ namespace GalvoZa.BEH.IBH.SUICIDE
 				// The divider is intRMargin underscores, so with a margin of 80 it spans the full
 				// print width under the centred banner.
 				strDivider = Utility.StrDup(intRMargin, "_");
-				apiReply = Utility.CenterPrintLine("*** CONFIDENTIAL PATIENT INFORMATION ***", intRMargin) + CRLF;
-				apiReply = apiReply + strDivider + CRLF;
+				strPrintText = Utility.CenterPrintLine("*** CONFIDENTIAL PATIENT INFORMATION ***", intRMargin) + CRLF;
+				strPrintText = strPrintText + strDivider + CRLF;
 				
 				// Starting at index 1 skips the first returned line, and blank lines are dropped:
 				// for the lines [a, b, "", c], only b and c are printed.
@@ -267,13 +267,13 @@ namespace GalvoZa.BEH.IBH.SUICIDE
 				{
 					if (APIReply[0][x].Trim() != "")
 					{
-						apiReply = apiReply + APIReply[0][x] + CRLF;
+						strPrintText = strPrintText + APIReply[0][x] + CRLF;
 					}
 				}
 				
 				// The assembled text is passed with the same 80-column margin that was used to
 				// centre the banner and size the divider.
-				printer.Preview2(apiReply, "IHS STANDARD SUICIDE FORM", strFooter, null, null, intRMargin, true, true);
+				printer.Preview2(strPrintText, "IHS STANDARD SUICIDE FORM", strFooter, null, null, intRMargin, true, true);
 				return;
 			}
 			catch (Exception ex)
