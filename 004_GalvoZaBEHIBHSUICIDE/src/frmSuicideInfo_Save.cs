@@ -438,8 +438,8 @@ namespace GalvoZa.BEH.IBH.SUICIDE
 		private bool UpdateRecord()
 		{
 			string strError = null;
-			// Replaces the CRLF sequences in the narrative before the Description field is stored.
-			string strCRLF = Utility.ChrString(30);
+			// Stands in for the CRLF sequences in the narrative when the Description field is stored.
+			string strLineSeparator = Utility.ChrString(30);
 			string strMainIEN = null;
    
 			string strCaseNumber = null;
@@ -499,7 +499,7 @@ namespace GalvoZa.BEH.IBH.SUICIDE
 					// changed.
 					if ( (objIFile.RecordCount > 1) || (objIFile.RecordCount <= 0) )
 					{
-						throw new Exception("On opening MHSS SUICIDE FORMS file for edit, " + objIFile.RecordCount.ToString() + " records were returned for IEN " + IEN.ToString());
+						throw new Exception("On opening MHSS SUICIDE FORMS file for edit, " + objIFile.RecordCount.ToString() + " records were returned for IEN " + IEN);
 					} 	// if.. not enough or too many records
 
 					// Positions on the single record before Edit is called.
@@ -681,7 +681,7 @@ namespace GalvoZa.BEH.IBH.SUICIDE
 				{
 					// Unlike the other top-level fields, Description is addressed with strMainIEN
 					// instead of null.
-					string strDecodedNarrative = NEW_MHSS_SUICIDE_FORMS_RECORD.strNarrative.Replace(CRLF, strCRLF);
+					string strDecodedNarrative = NEW_MHSS_SUICIDE_FORMS_RECORD.strNarrative.Replace(CRLF, strLineSeparator);
 					objIFile.set_Value("Description", strMainIEN, strDecodedNarrative);
 				} // if... there is narrative to store
 
@@ -890,7 +890,7 @@ namespace GalvoZa.BEH.IBH.SUICIDE
 			IServer objGARRALINServer = new ServerClass();
 			IMFile objIFile = null;
 			string strError = null;
-			string strObjFile = null;
+			string strNodeIENS = null;
 			int iMethodCount = -1;
 
 			try
@@ -934,10 +934,10 @@ namespace GalvoZa.BEH.IBH.SUICIDE
 
 				// If we are here, it is okay to proceed
 				// Get a list of all of the nodes
-				strObjFile = objIFile.get_IENS("Method");
+				strNodeIENS = objIFile.get_IENS("Method");
 				// get_IENS returns the node addresses as one string. Utility.ParseData splits it
 				// on "^" and CRLF into one address per entry.
-				StringCollection scNodes = Utility.ParseData(strObjFile, "^", CRLF, false);
+				StringCollection scNodes = Utility.ParseData(strNodeIENS, "^", CRLF, false);
 
 
 				// See if the node count is the same as the records returned from the database:
@@ -993,7 +993,7 @@ namespace GalvoZa.BEH.IBH.SUICIDE
 			IServer objGARRALINServer = new ServerClass();
 			IMFile objIFile = null;
 			string strError = null;
-			string strObjFile = null;
+			string strNodeIENS = null;
 			int iFactorsCount = -1;
 
 			try
@@ -1037,9 +1037,9 @@ namespace GalvoZa.BEH.IBH.SUICIDE
 
 				// If we are here, it is okay to proceed
 				// Get a list of all of the nodes
-				strObjFile = objIFile.get_IENS("ContributingFactors");
+				strNodeIENS = objIFile.get_IENS("ContributingFactors");
 				// The factor node addresses are split the same way as the method nodes.
-				StringCollection scNodes = Utility.ParseData(strObjFile, "^", CRLF, false);
+				StringCollection scNodes = Utility.ParseData(strNodeIENS, "^", CRLF, false);
 
 
 				// See if the node count is the same as the records returned from the database:
