@@ -822,8 +822,8 @@ namespace GalvoZa.BEH.IBH.SUICIDE.CONTROLS
 						// Both dates come back as strings that FMDateStrToDate parses. They are
 						// stored as short date strings, and InitGridDS parses DateOfAct back into
 						// a DateTime.
-						gTab[gTabCnt].DateCreated	= MSC.VC.Common.DateFunctions.FMDateStrToDate(mysuicide.get_Value("DateCreated").ToString().Trim()).ToShortDateString();
-						gTab[gTabCnt].DateOfAct		= MSC.VC.Common.DateFunctions.FMDateStrToDate(mysuicide.get_Value("DateOfAct").ToString().Trim()).ToShortDateString();
+						gTab[gTabCnt].DateCreated	= MSC.VC.Common.DateFunctions.FMDateStrToDate(mysuicide.get_Value("DateCreated").Trim()).ToShortDateString();
+						gTab[gTabCnt].DateOfAct		= MSC.VC.Common.DateFunctions.FMDateStrToDate(mysuicide.get_Value("DateOfAct").Trim()).ToShortDateString();
 						gTab[gTabCnt].IEN			= mysuicide.get_Value("IEN");
 						gTab[gTabCnt].Patient		= mysuicide.get_Value("Patient");
 						gTab[gTabCnt].PatientIEN	= mysuicide.get_Value("Patient-P");
@@ -1101,8 +1101,8 @@ namespace GalvoZa.BEH.IBH.SUICIDE.CONTROLS
 				{
 					if (!IsPatientCentric)
 					{
-						DialogResult anws		= System.Windows.Forms.MessageBox.Show("The current patient context is '" + gPatient.Name + "', is this the patient you wish to enter a suicide form for?", "Confirm Patient",MessageBoxButtons.YesNo,MessageBoxIcon.Question);
-						if (anws == DialogResult.No)
+						DialogResult answer		= System.Windows.Forms.MessageBox.Show("The current patient context is '" + gPatient.Name + "', is this the patient you wish to enter a suicide form for?", "Confirm Patient",MessageBoxButtons.YesNo,MessageBoxIcon.Question);
+						if (answer == DialogResult.No)
 						{
 							// Clearing the handle first makes Select start with no patient, and
 							// Handle is tested afterwards to see whether one was chosen.
