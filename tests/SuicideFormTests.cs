@@ -16,10 +16,10 @@ using static Tests.Dialogs;
 namespace Tests
 {
     /// <summary>
-    /// Part 004, jobs S1-S4: the suicide forms list (ctlSUICIDE_FORM in the example's window) and
+    /// The suicide forms list (ctlSUICIDE_FORM in the example's window) and
     /// the form it opens (frmSuicideInfo): list, record, view/edit and delete.
     /// </summary>
-    public class S004Tests : IDisposable
+    public class SuicideFormTests : IDisposable
     {
         protected Form window;
         protected ctlSUICIDE_FORM ctl;
@@ -35,7 +35,7 @@ namespace Tests
         /// <summary>Each message box shown: caption: text.</summary>
         protected readonly List<string> messages = new List<string>();
 
-        public S004Tests()
+        public SuicideFormTests()
         {
             MServer.Load();
             Host.SetContext(new Dictionary<string, string>());
@@ -159,7 +159,7 @@ namespace Tests
         }
 
         [Fact]
-        public void S1ListsThePatientsFormsAndFollowsAPatientChange()
+        public void ListsThePatientsFormsAndFollowsAPatientChange()
         {
             Open();
             Assert.Equal(new[] { "11/05/2026|DEMO,PATIENT ONE|PROVIDER,ALICE|IDEATION WITH PLAN", "09/10/2026|DEMO,PATIENT ONE|DOCTOR,CAROL|SUICIDE ATTEMPT" }, Rows());
@@ -173,7 +173,7 @@ namespace Tests
         [Theory]
         [InlineData("101", 4)]
         [InlineData("103", 3)]
-        public void S1AllPatientsByDateHidesSensitivePatientsWithoutAKey(string user, int count)
+        public void AllPatientsByDateHidesSensitivePatientsWithoutAKey(string user, int count)
         {
             Open(true, user);
             Find<DateTimePicker>(ctl, "dtpStartDate").Value = new DateTime(2026, 1, 1);
@@ -183,7 +183,7 @@ namespace Tests
         }
 
         [Fact]
-        public void S1AllPatientsByDateShowsTheFormsAfterAFetchOfHiddenOnes()
+        public void AllPatientsByDateShowsTheFormsAfterAFetchOfHiddenOnes()
         {
             // five forms of the sensitive patient, dated before the others: the server's first fetch (five) holds only them
             for (int ien = 5; ien <= 9; ien++)
@@ -197,7 +197,7 @@ namespace Tests
         }
 
         [Fact]
-        public void S2AddSavesTheFormAndEditShowsWhatWasSaved()
+        public void AddSavesTheFormAndEditShowsWhatWasSaved()
         {
             Open();
             string entered = null, shown = null;
@@ -214,7 +214,7 @@ namespace Tests
         }
 
         [Fact]
-        public void S3EditShowsTheStoredFormAndSavesAChange()
+        public void EditShowsTheStoredFormAndSavesAChange()
         {
             Open();
             string shown = null;
@@ -236,7 +236,7 @@ namespace Tests
         }
 
         [Fact]
-        public void S3EditThatCannotBeFiledKeepsTheStoredFormAndStaysOpen()
+        public void EditThatCannotBeFiledKeepsTheStoredFormAndStaysOpen()
         {
             Open();
             bool? open = null;
@@ -256,7 +256,7 @@ namespace Tests
         }
 
         [Fact]
-        public void S3SubstanceAddKeepsTheTypedNameOnItsOtherRow()
+        public void SubstanceAddKeepsTheTypedNameOnItsOtherRow()
         {
             MServer.Rows("suicide.substancetypes").Add("8^TOBACCO");
             Open();
@@ -272,7 +272,7 @@ namespace Tests
         }
 
         [Fact]
-        public void S2AddFromTheAllPatientsListConfirmsOrPicksThePatient()
+        public void AddFromTheAllPatientsListConfirmsOrPicksThePatient()
         {
             Open(true);
             Find<DateTimePicker>(ctl, "dtpStartDate").Value = new DateTime(2026, 1, 1);
@@ -285,7 +285,7 @@ namespace Tests
         }
 
         [Fact]
-        public void S4DeleteWithTheKeyRemovesTheForm()
+        public void DeleteWithTheKeyRemovesTheForm()
         {
             Open();
             onForm = f => Click(f, "btnDelete");
@@ -308,7 +308,7 @@ namespace Tests
             (bool)typeof(Form).Assembly.GetType("System.Windows.Forms.XplatUI").GetMethod("IsEnabled", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { form.Handle });
 
         [Fact]
-        public void S4DeleteIsNotOfferedWithoutTheKey()
+        public void DeleteIsNotOfferedWithoutTheKey()
         {
             Open(false, "103");
             bool? offered = null;
@@ -383,7 +383,7 @@ namespace Tests
         }
 
         [Fact]
-        public void S5PrintShowsAndPrintsTheStoredForm()
+        public void PrintShowsAndPrintsTheStoredForm()
         {
             var pdfs = PdfsFromNow();
             Open();
@@ -400,7 +400,7 @@ namespace Tests
         }
 
         [Fact]
-        public void S5PrintWarnsAboutUnsavedEdits()
+        public void PrintWarnsAboutUnsavedEdits()
         {
             Open();
             answer = "No";
@@ -413,7 +413,7 @@ namespace Tests
         [Theory]
         [InlineData("unconscious", "The patient was fond unconscious at home.")]
         [InlineData(null, "The patient was fond unconscous at home.")]
-        public void S6SpellCheckReplacesAMisspeltWordUnlessCancelled(string choice, string expected)
+        public void SpellCheckReplacesAMisspeltWordUnlessCancelled(string choice, string expected)
         {
             Open();
             spell = choice;
