@@ -653,6 +653,19 @@ namespace VELRIREN
             this.C32_StopBrowser();
         }
 
+        // The cipher of a file under C:\c32\: at a CareView site 007 wrote it under the process's key,
+        // its IV at the head (read here); else the EHR reply service wrote it keyed by the document id.
+        private SymmetricAlgorithm FileDecryption(Stream encryptedFile, string keyPart, string ivPart)
+        {
+            if (top.IsCareView)
+                return BRIRITOR32Client.BRIRITOR32Traffic.FileCipher(encryptedFile);
+
+            SymmetricAlgorithm provider = new DESCryptoServiceProvider();
+            provider.Key = System.Text.Encoding.ASCII.GetBytes(keyPart.PadRight(8, '*'));
+            provider.IV = System.Text.Encoding.ASCII.GetBytes(ivPart.PadRight(8, '*'));
+            return provider;
+        }
+
         private string GetDecryptedFile(string keyPart, string ivPart, string fileName)
         {
             SymmetricAlgorithm provider = null;
@@ -663,17 +676,7 @@ namespace VELRIREN
             try
             {
                 encryptedFile = new FileStream(fileName, FileMode.Open, FileAccess.Read);
-                if (top.IsCareView)
-                    // written by 007 under the process's key, its IV at the head
-                    provider = BRIRITOR32Client.BRIRITOR32Traffic.FileCipher(encryptedFile);
-                else
-                {
-                    // written by the EHR reply service, keyed by the document id
-                    provider = new DESCryptoServiceProvider();
-
-                    provider.Key = System.Text.Encoding.ASCII.GetBytes(keyPart.PadRight(8, '*'));
-                    provider.IV = System.Text.Encoding.ASCII.GetBytes(ivPart.PadRight(8, '*'));
-                }
+                provider = FileDecryption(encryptedFile, keyPart, ivPart);
                 ICryptoTransform ict = provider.CreateDecryptor();
 
                 decryptStream = new CryptoStream(encryptedFile, ict, CryptoStreamMode.Read);
@@ -819,22 +822,13 @@ namespace VELRIREN
                         {
                             try
                             {
-                                this.encryptedFile = new FileStream(Url, FileMode.Open, FileAccess.Read);
-                                if (top.IsCareView)
-                                    // written by 007 under the process's key, its IV at the head
-                                    provider = BRIRITOR32Client.BRIRITOR32Traffic.FileCipher(this.encryptedFile);
-                                else
-                                {
-                                    // written by the EHR reply service, keyed by the document id
-                                    provider = new DESCryptoServiceProvider();
-                                    int lk = (this.msgIdUniquePart.Length + 1) >> 1;
-                                    if (lk > 8) lk = 8;
-                                    int li = this.msgIdUniquePart.Length - lk;
-                                    if (li > 8) li = 8;
+                                int lk = (this.msgIdUniquePart.Length + 1) >> 1;
+                                if (lk > 8) lk = 8;
+                                int li = this.msgIdUniquePart.Length - lk;
+                                if (li > 8) li = 8;
 
-                                    provider.Key = System.Text.Encoding.ASCII.GetBytes(this.msgIdUniquePart.Substring(0, lk).PadRight(8, '*'));
-                                    provider.IV = System.Text.Encoding.ASCII.GetBytes(this.msgIdUniquePart.Substring(lk, li).PadRight(8, '*'));
-                                }
+                                this.encryptedFile = new FileStream(Url, FileMode.Open, FileAccess.Read);
+                                provider = FileDecryption(this.encryptedFile, this.msgIdUniquePart.Substring(0, lk), this.msgIdUniquePart.Substring(lk, li));
                                 ICryptoTransform ict = provider.CreateDecryptor();
 
                                 this.decryptStream = new CryptoStream(encryptedFile, ict, CryptoStreamMode.Read);
